@@ -4,6 +4,7 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using Constants;
+using Application = UnityEngine.Application;
 
 public class DashboardController : MonoBehaviour
 {

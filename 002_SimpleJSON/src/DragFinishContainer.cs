@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityCanvasDragDrop;
 
 public class DragFinishContainer : MonoBehaviour, IDropHandler, IPointerEnterHandler
 {

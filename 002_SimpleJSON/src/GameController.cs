@@ -1,6 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using Constants;
+using Application = UnityEngine.Application;
 using Sfs2X;
 using Sfs2X.Entities;
 using Sfs2X.Requests;

@@ -1,0 +1,45 @@
+// Stand-in of Unity's engine (UnityEngine.Events): UnityAction delegates and UnityEvent, which hold listeners and raise them.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public abstract class UnityEventBase
+	{
+	}
+
+	public class UnityEvent : UnityEventBase
+	{
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+
+		public void AddListener(UnityAction call)
+		{
+			listeners.Add(call);
+		}
+
+		public void Invoke()
+		{
+			foreach (UnityAction a in listeners.ToArray())
+				a();
+		}
+	}
+
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call)
+		{
+			listeners.Add(call);
+		}
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> a in listeners.ToArray())
+				a(arg0);
+		}
+	}
+}
