@@ -39,7 +39,7 @@ public class ServerManager : MonoBehaviour
 	public delegate void ChangePasswordDelegate (ISFSObject obj);
 	ChangePasswordDelegate changePasswordDelegate ;
 
-	private string defaultHost = "203.0.113.6";
+	private string defaultHost = System.Environment.GetEnvironmentVariable("SFS_HOST") ?? "203.0.113.6";
 	private int defaultTcpPort = 9933;
 	private int defaultWsPort =8080;
 

@@ -38,6 +38,9 @@ namespace UnityEngine
 		/// <summary>Forgets every object, scene, coroutine and the clock, as a new start of the player.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in objects.ToArray())
+				if (go.transform.parentTransform == null) Destroy(go);
+			FlushDestroyed();
 			objects.Clear();
 			coroutines.Clear();
 			toDestroy.Clear();
@@ -65,6 +68,8 @@ namespace UnityEngine
 			if (!scenesByIndex.ContainsKey(index)) throw new ArgumentException("Scene " + index + " is not in the build list");
 			pendingScene = index;
 			pendingOperation = new AsyncOperation();
+			// The scene is ready at once; it is switched to at the end of the frame, as an activation.
+			pendingOperation.progress = 0.9f;
 			return pendingOperation;
 		}
 
@@ -72,7 +77,7 @@ namespace UnityEngine
 		public static void LoadScene(int index)
 		{
 			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parent == null && !go.keepOnLoad) Destroy(go);
+				if (go.transform.parentTransform == null && !go.keepOnLoad) Destroy(go);
 			FlushDestroyed();
 			activeScene = index;
 			foreach (KeyValuePair<string, int> kv in sceneIndex)
@@ -157,7 +162,8 @@ namespace UnityEngine
 			objects.Add(go);
 		}
 
-		internal static IEnumerable<GameObject> Objects()
+		/// <summary>Every object, active or not.</summary>
+		public static IEnumerable<GameObject> Objects()
 		{
 			return objects.ToArray();
 		}
@@ -267,7 +273,7 @@ namespace UnityEngine
 							if (c.gameObject.activeInHierarchy) Sleep(c);
 					foreach (Component c in all)
 						Gone(c);
-					if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+					if (go.transform.parentTransform != null) go.transform.parentTransform.children.Remove(go.transform);
 					foreach (Component c in all)
 						if (c is Transform)
 						{
@@ -438,7 +444,7 @@ namespace UnityEngine
 				if (f.GetValue(c) != null) continue;
 				Type t = f.FieldType;
 				object value = null;
-				if (t == typeof(GameObject)) value = Placeholder(f.Name);
+				if (t == typeof(GameObject)) value = Named(f.Name) ?? Placeholder(f.Name);
 				else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
 				{
 					if (t.Assembly != typeof(Engine).Assembly) value = FindObjectInScene(t);
@@ -454,6 +460,14 @@ namespace UnityEngine
 				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(t);
 				if (value != null) f.SetValue(c, value);
 			}
+		}
+
+		/// <summary>The scene's own object whose name the field carries, as "MainCamera" for a field mainCamera.</summary>
+		static GameObject Named(string name)
+		{
+			foreach (GameObject go in objects)
+				if (!go.placeholder && !go.destroyed && string.Equals(go.name, name, StringComparison.OrdinalIgnoreCase)) return go;
+			return null;
 		}
 
 		static object FindObjectInScene(Type t)
@@ -494,7 +508,7 @@ namespace UnityEngine
 
 		static GameObject CopyObject(GameObject source, Dictionary<Object, Object> map, List<Component> made)
 		{
-			GameObject copy = new GameObject(source.name + (source.transform.parent == null || map.Count == 0 ? "(Clone)" : string.Empty));
+			GameObject copy = new GameObject(source.name + (source.transform.parentTransform == null || map.Count == 0 ? "(Clone)" : string.Empty));
 			copy.placeholder = source.placeholder;
 			copy.active = source.active;
 			copy.tag = source.tag;

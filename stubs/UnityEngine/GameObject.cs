@@ -45,7 +45,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				for (Transform t = transform; t != null; t = t.parent)
+				for (Transform t = transform; t != null; t = t.parentTransform)
 					if (!t.gameObject.active) return false;
 				return !destroyed;
 			}
@@ -121,7 +121,7 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>()
 		{
-			for (Transform t = transform; t != null; t = t.parent)
+			for (Transform t = transform; t != null; t = t.parentTransform)
 			{
 				T[] found = t.gameObject.GetComponents<T>();
 				if (found.Length > 0) return found[0];

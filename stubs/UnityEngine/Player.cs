@@ -239,7 +239,7 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; private set; }
-		public float progress { get; private set; }
+		public float progress { get; internal set; }
 
 		internal void Complete()
 		{

@@ -8,14 +8,19 @@ namespace UnityEngine
 	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
-		Transform parentTransform;
+		internal Transform parentTransform;
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
 		public Quaternion localRotation = Quaternion.identity;
 
 		public Transform parent
 		{
-			get { return parentTransform; }
+			get
+			{
+				// Scene content sits under a canvas: a placeholder asked for its parent gets a blank one.
+				if (parentTransform == null && gameObject.placeholder) SetParent(Engine.Placeholder(name + " parent").transform, false);
+				return parentTransform;
+			}
 			set { SetParent(value); }
 		}
 

@@ -50,7 +50,7 @@ namespace UnityEngine.UI
 		/// <summary>The next selectable below: the next sibling that is one, as the scene's navigation would give.</summary>
 		public Selectable FindSelectableOnDown()
 		{
-			Transform p = transform.parent;
+			Transform p = transform.parentTransform;
 			if (p == null) return null;
 			for (int i = transform.GetSiblingIndex() + 1; i < p.childCount; i++)
 			{

@@ -1,0 +1,58 @@
+// The host's part: the scenes of the build list, with the scripts each scene holds, as the Unity editor would have
+// saved them. Scene content that no script names is left to the engine stand-in's placeholders; only what the code
+// cannot find by itself is set here (the shared "MainCamera" object, the window templates, the sound children).
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+	public static void Register()
+	{
+		Engine.AddScene(0, "Splash", Splash);
+		Engine.AddScene(1, "Main Manue", MainManue);
+		Engine.AddScene(2, "Game", Game);
+	}
+
+	static GameObject Obj(string name, params Type[] scripts)
+	{
+		GameObject go = new GameObject(name);
+		foreach (Type t in scripts)
+			go.AddComponent(t);
+		return go;
+	}
+
+	static GameObject Template(string name, params Type[] scripts)
+	{
+		GameObject go = Obj(name, scripts);
+		go.SetActive(false);
+		return go;
+	}
+
+	static void Splash()
+	{
+		Obj("Splash", typeof(Splash.SplashView), typeof(Splash.SplashController));
+	}
+
+	static void MainManue()
+	{
+		Obj("ServerManager", typeof(ServerManager));
+		GameObject camera = Obj("MainCamera", typeof(DashboardView), typeof(DashboardController), typeof(TableView), typeof(TableController),
+			typeof(LoginRegController), typeof(LoginRegistrationView), typeof(GameWindowsController), typeof(LobbyContoller));
+		Obj("Animations", typeof(Animations), typeof(ToastView));
+		GameObject sound = Obj("SoundManager", typeof(SoundManager));
+		foreach (string clip in new[] { "CardMoveAudio", "BeepAudio", "BellAudio", "WinAudio", "ErrorAudio" })
+			Obj(clip, typeof(AudioSource)).transform.SetParent(sound.transform);
+		Obj("DialogController", typeof(DialogController));
+		Obj("DialogOuterController", typeof(DialogOuterController));
+		GameWindowsController windows = camera.GetComponent<GameWindowsController>();
+		windows.gameWindowPref = Template("GameWindow", typeof(GameBoardController), typeof(GameBoardView), typeof(CutForSeatView),
+			typeof(DialogBottomChats), typeof(DialogsGamePlay));
+		windows.gameTableDetailWindowPref = Template("TableDetailWindow", typeof(TournaTableDetailView));
+	}
+
+	static void Game()
+	{
+		Obj("Game", typeof(GameController), typeof(OfflineGameController), typeof(Basics), typeof(Sequences));
+	}
+}
