@@ -1,7 +1,9 @@
 // The host's part: it plays the Unity player (frames with a fixed frame time) and the player at the screen. Each
 // command line acts as a click or as typing: set Type.field text, toggle Type.field on|off, click Type.method [args],
-// key KeyCode, wait seconds, show Type.field. "Type" is a script or component class; the scene's active one is used.
+// press Type[.field] Child/Path, key KeyCode, wait seconds, show Type.field. "Type" is a script or component class; the scene's active one is used.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using System.Threading;
@@ -17,10 +19,29 @@ public class Player
 	public Player(string address)
 	{
 		Engine.Reset();
+		FreshStatics();
 		PlayerPrefs.Reload();
 		UnityEngine.Application.absoluteURL = address;
 		Scenes.Register();
 		Engine.LoadScene(0);
+	}
+
+	static Dictionary<FieldInfo, object> firstStatics;
+
+	/// <summary>The program's static fields as a new process starts with them, for another start in the same process:
+	/// the values of the first start are put back, and a collection is a new empty one.</summary>
+	static void FreshStatics()
+	{
+		if (firstStatics == null)
+		{
+			firstStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type t in typeof(ServerManager).Assembly.GetTypes())
+				if (!t.IsGenericTypeDefinition)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral && !f.IsInitOnly) firstStatics[f] = f.GetValue(null);
+		}
+		foreach (KeyValuePair<FieldInfo, object> kv in firstStatics)
+			kv.Key.SetValue(null, kv.Value is ICollection ? Activator.CreateInstance(kv.Value.GetType()) : kv.Value);
 	}
 
 	/// <summary>Runs frames for the given game time; in real time, each frame also waits its length.</summary>
@@ -50,6 +71,9 @@ public class Player
 					break;
 				case "click":
 					return Click(words[1], words.Length > 2 ? words[2].Split(' ') : new string[0]);
+				case "press":
+					Press(words[1], words[2]);
+					break;
 				case "key":
 					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
 					Input.Press(key);
@@ -101,11 +125,14 @@ public class Player
 	{
 		string[] parts = path.Split('.');
 		object value = Script(parts[0]);
+		// A part that is no field or property names a component of the object reached so far.
 		for (int i = 1; i < parts.Length; i++)
 		{
 			FieldInfo f = FieldOf(value.GetType(), parts[i]);
+			PropertyInfo p = f == null ? value.GetType().GetProperty(parts[i], Members) : null;
 			if (f != null) value = f.GetValue(value);
-			else value = value.GetType().GetProperty(parts[i], Members).GetValue(value);
+			else if (p != null) value = p.GetValue(value);
+			else value = (value is GameObject ? (GameObject)value : ((Component)value).gameObject).GetComponent(FindType(parts[i]));
 		}
 		return value;
 	}
@@ -127,6 +154,16 @@ public class Player
 		else ((Text)target).text = text;
 	}
 
+	/// <summary>Presses the button at a child path of a script's object (or of its GameObject field), as "Buttons/Yes".</summary>
+	static void Press(string path, string child)
+	{
+		object target = path.IndexOf('.') < 0 ? Script(path) : Field(path);
+		GameObject go = target is GameObject ? (GameObject)target : ((Component)target).gameObject;
+		Transform button = go.transform.Find(child);
+		if (button == null) throw new ArgumentException("no " + child + " under " + path);
+		button.GetComponent<Button>().onClick.Invoke();
+	}
+
 	static string Click(string path, string[] args)
 	{
 		int dot = path.LastIndexOf('.');
@@ -145,10 +182,10 @@ public class Player
 			bool fits = true;
 			for (int i = 0; i < ps.Length && fits; i++)
 			{
-				if (i >= args.Length) fits = ps[i].IsOptional;
+				if (i >= args.Length) fits = ps[i].IsOptional || !ps[i].ParameterType.IsValueType;
 				else if (ps[i].ParameterType == typeof(string) || ps[i].ParameterType.IsPrimitive) values[i] = Convert.ChangeType(args[i], ps[i].ParameterType, CultureInfo.InvariantCulture);
 				else fits = false;
-				if (i >= args.Length && fits) values[i] = ps[i].DefaultValue;
+				if (i >= args.Length && fits) values[i] = ps[i].IsOptional ? ps[i].DefaultValue : null;
 			}
 			if (!fits) continue;
 			object result = m.Invoke(target, values);
@@ -170,6 +207,7 @@ public class Player
 			Text[] texts = go.GetComponents<Text>();
 			return (go.activeInHierarchy ? "active" : "inactive") + (texts.Length > 0 ? ": " + texts[0].text : string.Empty);
 		}
+		if (value is ToolTipView) return ((ToolTipView)value).toolTipText;
 		if (value is Component) return Show(((Component)value).gameObject);
 		return value == null ? "null" : value.ToString();
 	}

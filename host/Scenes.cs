@@ -43,6 +43,8 @@ public static class Scenes
 		GameObject sound = Obj("SoundManager", typeof(SoundManager));
 		foreach (string clip in new[] { "CardMoveAudio", "BeepAudio", "BellAudio", "WinAudio", "ErrorAudio" })
 			Obj(clip, typeof(AudioSource)).transform.SetParent(sound.transform);
+		Template("dialogForgot", typeof(ForgotView));
+		Obj("InPlayChips", typeof(InPlayChipsView));
 		Obj("DialogController", typeof(DialogController));
 		Obj("DialogOuterController", typeof(DialogOuterController));
 		GameWindowsController windows = camera.GetComponent<GameWindowsController>();

@@ -174,7 +174,7 @@ namespace Constants
 	public static class Application
 	{
 		// Lag in milliseconds above which the client goes into automatic (away) mode.
-		public const int MAX_LAG_VALUE = 3000;
+		public const int MAX_LAG_VALUE = 300;
 	}
 
 	// The player's answer to a save-bet or split offer, sent as PLAYER_CHOICE.

@@ -357,7 +357,7 @@ public class ServerManager : MonoBehaviour
 			LegValueEventer (lagValue);
 		// Automatic mode starts only for a signed-in, non-guest player with at least one open
 		// board whose lag goes above MAX_LAG_VALUE. It sends IS_JOIN_BACK "0" and fires
-		// JoinBackEventer with null so the screens can show the away state.
+		// JoinBackEventer with that request so the screens can show the away state.
 		if (!automode && !guest && lagValue > Constants.Application.MAX_LAG_VALUE && ApplicationModel.gameBoards > 0)
 		{
 			automode = true;
@@ -366,7 +366,7 @@ public class ServerManager : MonoBehaviour
 			joinBackRequest (request);
 			request.PutUtfString (Constants.ConstantsParam.OPCODE, "200");
 			if (JoinBackEventer != null)
-				JoinBackEventer (null);
+				JoinBackEventer (request);
 		}
 		else if (automode && !guest && lagValue <= Constants.Application.MAX_LAG_VALUE && ApplicationModel.gameBoards > 0 && joinBack)
 		{
@@ -1708,6 +1708,8 @@ public class ServerManager : MonoBehaviour
         ISFSObject param = new SFSObject();
         param.PutUtfString(Constants.ConstantsParam.USER_ID, userid);
         loginResponse = res;
+        if (sfs != null && sfs.IsConnected)
+            sfs.Send(new Sfs2X.Requests.ExtensionRequest(Constants.ClientRequestType.GET_USER_INFO, param));
         Debug.Log("GetUserInfo Request");
     }
 

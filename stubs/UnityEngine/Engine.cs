@@ -20,6 +20,7 @@ namespace UnityEngine
 		static int pendingScene = -1;
 		static AsyncOperation pendingOperation;
 		static float fixedTime;
+		static bool hasFocus = true;
 
 		/// <summary>The index and name of the scene loaded last.</summary>
 		public static int activeScene = -1;
@@ -52,6 +53,7 @@ namespace UnityEngine
 			activeScene = -1;
 			activeSceneName = string.Empty;
 			fixedTime = 0;
+			hasFocus = true;
 			Time.Reset();
 			Input.Clear();
 		}
@@ -138,10 +140,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>Tells the scripts that the application gained or lost the focus.</summary>
-		public static void Focus(bool hasFocus)
+		public static void Focus(bool focus)
 		{
+			hasFocus = focus;
 			foreach (MonoBehaviour b in Running())
-				Call(b, "OnApplicationFocus", hasFocus);
+				Call(b, "OnApplicationFocus", focus);
 		}
 
 		static List<MonoBehaviour> Running()
@@ -202,12 +205,15 @@ namespace UnityEngine
 		{
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null || b.destroyed) return;
-			if (!b.awoken)
+			bool first = !b.awoken;
+			if (first)
 			{
 				b.awoken = true;
 				Call(b, "Awake");
 			}
 			if (b.isEnabled && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
+			// A script that comes to life learns whether the player has the focus.
+			if (first && !b.destroyed) Call(b, "OnApplicationFocus", hasFocus);
 		}
 
 		static void Sleep(Component c)

@@ -1,0 +1,104 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using Server;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The server stand-in on 127.0.0.1 (ports 9933 and 9980, as the program's settings point), one for all tests.</summary>
+public sealed class ServerFixture : IDisposable
+{
+	public readonly GameServer Server = new GameServer();
+
+	public ServerFixture()
+	{
+		Server.Start();
+	}
+
+	public void Dispose()
+	{
+		Server.Stop();
+	}
+}
+
+[CollectionDefinition("server")]
+public class ServerCollection : ICollectionFixture<ServerFixture>
+{
+}
+
+/// <summary>A run of the program as the host starts it, stepped with a fixed frame time against the server stand-in.</summary>
+public class Game
+{
+	public readonly Player Player;
+	static int sessions;
+
+	public Game(string session = null)
+	{
+		Player = new Player("http://127.0.0.1/?session=" + (session ?? "test-session-" + Interlocked.Increment(ref sessions)));
+	}
+
+	/// <summary>Runs frames until the condition holds, letting the network answer in between; fails after ten seconds.</summary>
+	public void Until(Func<bool> condition, string what)
+	{
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!Holds(condition))
+		{
+			if (watch.ElapsedMilliseconds > 10000) throw new Xunit.Sdk.XunitException("timed out waiting for " + what + (Engine.errors.Count > 0 ? "; the scripts threw: " + Engine.errors[0] : string.Empty));
+			Player.Step(Player.FrameTime);
+			Thread.Sleep(2);
+		}
+	}
+
+	static bool Holds(Func<bool> condition)
+	{
+		try
+		{
+			return condition();
+		}
+		catch (ArgumentException)
+		{
+			return false;
+		}
+	}
+
+	/// <summary>Runs frames for the given game time, letting the network answer in between.</summary>
+	public void Wait(float seconds)
+	{
+		for (float t = 0; t < seconds; t += Player.FrameTime)
+		{
+			Player.Step(Player.FrameTime);
+			Thread.Sleep(2);
+		}
+	}
+
+	public string Do(string line)
+	{
+		string answer = Player.Execute(line);
+		Assert.DoesNotContain("error", answer);
+		return answer;
+	}
+
+	public string Show(string path)
+	{
+		return Player.Show(Player.Field(path));
+	}
+
+	/// <summary>Started, connected and greeted with the login dialog, as a player with no session sees it.</summary>
+	public Game AtLogin()
+	{
+		Until(() => Engine.activeSceneName == "Main Manue", "scene 1");
+		Until(() => Show("LoginRegistrationView.loginError") != string.Empty, "the session refused");
+		return this;
+	}
+
+	public Game LoggedIn(string name, string password)
+	{
+		AtLogin();
+		Do("set LoginRegistrationView.nickNameLogin " + name);
+		Do("set LoginRegistrationView.passwordLogin " + password);
+		Do("click LoginRegistrationView.login");
+		Until(() => DashboardController.getUserStatic() != null && ServerManager.Instance.isConnected(), "logged in");
+		Wait(0.5f);
+		return this;
+	}
+}
