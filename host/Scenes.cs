@@ -48,9 +48,26 @@ public static class Scenes
 		Obj("DialogController", typeof(DialogController));
 		Obj("DialogOuterController", typeof(DialogOuterController));
 		GameWindowsController windows = camera.GetComponent<GameWindowsController>();
-		windows.gameWindowPref = Template("GameWindow", typeof(GameBoardController), typeof(GameBoardView), typeof(CutForSeatView),
-			typeof(DialogBottomChats), typeof(DialogsGamePlay));
+		windows.gameWindowPref = GameWindow();
 		windows.gameTableDetailWindowPref = Template("TableDetailWindow", typeof(TournaTableDetailView));
+	}
+
+	/// <summary>The table window template: its scripts and the six seats they share.</summary>
+	static GameObject GameWindow()
+	{
+		GameObject window = Template("GameWindow", typeof(GameBoardController), typeof(GameBoardView), typeof(CutForSeatView),
+			typeof(DialogBottomChats), typeof(DialogsGamePlay));
+		GameObject[] seats = new GameObject[6];
+		for (int i = 0; i < seats.Length; i++)
+		{
+			seats[i] = Engine.Placeholder("Seat" + i);
+			seats[i].transform.SetParent(window.transform);
+			seats[i].AddComponent<GameUserView>();
+		}
+		window.GetComponent<GameBoardController>().playerSeat = seats;
+		window.GetComponent<GameBoardView>().destinations = (GameObject[])seats.Clone();
+		window.GetComponent<CutForSeatView>().cardsDestination = seats;
+		return window;
 	}
 
 	static void Game()

@@ -450,11 +450,11 @@ namespace UnityEngine
 				if (f.GetValue(c) != null) continue;
 				Type t = f.FieldType;
 				object value = null;
-				if (t == typeof(GameObject)) value = Named(f.Name) ?? Placeholder(f.Name);
+				if (t == typeof(GameObject)) value = Named(f.Name) ?? Owned(f.Name, c);
 				else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
 				{
 					if (t.Assembly != typeof(Engine).Assembly) value = FindObjectInScene(t);
-					if (value == null) value = Placeholder(f.Name).GetComponent(t);
+					if (value == null) value = Owned(f.Name, c).GetComponent(t);
 				}
 				else if (typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
 				{
@@ -466,6 +466,13 @@ namespace UnityEngine
 				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(t);
 				if (value != null) f.SetValue(c, value);
 			}
+		}
+
+		static GameObject Owned(string name, Component owner)
+		{
+			GameObject go = Placeholder(name);
+			go.filledFor = owner;
+			return go;
 		}
 
 		/// <summary>The scene's own object whose name the field carries, as "MainCamera" for a field mainCamera.</summary>
@@ -496,6 +503,17 @@ namespace UnityEngine
 			try
 			{
 				copy = CopyObject(source, map, made);
+				// The placeholders that fill the copied components' fields are copied with them.
+				for (bool more = true; more; )
+				{
+					more = false;
+					foreach (GameObject go in objects.ToArray())
+						if (go.filledFor != null && !go.destroyed && go.transform.parentTransform == null && map.ContainsKey(go.filledFor) && !map.ContainsKey(go))
+						{
+							CopyObject(go, map, made).filledFor = (Component)map[go.filledFor];
+							more = true;
+						}
+				}
 			}
 			finally
 			{

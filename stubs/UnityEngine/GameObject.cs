@@ -12,6 +12,8 @@ namespace UnityEngine
 		internal bool keepOnLoad;
 		// A placeholder stands for scene or prefab content nobody wrote: it adds what it is asked for.
 		internal bool placeholder;
+		// The component whose empty field this placeholder fills: a copy of that component gets a copy of it.
+		internal Component filledFor;
 		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object")
