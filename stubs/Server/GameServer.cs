@@ -48,12 +48,15 @@ namespace Server
 			using (JsonDocument data = JsonDocument.Parse(File.ReadAllText(dataFile), options))
 			{
 				Accounts = new AccountStore(data.RootElement);
+				Lobby = new Lobby(data.RootElement, Accounts);
 			}
 			Port = DefaultPort;
 			HttpPort = DefaultHttpPort;
 			site = new Site(this);
 			new AccountHandler(this);
 			new ConnectionHandler(this);
+			LobbyHandler lobby = new LobbyHandler(this);
+			new PrivateTableHandler(this, lobby);
 		}
 
 		// The game server's TCP port on 127.0.0.1. 0 picks a free port; after Start it is the port
@@ -76,6 +79,14 @@ namespace Server
 		public int LagMs { get; set; }
 
 		public AccountStore Accounts { get; }
+
+		// The lobby's tables, private tables and tournaments, and the seats taken.
+		internal Lobby Lobby { get; }
+
+		// For the handlers, raised under the same lock as the commands: a connection logged in
+		// to a zone (after the login reply), and a connection closed (already out of the list).
+		internal event Action<Session> ZoneLoggedIn;
+		internal event Action<Session> SessionClosed;
 
 		public bool IsRunning
 		{
@@ -244,7 +255,19 @@ namespace Server
 			}
 		}
 
-		private List<Session> FindUser(string user)
+		// The connections logged in to a zone.
+		internal IList<Session> ZoneSessions()
+		{
+			return sessions.Where(s => s.LoggedIn).ToList();
+		}
+
+		// True while a connection (logged in to a zone or not) has proved the account.
+		internal bool IsConnected(Account account)
+		{
+			return sessions.Any(s => s.Account == account);
+		}
+
+		internal List<Session> FindUser(string user)
 		{
 			return sessions.Where(s => s.LoggedIn && (string.Equals(s.UserName, user, StringComparison.OrdinalIgnoreCase)
 				|| (s.Account != null && string.Equals(s.Account.Name, user, StringComparison.OrdinalIgnoreCase)))).ToList();
@@ -310,6 +333,7 @@ namespace Server
 			{
 				sessions.Remove(session);
 				session.Close();
+				Raise(SessionClosed, session);
 			}
 			Say("connection " + session.Id + " closed" + (session.UserName == null ? "" : " (" + session.UserName + ")"));
 		}
@@ -416,6 +440,24 @@ namespace Server
 			session.IsGuest = guest;
 			session.Send(WireCodec.LoginReply(name, zone, guest));
 			Say("connection " + session.Id + " logged in to " + zone + " as " + name);
+			Raise(ZoneLoggedIn, session);
+		}
+
+		private void Raise(Action<Session> handlers, Session session)
+		{
+			if (handlers == null)
+			{
+				return;
+			}
+			try
+			{
+				handlers(session);
+			}
+			catch (Exception e)
+			{
+				// A fault of this stand-in: reported, and the server goes on.
+				Say("connection " + session.Id + ": a handler failed: " + e);
+			}
 		}
 
 		private void LoginError(Session session, int code, string text)

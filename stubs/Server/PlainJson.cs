@@ -1,5 +1,6 @@
-// Stand-in of the game server: turns the plain JSON of a pushed event into the typed SFSObject the wire carries.
+// Stand-in of the game server: turns the plain JSON of a pushed event (or a list of strings) into the typed SFSObject (SFSArray) the wire carries.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Text.Json;
@@ -43,6 +44,26 @@ namespace Server
 					// The typed JSON of Sfs2X.Util.WireCodec, read back by its own decoder.
 					return WireCodec.Decode(Encoding.UTF8.GetString(stream.ToArray()));
 				}
+			}
+		}
+
+		// Strings as an SFSArray of utf strings (the client API has no call that adds one).
+		public static ISFSArray ToSFSArray(IEnumerable<string> values)
+		{
+			using (MemoryStream stream = new MemoryStream())
+			{
+				using (Utf8JsonWriter writer = new Utf8JsonWriter(stream))
+				{
+					writer.WriteStartObject();
+					writer.WriteStartArray("a");
+					foreach (string value in values)
+					{
+						writer.WriteStringValue(value);
+					}
+					writer.WriteEndArray();
+					writer.WriteEndObject();
+				}
+				return ToSFSObject(Encoding.UTF8.GetString(stream.ToArray())).GetSFSArray("a");
 			}
 		}
 
