@@ -154,12 +154,15 @@ public class Player
 		else ((Text)target).text = text;
 	}
 
-	/// <summary>Presses the button at a child path of a script's object (or of its GameObject field), as "Buttons/Yes".</summary>
+	/// <summary>Presses the button at a child path of a script's object (or of its GameObject field), as "Buttons/Yes";
+	/// "#2" in a path is the third child.</summary>
 	static void Press(string path, string child)
 	{
 		object target = path.IndexOf('.') < 0 ? Script(path) : Field(path);
 		GameObject go = target is GameObject ? (GameObject)target : ((Component)target).gameObject;
-		Transform button = go.transform.Find(child);
+		Transform button = go.transform;
+		foreach (string part in child.Split('/'))
+			button = button == null ? null : part.StartsWith("#") ? button.GetChild(int.Parse(part.Substring(1))) : button.Find(part);
 		if (button == null) throw new ArgumentException("no " + child + " under " + path);
 		button.GetComponent<Button>().onClick.Invoke();
 	}

@@ -44,12 +44,29 @@ public static class Scenes
 		foreach (string clip in new[] { "CardMoveAudio", "BeepAudio", "BellAudio", "WinAudio", "ErrorAudio" })
 			Obj(clip, typeof(AudioSource)).transform.SetParent(sound.transform);
 		Template("dialogForgot", typeof(ForgotView));
+		Carousel("CashCarousel", "CASH_POINTS", "CASH_201", "CASH_101", "CASH_BESTOFX", "CASH_GUN");
+		Carousel("FunCarousel", "FUN_POINTS", "FUN_201", "FUN_101", "FUN_BESTOFX", "FUN_GUN").SetActive(false);
 		Obj("InPlayChips", typeof(InPlayChipsView));
 		Obj("DialogController", typeof(DialogController));
 		Obj("DialogOuterController", typeof(DialogOuterController));
 		GameWindowsController windows = camera.GetComponent<GameWindowsController>();
 		windows.gameWindowPref = GameWindow();
 		windows.gameTableDetailWindowPref = Template("TableDetailWindow", typeof(TournaTableDetailView));
+	}
+
+	/// <summary>A carousel of game-type cards, each keyed as LobbyContoller.onClickGetList knows them.</summary>
+	static GameObject Carousel(string name, params string[] keys)
+	{
+		GameObject carousel = Obj(name, typeof(ListPositionCtrl), typeof(CheckPositions));
+		foreach (string key in keys)
+		{
+			GameObject card = Engine.Placeholder(key);
+			card.transform.SetParent(carousel.transform);
+			card.AddComponent<ListBox>();
+			card.AddComponent<GameTypeAttributes>().name = key;
+			card.GetComponent<Button>().interactable = false;
+		}
+		return carousel;
 	}
 
 	/// <summary>The table window template: its scripts and the six seats they share.</summary>

@@ -14,21 +14,31 @@ public static class GameUtil
 	/// </summary>
 	public static GameObject findGameObject(this GameObject parent, string name)
 	{
-		for (int i = 0; i < parent.transform.childCount; i++)
+		GameObject found = findDescendant(parent.transform, name);
+		if (found != null)
 		{
-			Transform child = parent.transform.GetChild(i);
+			return found;
+		}
+		Transform direct = parent.transform.Find(name);
+		return direct == null ? null : direct.gameObject;
+	}
+
+	static GameObject findDescendant(Transform parent, string name)
+	{
+		for (int i = 0; i < parent.childCount; i++)
+		{
+			Transform child = parent.GetChild(i);
 			if (child.name == name)
 			{
 				return child.gameObject;
 			}
-			GameObject found = findGameObject(child.gameObject, name);
+			GameObject found = findDescendant(child, name);
 			if (found != null)
 			{
 				return found;
 			}
 		}
-		Transform direct = parent.transform.Find(name);
-		return direct == null ? null : direct.gameObject;
+		return null;
 	}
 
 	/// <summary>

@@ -459,7 +459,7 @@ namespace UnityEngine
 				else if (typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
 				{
 					Object asset = (Object)Activator.CreateInstance(t, true);
-					asset.name = f.Name;
+					asset.name = c.gameObject.name + "." + f.Name;
 					value = asset;
 				}
 				else if (t.IsArray) value = Array.CreateInstance(t.GetElementType(), 0);
