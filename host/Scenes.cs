@@ -72,7 +72,7 @@ public static class Scenes
 	/// <summary>The table window template: its scripts and the six seats they share.</summary>
 	static GameObject GameWindow()
 	{
-		GameObject window = Template("GameWindow", typeof(GameBoardController), typeof(GameBoardView), typeof(CutForSeatView),
+		GameObject window = Template("gamePlay", typeof(GameBoardController), typeof(GameBoardView), typeof(CutForSeatView),
 			typeof(DialogBottomChats), typeof(DialogsGamePlay));
 		GameObject[] seats = new GameObject[6];
 		for (int i = 0; i < seats.Length; i++)
@@ -84,6 +84,10 @@ public static class Scenes
 		window.GetComponent<GameBoardController>().playerSeat = seats;
 		window.GetComponent<GameBoardView>().destinations = (GameObject[])seats.Clone();
 		window.GetComponent<CutForSeatView>().cardsDestination = seats;
+		// The declare hangers sit right under the window, where CardShowView looks for the board.
+		GameObject show = Engine.Placeholder("showCardsContainer");
+		show.transform.SetParent(window.transform);
+		window.GetComponent<GameBoardView>().showCardsContainer = show;
 		return window;
 	}
 

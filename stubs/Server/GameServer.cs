@@ -57,6 +57,25 @@ namespace Server
 			new ConnectionHandler(this);
 			LobbyHandler lobby = new LobbyHandler(this);
 			new PrivateTableHandler(this, lobby);
+			Dealers = new DealerHandler(this);
+			// A seat taken in the lobby is a seat at the table's dealer, a moment after the join answer has opened
+			// the client's table window; leaving it takes back what the game left.
+			lobby.Seated += (table, seat) =>
+			{
+				Session session = FindUser(seat.Account.Name).LastOrDefault();
+				System.Threading.Tasks.Task.Delay(300).ContinueWith(t =>
+				{
+					lock (sync)
+					{
+						Dealers.Open(table.Name, table.Group.SubType, table.Group.Bet, table.Group.MaxPlayers).Sit(session, seat.Chips);
+					}
+				});
+			};
+			lobby.Leaving += (table, seat) =>
+			{
+				Session session = FindUser(seat.Account.Name).LastOrDefault();
+				if (session != null) seat.Chips = Dealers.Open(table.Name, table.Group.SubType, table.Group.Bet, table.Group.MaxPlayers).Leave(session);
+			};
 		}
 
 		// The game server's TCP port on 127.0.0.1. 0 picks a free port; after Start it is the port
@@ -87,6 +106,19 @@ namespace Server
 		// to a zone (after the login reply), and a connection closed (already out of the list).
 		internal event Action<Session> ZoneLoggedIn;
 		internal event Action<Session> SessionClosed;
+
+		// How long the tables' dealers wait at each step; settable at any time (e.g. shorter in a
+		// test).
+		public DealerTimes DealerTimes { get; } = new DealerTimes();
+
+		// The dealers of the tables, by room name.
+		internal DealerHandler Dealers { get; }
+
+		// The lock every message is handled under; the dealers' timers take it too.
+		internal object Sync
+		{
+			get { return sync; }
+		}
 
 		public bool IsRunning
 		{

@@ -44,6 +44,12 @@ namespace Server
 
 		internal DateTime LastPingPong { get; set; }
 
+		// Closed by either side; the connection is over.
+		internal bool IsClosed
+		{
+			get { return closed; }
+		}
+
 		internal bool LoggedIn
 		{
 			get { return UserName != null; }

@@ -450,7 +450,7 @@ namespace UnityEngine
 				if (f.GetValue(c) != null) continue;
 				Type t = f.FieldType;
 				object value = null;
-				if (t == typeof(GameObject)) value = Named(f.Name) ?? Owned(f.Name, c);
+				if (t == typeof(GameObject)) value = Around(c, f.Name) ?? Named(f.Name) ?? Owned(f.Name, c);
 				else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
 				{
 					if (t.Assembly != typeof(Engine).Assembly) value = FindObjectInScene(t);
@@ -473,6 +473,19 @@ namespace UnityEngine
 			GameObject go = Placeholder(name);
 			go.filledFor = owner;
 			return go;
+		}
+
+		/// <summary>The object of that name that holds the component: an ancestor, or the object whose field the
+		/// component's placeholder fills, and so on up (a prefab's part pointing at its root, as "gamePlay").</summary>
+		static GameObject Around(Component owner, string name)
+		{
+			for (GameObject go = owner.gameObject; go != null; )
+			{
+				if (string.Equals(go.name.Replace("(Clone)", string.Empty), name, StringComparison.OrdinalIgnoreCase)) return go;
+				if (go.transform.parentTransform != null) go = go.transform.parentTransform.gameObject;
+				else go = go.filledFor == null ? null : go.filledFor.gameObject;
+			}
+			return null;
 		}
 
 		/// <summary>The scene's own object whose name the field carries, as "MainCamera" for a field mainCamera.</summary>

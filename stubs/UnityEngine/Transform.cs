@@ -17,8 +17,15 @@ namespace UnityEngine
 		{
 			get
 			{
-				// Scene content sits under a canvas: a placeholder asked for its parent gets a blank one.
-				if (parentTransform == null && gameObject.placeholder) SetParent(Engine.Placeholder(name + " parent").transform, false);
+				// Scene content sits under a canvas: a placeholder asked for its parent gets a blank one, which lies
+				// in the hierarchy of the part whose field it fills when that part is inside a prefab's copy.
+				if (parentTransform == null && gameObject.placeholder)
+				{
+					Component owner = gameObject.filledFor;
+					Transform blank = Engine.Placeholder(name + " parent").transform;
+					if (owner != null && owner.transform.parentTransform != null) blank.SetParent(owner.transform, false);
+					SetParent(blank, false);
+				}
 				return parentTransform;
 			}
 			set { SetParent(value); }
