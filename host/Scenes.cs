@@ -44,13 +44,18 @@ public static class Scenes
 		foreach (string clip in new[] { "CardMoveAudio", "BeepAudio", "BellAudio", "WinAudio", "ErrorAudio" })
 			Obj(clip, typeof(AudioSource)).transform.SetParent(sound.transform);
 		Template("dialogForgot", typeof(ForgotView));
-		Carousel("CashCarousel", "CASH_POINTS", "CASH_201", "CASH_101", "CASH_BESTOFX", "CASH_GUN");
-		Carousel("FunCarousel", "FUN_POINTS", "FUN_201", "FUN_101", "FUN_BESTOFX", "FUN_GUN").SetActive(false);
+		// The carousels are the game screens DashboardView shows when cash or fun play is chosen.
+		Carousel("CashCarousel", "CASH_POINTS", "CASH_201", "CASH_101", "CASH_BESTOFX", "CASH_GUN").transform.SetParent(Template("cashGame").transform);
+		Carousel("FunCarousel", "FUN_POINTS", "FUN_201", "FUN_101", "FUN_BESTOFX", "FUN_GUN").transform.SetParent(Template("funGame").transform);
 		Obj("InPlayChips", typeof(InPlayChipsView));
 		Obj("DialogController", typeof(DialogController));
 		Obj("DialogOuterController", typeof(DialogOuterController));
 		GameWindowsController windows = camera.GetComponent<GameWindowsController>();
 		windows.gameWindowPref = GameWindow();
+		// The lobby's tab: its label (child 0) names what it opens; child 1 is the label it colours.
+		windows.lobbyButton = Engine.Placeholder("LobbyTab");
+		windows.lobbyButton.transform.Find("Text").GetComponent<Text>().text = "LOBBY";
+		windows.lobbyButton.transform.Find("Label");
 		windows.gameTableDetailWindowPref = Template("TableDetailWindow", typeof(TournaTableDetailView));
 	}
 
@@ -84,11 +89,27 @@ public static class Scenes
 		window.GetComponent<GameBoardController>().playerSeat = seats;
 		window.GetComponent<GameBoardView>().destinations = (GameObject[])seats.Clone();
 		window.GetComponent<CutForSeatView>().cardsDestination = seats;
-		// The declare hangers sit right under the window, where CardShowView looks for the board.
-		GameObject show = Engine.Placeholder("showCardsContainer");
-		show.transform.SetParent(window.transform);
-		window.GetComponent<GameBoardView>().showCardsContainer = show;
+		// The window's views are parts of it that start with it; the declare hangers sit right under the
+		// window, where CardShowView looks for the board.
+		GameBoardController controller = window.GetComponent<GameBoardController>();
+		GameBoardView view = window.GetComponent<GameBoardView>();
+		controller.settingViewGameObject = Part(window, "settingViewGameObject", typeof(SettingView));
+		controller.gameInfo = Part(window, "gameInfo", typeof(GameInfoView));
+		controller.tournaDetailDialogView = Part(window, "tournaDetailDialogView", typeof(TournaDetailDialog));
+		view.meldGroupButtons = Part(window, "meldGroupButtons", typeof(MeldGroupView));
+		view.addGroupButtons = Part(window, "addGroupButtons", typeof(AddGroupView));
+		view.showCardsContainer = Part(window, "showCardsContainer", typeof(CardShowView));
+		view.optionViewObject = Part(window, "optionViewObject", typeof(OptionView));
+		view.footerViewObject = Part(window, "footerViewObject", typeof(FooterView));
 		return window;
+	}
+
+	static GameObject Part(GameObject window, string name, Type script)
+	{
+		GameObject part = Engine.Placeholder(name);
+		part.transform.SetParent(window.transform);
+		part.AddComponent(script);
+		return part;
 	}
 
 	static void Game()

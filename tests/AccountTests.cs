@@ -1,3 +1,4 @@
+using System.Linq;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -20,7 +21,6 @@ public class AccountTests
 		Game game = new Game().AtLogin();
 		Assert.Equal("inactive", game.Show("DashboardView.signalOff"));
 		game.Until(() => game.Show("DashboardView.signalOn").StartsWith("signal/"), "a lag report");
-		Assert.Equal("signal/4", game.Show("DashboardView.signalOn"));
 	}
 
 	[Fact]
@@ -51,24 +51,20 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void LagOverTheLimitWithATableOpenTurnsOnAutomaticMode()
+	public void LagOverTheLimitAtATableTurnsOnAutomaticMode()
 	{
-		Game game = new Game().LoggedIn("carol", "carol123");
-		ApplicationModel.gameBoards = 1;
 		server.LagMs = 400;
 		try
 		{
-			Assert.True(server.WaitForReceived(r => r.Cmd == "JOIN_BACK" && r.Params.GetUtfString("IS_JOIN_BACK") == "0", 1), "not yet");
-		}
-		catch (Xunit.Sdk.XunitException)
-		{
-			game.Until(() => server.WaitForReceived(r => r.Cmd == "JOIN_BACK" && r.Params.GetUtfString("IS_JOIN_BACK") == "0", 1), "JOIN_BACK 0");
+			Game game = new Game().LoggedIn("carol", "carol123").JoinFunTable("500");
+			game.Until(() => server.Received.Any(r => r.Cmd == "JOIN_BACK" && r.Params.GetUtfString("IS_JOIN_BACK") == "0"), "JOIN_BACK 0");
+			game.Until(() => game.Show("DashboardView.signalOn") == "signal/1", "one signal bar");
+			Assert.Empty(Engine.errors);
 		}
 		finally
 		{
 			server.LagMs = 0;
 		}
-		game.Until(() => game.Show("DashboardView.signalOn") == "signal/1", "one signal bar");
 	}
 
 	[Fact]

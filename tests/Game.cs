@@ -91,6 +91,32 @@ public class Game
 		return this;
 	}
 
+	/// <summary>The rows a list container of the lobby shows now.</summary>
+	public int Rows(string container)
+	{
+		return ((GameObject)Player.Field(container)).transform.childCount;
+	}
+
+	/// <summary>The text of a row's part, as "Bet" of row 0.</summary>
+	public string Cell(string container, int row, string part)
+	{
+		return GameUtil.findGameObject(((GameObject)Player.Field(container)).transform.GetChild(row).gameObject, part).GetComponent<UnityEngine.UI.Text>().text;
+	}
+
+	/// <summary>From the fun tab's points list, joins the first table with the given buy-in and waits for its window.</summary>
+	public Game JoinFunTable(string chips)
+	{
+		Do("click DashboardView.payForFunOpen");
+		Do("click DashboardView.Playfun");
+		Do("click DashboardView.fPointsRummyOpen");
+		Do("press TableView.funListContainer #0/Join");
+		Wait(0.1f);
+		Do("set DialogBuyIn.chips " + chips);
+		Do("click DialogBuyIn.okButton.onClick");
+		Until(() => ApplicationModel.gameBoards > 0 && Show("GameBoardController.gameObject") == "active", "the table window");
+		return this;
+	}
+
 	public Game LoggedIn(string name, string password)
 	{
 		AtLogin();

@@ -111,15 +111,16 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in Running())
 					if (b.started) Call(b, "FixedUpdate");
 			}
-			foreach (MonoBehaviour b in Running())
-			{
-				if (!b.started)
+			// Every script new to the frame starts before any script updates.
+			List<MonoBehaviour> running = Running();
+			foreach (MonoBehaviour b in running)
+				if (!b.started && b.isActiveAndEnabled && !b.destroyed)
 				{
 					b.started = true;
 					Call(b, "Start");
 				}
-				if (b.isActiveAndEnabled && !b.destroyed) Call(b, "Update");
-			}
+			foreach (MonoBehaviour b in running)
+				if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "Update");
 			Networking.WebRequests.Poll();
 			RunCoroutines();
 			foreach (MonoBehaviour b in Running())

@@ -1,0 +1,173 @@
+using System.Linq;
+using Server;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 10 to 14: the lobby's lists, carousel, banner and links, private tables and joining tables.
+[Collection("server")]
+public class LobbyTests
+{
+	readonly GameServer server;
+
+	public LobbyTests(ServerFixture fixture)
+	{
+		server = fixture.Server;
+	}
+
+	static Game CashPoints(string name, string password)
+	{
+		Game game = new Game().LoggedIn(name, password);
+		game.Do("click DashboardView.payForCashOpen");
+		game.Do("click DashboardView.PlayCash");
+		game.Do("click DashboardView.scoreGameOpen");
+		return game;
+	}
+
+	[Fact]
+	public void ListsAreDrawnPerTabAndNarrowedByTheFilters()
+	{
+		Game game = CashPoints("alice", "alice123");
+		Assert.Equal(6, game.Rows("TableView.cashListContainer"));
+		game.Do("click DashboardView.cashPlayer2Changed true");
+		Assert.Equal(3, game.Rows("TableView.cashListContainer"));
+		game.Do("click DashboardView.cashBetLawChanged true");
+		Assert.Equal(1, game.Rows("TableView.cashListContainer"));
+		Assert.Equal("1", game.Cell("TableView.cashListContainer", 0, "Bet"));
+		game.Do("click DashboardView.cashViewAllChanged true");
+		Assert.Equal(6, game.Rows("TableView.cashListContainer"));
+
+		game.Do("click DashboardView.payForFunOpen");
+		game.Do("click DashboardView.fGunShotOpen");
+		Assert.True(game.Rows("TableView.funListContainer") > 0);
+		Assert.All(Enumerable.Range(0, game.Rows("TableView.funListContainer")), i => Assert.Equal("GUN", game.Cell("TableView.funListContainer", i, "GameType")));
+		game.Do("click DashboardView.tournamentsOpen");
+		game.Do("click DashboardView.tViewAllChanged true");
+		Assert.True(game.Rows("TableView.tournaListContainer") > 0);
+	}
+
+	[Fact]
+	public void BetBandsAreThirdsOfTheTopBetAndAddUp()
+	{
+		Game game = CashPoints("alice", "alice123");
+		game.Do("click DashboardView.cashBetMediumChanged true");
+		Assert.Equal(new[] { "20" }, Bets(game));
+		game.Do("click DashboardView.cashBetMediumChanged false");
+		game.Do("click DashboardView.cashBetHeighChanged true");
+		Assert.Equal(new[] { "50" }, Bets(game));
+		game.Do("click DashboardView.cashBetLawChanged true");
+		Assert.Equal(new[] { "1", "50" }, Bets(game));
+	}
+
+	static string[] Bets(Game game)
+	{
+		return Enumerable.Range(0, game.Rows("TableView.cashListContainer")).Select(i => game.Cell("TableView.cashListContainer", i, "Bet")).Distinct().OrderBy(b => float.Parse(b)).ToArray();
+	}
+
+	[Fact]
+	public void AnotherPlayerSittingDownUpdatesTheRowAndTheCounters()
+	{
+		Game game = CashPoints("alice", "alice123");
+		string before = game.Cell("TableView.cashListContainer", 0, "TotalPlayers");
+		using (OtherPlayer carol = new OtherPlayer("carol", "carol123"))
+		{
+			carol.Join(TableView.Instance.currentElemets[0].gameId, "80");
+			game.Until(() => game.Cell("TableView.cashListContainer", 0, "TotalPlayers") != before, "the row's live update");
+			game.Until(() => game.Show("TableView.tables") == "1", "the table counter");
+			Assert.Equal("2", game.Show("TableView.players"));
+		}
+	}
+
+	[Fact]
+	public void CarouselPagesTheCentredGameTypeAndJoinsIt()
+	{
+		Game game = new Game().LoggedIn("alice", "alice123");
+		game.Do("click DashboardView.PlayCash");
+		game.Until(() => LobbyContoller.ins.selectedList.Count > 0, "the centred card's list");
+		GameTypeAttributes card = Object.FindObjectsOfType<GameTypeAttributes>().First(a => a.name == "CASH_POINTS");
+		Assert.Equal(LobbyContoller.ins.selectedList[0].bet, game.Show("LobbyContoller.betAmount"));
+		Assert.Equal(-1, LobbyContoller.ins.i);
+		card.plus.onClick.Invoke();
+		card.plus.onClick.Invoke();
+		Assert.Equal(1, LobbyContoller.ins.i);
+		Assert.Equal(LobbyContoller.ins.selectedList[1].bet, game.Show("LobbyContoller.betAmount"));
+		card.minus.onClick.Invoke();
+		card.minus.onClick.Invoke();
+		Assert.Equal(0, LobbyContoller.ins.i);
+		card.player_6.onClick.Invoke();
+		Assert.All(LobbyContoller.ins.selectedList, r => Assert.Equal("6", r.maxPlayer));
+		card.JoinBtn.onClick.Invoke();
+		Assert.Equal("active", game.Show("DashboardView.dialogBuyIn"));
+	}
+
+	[Fact]
+	public void BannerImageIsLoadedAndLinksCarryTheToken()
+	{
+		Game game = new Game().LoggedIn("alice", "alice123");
+		game.Until(() => ((Image)Player.Field("DashboardView.adImage")).sprite.texture != null, "the banner image");
+		Assert.Equal(2, ((Image)Player.Field("DashboardView.adImage")).sprite.texture.width);
+		game.Do("click DashboardView.adOpen");
+		Assert.Equal(server.SiteUrl + "/promotions", UnityEngine.Application.opened.Last());
+		game.Do("click DashboardView.buyChips");
+		Assert.Equal(server.SiteUrl + "/buy-chips/tok-alice-1001", UnityEngine.Application.opened.Last());
+	}
+
+	[Fact]
+	public void PrivateTablesAreListedFoundAndJoinedWithTheirPasscode()
+	{
+		Game game = new Game().LoggedIn("alice", "alice123");
+		game.Do("click DashboardView.privateOpen");
+		game.Until(() => game.Rows("TableView.privateListContainer") == 3, "the created and invited tables");
+		game.Do("click DashboardView.createdChanged true");
+		Assert.Equal(1, game.Rows("TableView.privateListContainer"));
+		game.Do("click DashboardView.createdChanged false");
+		game.Do("set TableView.searchTableInput 7002");
+		game.Do("click TableView.findPrivateTable");
+		game.Until(() => game.Rows("TableView.privateListContainer") == 1 && TableView.Instance.currentElemetsPrivate[0].gameId == "7002", "the table found");
+		game.Do("press TableView.privateListContainer #0/Action");
+		Assert.StartsWith("active: Table open for join at", game.Show("DialogSimpleMessageView.messageText"));
+	}
+
+	[Fact]
+	public void BuyInIsCheckedThenTheTableWindowAndItsTabOpen()
+	{
+		Game game = CashPoints("alice", "alice123");
+		game.Do("press TableView.cashListContainer #0/Join");
+		game.Wait(0.1f);
+		Assert.Equal("240", game.Show("DialogBuyIn.chips"));
+		Check(game, "5", "Please Enter Min Amount 80 or greater.");
+		Check(game, "500", "Please Enter Max Amount 400 or less.");
+		Check(game, "5000", "Please Enter an amount less then your balance.");
+		game.Do("set DialogBuyIn.chips 100");
+		game.Do("click DialogBuyIn.okButton.onClick");
+		game.Until(() => ApplicationModel.gameBoards == 1, "the table window");
+		Assert.Equal("active", game.Show("GameBoardController.gameObject"));
+		Assert.Equal(1, game.Rows("GameWindowsController.tabButtonParent"));
+		game.Do("click GameWindowsController.lobbyButton.Button.onClick");
+		Assert.Equal("inactive", game.Show("GameBoardController.gameObject"));
+		GameWindowsController.leaveTableAll();
+		game.Wait(0.1f);
+		Assert.Equal(0, ApplicationModel.gameBoards);
+		Assert.Equal(0, game.Rows("GameWindowsController.tabButtonParent"));
+	}
+
+	static void Check(Game game, string chips, string message)
+	{
+		game.Do("set DialogBuyIn.chips " + chips);
+		game.Do("click DialogBuyIn.okButton.onClick");
+		Assert.Equal("active: " + message, game.Show("DialogSimpleMessageView.messageText"));
+		game.Do("press TableView.cashListContainer #0/Join");
+		game.Wait(0.1f);
+	}
+
+	[Fact]
+	public void NoMoreThanThreeTablesOpen()
+	{
+		Game game = CashPoints("alice", "alice123");
+		ApplicationModel.gameBoards = 3;
+		game.Do("press TableView.cashListContainer #0/Join");
+		Assert.Equal("active: You cannot open more than three game window.", game.Show("DialogSimpleMessageView.messageText"));
+		Assert.Equal("inactive", game.Show("DashboardView.dialogBuyIn"));
+		ApplicationModel.gameBoards = 0;
+	}
+}
