@@ -44,6 +44,7 @@ public static class Scenes
 		foreach (string clip in new[] { "CardMoveAudio", "BeepAudio", "BellAudio", "WinAudio", "ErrorAudio" })
 			Obj(clip, typeof(AudioSource)).transform.SetParent(sound.transform);
 		Template("dialogForgot", typeof(ForgotView));
+		Template("dialogCreateTable", typeof(CreateTableView));
 		// The carousels are the game screens DashboardView shows when cash or fun play is chosen.
 		Carousel("CashCarousel", "CASH_POINTS", "CASH_201", "CASH_101", "CASH_BESTOFX", "CASH_GUN").transform.SetParent(Template("cashGame").transform);
 		Carousel("FunCarousel", "FUN_POINTS", "FUN_201", "FUN_101", "FUN_BESTOFX", "FUN_GUN").transform.SetParent(Template("funGame").transform);

@@ -129,6 +129,79 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void CreatesAPrivateTableChecksItsPasscodeAndInvitesUpToEight()
+	{
+		Game game = new Game().LoggedIn("carol", "carol123");
+		game.Do("click DashboardView.openCreateTableDialog");
+		game.Wait(0.1f);
+		game.Do("click CreateTableView.createTable");
+		Assert.Equal("Please select GameType and Bet", game.Show("CreateTableView.error"));
+		game.Do("press CreateTableView.gameTypeRowConatiner #0");
+		game.Do("press CreateTableView.betRowConatiner #0");
+		game.Do("set CreateTableView.passcode 12");
+		game.Do("click CreateTableView.createTable");
+		Assert.Equal("Please enter minmum 4 character for passcode", game.Show("CreateTableView.error"));
+		game.Do("set CreateTableView.passcode 2468");
+		game.Do("click CreateTableView.createTable");
+		game.Until(() => game.Show("DashboardView.dialogInvitePlayers") == "active", "the invite dialog");
+		game.Wait(0.1f);
+		Assert.StartsWith("Table ID : ", game.Show("InviteDialogView.tableDetail"));
+		for (int i = 0; i < 9; i++)
+		{
+			game.Do("set InviteDialogView.inputEmail friend" + i);
+			game.Do("click InviteDialogView.addEmail");
+		}
+		Assert.Equal(8, game.Rows("InviteDialogView.emailIdContainer"));
+		game.Do("click InviteDialogView.sendInvite");
+		Assert.True(server.WaitForReceived(r => r.Cmd == "INVITE_USERS_IN_PRIVATE_TABLE" && r.Params.GetUtfString("INVITED_USERS_IN_PRIVATE_TABLE").Split(',').Length == 8, 5000));
+	}
+
+	[Fact]
+	public void PrivateTableJoinAsksThePasscodeAndTheServerChecksIt()
+	{
+		Game game = new Game().LoggedIn("alice", "alice123");
+		game.Do("click DashboardView.privateOpen");
+		game.Until(() => game.Rows("TableView.privateListContainer") == 3, "the private tables");
+		int row = TableView.Instance.currentElemetsPrivate.FindIndex(r => r.gameId == "7001");
+		JoinWith(game, row, "9999");
+		game.Until(() => game.Show("DialogSimpleMessageView.messageText").Contains("wrong passcode"), "the refusal");
+		Assert.Equal(0, ApplicationModel.gameBoards);
+		JoinWith(game, row, "1234");
+		game.Until(() => ApplicationModel.gameBoards == 1, "the private table's window");
+		Assert.Equal(TableView.Instance.currentElemetsPrivate[row].roomName, GameWindowsController.activeGameWindowId);
+	}
+
+	static void JoinWith(Game game, int row, string passcode)
+	{
+		game.Do("press TableView.privateListContainer #" + row + "/Action");
+		game.Wait(0.1f);
+		game.Do("set DialogInputView.inputField " + passcode);
+		game.Do("press DialogInputView Yes");
+		game.Wait(0.1f);
+		if (game.Show("DashboardView.dialogBuyIn") == "active")
+		{
+			game.Do("set DialogBuyIn.chips " + TableView.Instance.selectedGameRecord.minBuyin);
+			game.Do("click DialogBuyIn.okButton.onClick");
+		}
+		else game.Do("press DialogJoinConfirm Buttons/Yes");
+	}
+
+	[Fact]
+	public void WatchingATableOpensItsWindowWithoutASeat()
+	{
+		Game game = CashPoints("alice", "alice123");
+		using (OtherPlayer carol = new OtherPlayer("carol", "carol123"))
+		{
+			carol.Join(TableView.Instance.currentElemets[0].gameId, "80");
+			game.Wait(0.5f);
+			TableView.Instance.selectedGameRecord = TableView.Instance.currentElemets[0];
+			game.Do("click TableView.watchTable");
+			game.Until(() => ApplicationModel.gameBoards == 1, "the watched table's window");
+			Assert.True(((GameBoardController)Player.Script("GameBoardController")).isSpectatorUser());
+		}
+	}
+
+	[Fact]
 	public void BuyInIsCheckedThenTheTableWindowAndItsTabOpen()
 	{
 		Game game = CashPoints("alice", "alice123");
