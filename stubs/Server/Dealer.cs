@@ -271,6 +271,46 @@ namespace Server
 			return list;
 		}
 
+		// The GAME_RESULT of each game dealt at the table, oldest first (last hand, history).
+		internal List<ISFSObject> Hands { get; } = new List<ISFSObject>();
+
+		// The connections of the players seated now (the robot has none).
+		internal IList<Session> Players()
+		{
+			return Humans(seats).Select(s => s.Session).ToList();
+		}
+
+		// Adds the chips to the player's table chips (a rebuy); returns his table chips.
+		internal decimal AddChips(Session session, decimal chips)
+		{
+			Seat seat = Mine(session);
+			seat.Chips += chips;
+			return seat.Chips;
+		}
+
+		// A pool game's player goes on with the highest total of the others plus one; the players
+		// get GAME_PLAYER_LIST_UPDATED. Returns his new total.
+		internal int Rejoin(Session session)
+		{
+			Seat seat = Mine(session);
+			seat.Total = seats.Where(s => s != seat).Select(s => s.Total).DefaultIfEmpty(0).Max() + 1;
+			ISFSObject list = Table();
+			list.PutSFSArray(TableKeys.GAME_USER_LIST, UserList());
+			SendAll(Humans(seats), TableEvents.GAME_PLAYER_LIST_UPDATED, list);
+			Say(seat.Name + " rejoins with a total of " + seat.Total);
+			return seat.Total;
+		}
+
+		// Sends the player the last table event he was sent again (after a reconnection).
+		internal void SendLast(Session session)
+		{
+			Seat seat = Mine(session);
+			if (seat.LastEvent != null)
+			{
+				Send(seat, seat.LastEvent, seat.LastParams);
+			}
+		}
+
 		private void Stand(Seat seat)
 		{
 			seats.Remove(seat);
@@ -679,7 +719,9 @@ namespace Server
 			winner.Chips += pot;
 			winner.Won = pot;
 			pot = 0m;
-			SendAll(Humans(dealt), TableEvents.GAME_RESULT, Result());
+			ISFSObject result = Result();
+			Hands.Add(result);
+			SendAll(Humans(dealt), TableEvents.GAME_RESULT, result);
 			Say("game " + gameId + ": " + string.Join(", ", dealt.Select(s => s.Name + " " + s.ResultText + " " + s.Count)));
 			Schedule(Times.ResultSeconds, WaitNextGame);
 		}
@@ -921,6 +963,8 @@ namespace Server
 
 		private void Send(Seat seat, string eventName, ISFSObject p)
 		{
+			seat.LastEvent = eventName;
+			seat.LastParams = p;
 			seat.Session.SendExtension(eventName, p);
 		}
 
@@ -1014,6 +1058,9 @@ namespace Server
 			// Chips won (or lost, negative) in the game; counts of all games at the table.
 			internal decimal Won;
 			internal int Total;
+			// The last event sent to the player, for RECONNECT_IN_GAME.
+			internal string LastEvent;
+			internal ISFSObject LastParams;
 
 			internal void StartGame(int lives)
 			{

@@ -6,8 +6,8 @@ namespace Server
 {
 	// The at-table commands carry ROOM_NAME (GameBoardController adds it to each); one from a
 	// connection not seated at that room's table is ignored (RESULT_CARD answered "400"). Only
-	// RESULT_CARD, GET_GAME_SETTINGS and DISCARDED_CARDS are answered under their own name; the
-	// others answer with table events.
+	// RESULT_CARD and DISCARDED_CARDS are answered under their own name; the others answer with
+	// table events (GET_GAME_SETTINGS and the other requests beside the game: TableHandler).
 	internal sealed class DealerHandler
 	{
 		private readonly GameServer server;
@@ -21,7 +21,6 @@ namespace Server
 			server.On(TableCommands.DROP_GAME, (session, p) => At(session, p, TableCommands.DROP_GAME, d => d.Drop(session)));
 			server.On(TableCommands.RESULT_CARD, ResultCard);
 			server.On(TableCommands.DISCARDED_CARDS, DiscardedCards);
-			server.On(TableCommands.GET_GAME_SETTINGS, GetGameSettings);
 		}
 
 		// The dealer of the room, made on first use with the game's sub type (PRJ, 201, 101, BT2,
@@ -83,22 +82,6 @@ namespace Server
 				answer.PutSFSArray(TableKeys.DISCARDED_CARD_LIST, d.DiscardsOf(name));
 				session.SendExtension(TableCommands.DISCARDED_CARDS, answer);
 			});
-		}
-
-		// Asked when a table window opens (ROOM_NAME, USER_ID, GAME_TYPE, GAME_CATEGORY_TYPE,
-		// TOURNAMENT_ID). Answer: OPCODE, RESULT_MESSAGE, the routing keys as asked, USER_ID and
-		// the settings GAME_SOUND "1", AUTO_REBUY "0", SHOW_DISCARDS_ON_PROFILE "1" ("0" is off).
-		private void GetGameSettings(Session session, ISFSObject p)
-		{
-			ISFSObject answer = AccountHandler.Result(Opcodes.OK, "Game settings.");
-			answer.PutUtfString(TableKeys.ROOM_NAME, p.GetUtfString(TableKeys.ROOM_NAME));
-			answer.PutUtfString(TableKeys.GAME_CATEGORY_TYPE, p.GetUtfString(TableKeys.GAME_CATEGORY_TYPE));
-			answer.PutUtfString(TableKeys.TOURNAMENT_ID, p.GetUtfString(TableKeys.TOURNAMENT_ID));
-			answer.PutUtfString(TableKeys.USER_ID, session.Account == null ? p.GetUtfString(TableKeys.USER_ID) : session.Account.Id);
-			answer.PutUtfString(TableKeys.GAME_SOUND, "1");
-			answer.PutUtfString(TableKeys.AUTO_REBUY, "0");
-			answer.PutUtfString(TableKeys.SHOW_DISCARDS_ON_PROFILE, "1");
-			session.SendExtension(TableCommands.GET_GAME_SETTINGS, answer);
 		}
 	}
 }

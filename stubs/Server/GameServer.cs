@@ -58,6 +58,7 @@ namespace Server
 			LobbyHandler lobby = new LobbyHandler(this);
 			new PrivateTableHandler(this, lobby);
 			Dealers = new DealerHandler(this);
+			new TableHandler(this);
 			// A seat taken in the lobby is a seat at the table's dealer, a moment after the join answer has opened
 			// the client's table window; leaving it takes back what the game left.
 			lobby.Seated += (table, seat) =>

@@ -10,6 +10,20 @@ namespace Server
 		public const string RESULT_CARD = "RESULT_CARD";
 		public const string GET_GAME_SETTINGS = "GET_GAME_SETTINGS";
 		public const string DISCARDED_CARDS = "DISCARDED_CARDS";
+		public const string UPDATE_GAME_SETTINGS = "UPDATE_GAME_SETTINGS";
+		public const string UPDATE_USER_TABLE_SETTINGS = "UPDATE_USER_TABLE_SETTINGS";
+		public const string CHAT_MESSAGE = "CHAT_MESSAGE";
+		public const string GET_LAST_HAND = "GET_LAST_HAND";
+		public const string GET_HISTORY = "GET_HISTORY";
+		public const string REPORT_A_PROBLEM = "REPORT_A_PROBLEM";
+		public const string RE_BUY_CHIPS = "RE_BUY_CHIPS";
+		public const string SAVE_BET_AND_SPLIT_USER_CHOICE = "SAVE_BET_AND_SPLIT_USER_CHOICE";
+		public const string RE_MATCH = "RE_MATCH";
+		public const string ACCEPT_REMATCH = "ACCEPT_REMATCH";
+		public const string REJOIN_POOL_GAME = "REJOIN_POOL_GAME";
+		public const string RECONNECT_IN_GAME = "RECONNECT_IN_GAME";
+		// Spelled as the client spells it.
+		public const string TOURNAMEMT_LEVEL_DATA_EVENT = "TOURNAMEMT_LEVEL_DATA_EVENT";
 	}
 
 	// Events the dealer sends (the client switches on these names).
@@ -29,6 +43,9 @@ namespace Server
 		public const string VALIDATING_CARDS = "VALIDATING_CARDS";
 		public const string GAME_RESULT = "GAME_RESULT";
 		public const string WAITING_NEXT_GAME = "WAITING_NEXT_GAME";
+		public const string UPDATED_USER_CHIPS_EVENT = "UPDATED_USER_CHIPS_EVENT";
+		public const string REMATCH_REQUEST_ACCEPTED = "REMATCH_REQUEST_ACCEPTED";
+		public const string INFO_MSG = "INFO_MSG";
 	}
 
 	// Keys at a table.
@@ -75,6 +92,21 @@ namespace Server
 		public const string GAME_SOUND = "GAME_SOUND";
 		public const string AUTO_REBUY = "AUTO_REBUY";
 		public const string SHOW_DISCARDS_ON_PROFILE = "SHOW_DISCARDS_ON_PROFILE";
+		public const string DROP_AND_GO = "DROP_AND_GO";
+		public const string DO_NOT_DEAL_NEXT_GAME = "DO_NOT_DEAL_NEXT_GAME";
+		public const string IS_AUTO_DROP = "IS_AUTO_DROP";
+		public const string CHAT_MESSAGE = "CHAT_MESSAGE";
+		public const string GAME_HISTORY_LIST = "GAME_HISTORY_LIST";
+		public const string GAME_NET_CHIPS = "GAME_NET_CHIPS";
+		public const string REPORT_ISSUE = "REPORT_ISSUE";
+		public const string REPORT_MESSAGE = "REPORT_MESSAGE";
+		public const string CHIPS_NEEDED = "CHIPS_NEEDED";
+		public const string SAVE_SPLIT_FLAG = "SAVE_SPLIT_FLAG";
+		public const string PLAYER_CHOICE = "PLAYER_CHOICE";
+		public const string IS_REMATCH = "IS_REMATCH";
+		public const string IS_REMATCH_REQUEST_ACCEPTED = "IS_REMATCH_REQUEST_ACCEPTED";
+		public const string IS_REJOIN = "IS_REJOIN";
+		public const string TOURNAMENT_LEVEL_CURRENT_TIME = "TOURNAMENT_LEVEL_CURRENT_TIME";
 		public const string CARD_RESOURCE_VALUE = "CARD_RESOURCE_VALUE";
 		public const string CARD_SUIT = "CARD_SUIT";
 		public const string CARD_VALUE = "CARD_VALUE";
