@@ -88,7 +88,23 @@ public static class Scenes
 		GameObject show = Engine.Placeholder("showCardsContainer");
 		show.transform.SetParent(window.transform);
 		window.GetComponent<GameBoardView>().showCardsContainer = show;
+		// The table's dialogs whose scripts the player reaches before any code asks for them, and the sound buttons.
+		DialogBottomChats chats = window.GetComponent<DialogBottomChats>();
+		chats.dialogChat = Part(window, "dialogChat", typeof(DialogChatMessage));
+		chats.dialogTableMessage = Part(window, "dialogTableMessage", typeof(DialogTableMessage));
+		window.GetComponent<DialogsGamePlay>().dialogReportProblem = Part(window, "dialogReportProblem", typeof(ReportProblemView));
+		Part(window, "soundToggle", typeof(ToggleSounds)).SetActive(true);
 		return window;
+	}
+
+	/// <summary>A part of the table window, hidden until it is opened.</summary>
+	static GameObject Part(GameObject window, string name, Type script)
+	{
+		GameObject part = Engine.Placeholder(name);
+		part.transform.SetParent(window.transform);
+		part.AddComponent(script);
+		part.SetActive(false);
+		return part;
 	}
 
 	static void Game()

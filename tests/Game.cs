@@ -101,4 +101,21 @@ public class Game
 		Wait(0.5f);
 		return this;
 	}
+
+	/// <summary>Logged in by session, the fun tab open, the first row's Join pressed with that buy-in: the table window is open.</summary>
+	public Game JoinFunTable(string chips = "500")
+	{
+		Until(() => DashboardController.getUserStatic() != null && ServerManager.Instance.isConnected(), "logged in");
+		Wait(0.5f);
+		Do("click DashboardView.payForFunOpen");
+		Do("click DashboardView.Playfun");
+		Do("click DashboardView.fPointsRummyOpen");
+		Until(() => Show("TableView.funListContainer").StartsWith("active") && Player.Field("TableView.funListContainer") is GameObject list && list.transform.childCount > 0, "the fun list");
+		Do("press TableView.funListContainer #0/Join");
+		Wait(0.1f);
+		Do("set DialogBuyIn.chips " + chips);
+		Do("click DialogBuyIn.okButton.onClick");
+		Until(() => UnityEngine.Object.FindObjectOfType<GameBoardController>() != null, "the table window");
+		return this;
+	}
 }
