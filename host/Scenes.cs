@@ -102,9 +102,20 @@ public static class Scenes
 		view.showCardsContainer = Part(window, "showCardsContainer", typeof(CardShowView));
 		view.optionViewObject = Part(window, "optionViewObject", typeof(OptionView));
 		view.footerViewObject = Part(window, "footerViewObject", typeof(FooterView));
+		// The table's dialogs whose scripts the player reaches before any code asks for them, hidden until
+		// opened, and the sound buttons.
+		DialogBottomChats chats = window.GetComponent<DialogBottomChats>();
+		chats.dialogChat = Part(window, "dialogChat", typeof(DialogChatMessage));
+		chats.dialogTableMessage = Part(window, "dialogTableMessage", typeof(DialogTableMessage));
+		window.GetComponent<DialogsGamePlay>().dialogReportProblem = Part(window, "dialogReportProblem", typeof(ReportProblemView));
+		chats.dialogChat.SetActive(false);
+		chats.dialogTableMessage.SetActive(false);
+		window.GetComponent<DialogsGamePlay>().dialogReportProblem.SetActive(false);
+		Part(window, "soundToggle", typeof(ToggleSounds));
 		return window;
 	}
 
+	/// <summary>A part of the table window.</summary>
 	static GameObject Part(GameObject window, string name, Type script)
 	{
 		GameObject part = Engine.Placeholder(name);

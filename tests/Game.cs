@@ -103,20 +103,6 @@ public class Game
 		return GameUtil.findGameObject(((GameObject)Player.Field(container)).transform.GetChild(row).gameObject, part).GetComponent<UnityEngine.UI.Text>().text;
 	}
 
-	/// <summary>From the fun tab's points list, joins the first table with the given buy-in and waits for its window.</summary>
-	public Game JoinFunTable(string chips)
-	{
-		Do("click DashboardView.payForFunOpen");
-		Do("click DashboardView.Playfun");
-		Do("click DashboardView.fPointsRummyOpen");
-		Do("press TableView.funListContainer #0/Join");
-		Wait(0.1f);
-		Do("set DialogBuyIn.chips " + chips);
-		Do("click DialogBuyIn.okButton.onClick");
-		Until(() => ApplicationModel.gameBoards > 0 && Show("GameBoardController.gameObject") == "active", "the table window");
-		return this;
-	}
-
 	public Game LoggedIn(string name, string password)
 	{
 		AtLogin();
@@ -125,6 +111,23 @@ public class Game
 		Do("click LoginRegistrationView.login");
 		Until(() => DashboardController.getUserStatic() != null && ServerManager.Instance.isConnected(), "logged in");
 		Wait(0.5f);
+		return this;
+	}
+
+	/// <summary>Logged in by session, the fun tab open, the first row's Join pressed with that buy-in: the table window is open.</summary>
+	public Game JoinFunTable(string chips = "500")
+	{
+		Until(() => DashboardController.getUserStatic() != null && ServerManager.Instance.isConnected(), "logged in");
+		Wait(0.5f);
+		Do("click DashboardView.payForFunOpen");
+		Do("click DashboardView.Playfun");
+		Do("click DashboardView.fPointsRummyOpen");
+		Until(() => Show("TableView.funListContainer").StartsWith("active") && Player.Field("TableView.funListContainer") is GameObject list && list.transform.childCount > 0, "the fun list");
+		Do("press TableView.funListContainer #0/Join");
+		Wait(0.1f);
+		Do("set DialogBuyIn.chips " + chips);
+		Do("click DialogBuyIn.okButton.onClick");
+		Until(() => UnityEngine.Object.FindObjectOfType<GameBoardController>() != null, "the table window");
 		return this;
 	}
 }
