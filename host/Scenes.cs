@@ -81,13 +81,35 @@ public static class Scenes
 			seats[i].transform.SetParent(window.transform);
 			seats[i].AddComponent<GameUserView>();
 		}
+		GameBoardView view = window.GetComponent<GameBoardView>();
 		window.GetComponent<GameBoardController>().playerSeat = seats;
-		window.GetComponent<GameBoardView>().destinations = (GameObject[])seats.Clone();
-		window.GetComponent<CutForSeatView>().cardsDestination = seats;
+		// The cut for seat shows each player's card on a spot at his seat.
+		GameObject[] cutCards = new GameObject[seats.Length];
+		for (int i = 0; i < seats.Length; i++)
+		{
+			cutCards[i] = Engine.Placeholder("CutCard");
+			cutCards[i].transform.SetParent(seats[i].transform);
+		}
+		window.GetComponent<CutForSeatView>().cardsDestination = cutCards;
+		// The player's hand: a panel of card groups whose first group (the template) is where seat 0's cards land.
+		GameObject hand = Engine.Placeholder("userCards");
+		hand.transform.SetParent(window.transform);
+		view.unvisibleDestination = Engine.Placeholder("unvisibleDestination");
+		view.unvisibleDestination.transform.SetParent(hand.transform);
+		view.unvisibleDestination.AddComponent<DragOrderContainer>();
+		view.destinations = (GameObject[])seats.Clone();
+		view.destinations[0] = view.unvisibleDestination;
+		view.currentUserSeat = seats[0];
+		// The open discard pile and the finish slot take a dragged card.
+		view.leftCardOpen = Engine.Placeholder("leftCardOpen");
+		view.leftCardOpen.AddComponent<DragDiscardContainer>().view = view;
+		view.finishCard = Engine.Placeholder("finishCard");
+		view.finishCard.AddComponent<DragFinishContainer>().view = view;
 		// The declare hangers sit right under the window, where CardShowView looks for the board.
 		GameObject show = Engine.Placeholder("showCardsContainer");
 		show.transform.SetParent(window.transform);
-		window.GetComponent<GameBoardView>().showCardsContainer = show;
+		view.showCardsContainer = show;
+		show.AddComponent<CardShowView>().superContainer = hand;
 		return window;
 	}
 

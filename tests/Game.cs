@@ -101,4 +101,25 @@ public class Game
 		Wait(0.5f);
 		return this;
 	}
+	/// <summary>Logged in, the first fun table of the points list joined with a buy-in of 500, and its window open.</summary>
+	public Game AtFunTable(string name, string password)
+	{
+		LoggedIn(name, password);
+		Do("click DashboardView.payForFunOpen");
+		Do("click DashboardView.Playfun");
+		Do("click DashboardView.fPointsRummyOpen");
+		Do("press TableView.funListContainer #0/Join");
+		Wait(0.1f);
+		Do("set DialogBuyIn.chips 500");
+		Do("click DialogBuyIn.okButton.onClick");
+		Until(() => Board() != null, "the table window");
+		return this;
+	}
+
+	/// <summary>The open table window's board (the template's stays inactive).</summary>
+	public GameBoardView Board()
+	{
+		GameBoardView[] boards = UnityEngine.Object.FindObjectsOfType<GameBoardView>();
+		return boards.Length == 0 ? null : boards[0];
+	}
 }
