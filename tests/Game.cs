@@ -130,4 +130,11 @@ public class Game
 		Until(() => UnityEngine.Object.FindObjectOfType<GameBoardController>() != null, "the table window");
 		return this;
 	}
+
+	/// <summary>The open table window's board (the template's stays inactive).</summary>
+	public GameBoardView Board()
+	{
+		GameBoardView[] boards = UnityEngine.Object.FindObjectsOfType<GameBoardView>();
+		return boards.Length == 0 ? null : boards[0];
+	}
 }
