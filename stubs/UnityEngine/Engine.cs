@@ -454,7 +454,7 @@ namespace UnityEngine
 				if (t == typeof(GameObject)) value = Around(c, f.Name) ?? Named(f.Name) ?? Owned(f.Name, c);
 				else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
 				{
-					if (t.Assembly != typeof(Engine).Assembly) value = FindObjectInScene(t);
+					if (t.Assembly != typeof(Engine).Assembly) value = (object)AroundOfType(c, t) ?? FindObjectInScene(t);
 					if (value == null) value = Owned(f.Name, c).GetComponent(t);
 				}
 				else if (typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
@@ -483,6 +483,20 @@ namespace UnityEngine
 			for (GameObject go = owner.gameObject; go != null; )
 			{
 				if (string.Equals(go.name.Replace("(Clone)", string.Empty), name, StringComparison.OrdinalIgnoreCase)) return go;
+				if (go.transform.parentTransform != null) go = go.transform.parentTransform.gameObject;
+				else go = go.filledFor == null ? null : go.filledFor.gameObject;
+			}
+			return null;
+		}
+
+		/// <summary>The script of that type on the objects that hold the component, as Around goes up: a prefab's
+		/// part pointing at its own prefab's script.</summary>
+		static Component AroundOfType(Component owner, Type type)
+		{
+			for (GameObject go = owner.gameObject; go != null; )
+			{
+				foreach (Component found in go.components)
+					if (type.IsInstanceOfType(found) && !found.destroyed) return found;
 				if (go.transform.parentTransform != null) go = go.transform.parentTransform.gameObject;
 				else go = go.filledFor == null ? null : go.filledFor.gameObject;
 			}
