@@ -12,6 +12,8 @@ using Xunit;
 [Collection("server")]
 public class TableTests : IDisposable
 {
+	// The player at the table.
+	const string Me = "alice";
 	readonly GameServer server;
 	readonly DealerTimes saved = new DealerTimes();
 
@@ -24,8 +26,12 @@ public class TableTests : IDisposable
 		server.DealerTimes.TurnSeconds = 30;
 	}
 
+	/// <summary>The table is left, so that the next test finds no seat of this one.</summary>
 	public void Dispose()
 	{
+		if (UnityEngine.Object.FindObjectOfType<GameBoardController>() != null) GameWindowsController.leaveTable();
+		for (int i = 0; i < 30; i++) Engine.Step(Player.FrameTime);
+		System.Threading.Thread.Sleep(300);
 		Copy(saved, server.DealerTimes);
 	}
 
@@ -66,14 +72,14 @@ public class TableTests : IDisposable
 	static void MyTurn(Game game, GameBoardView board)
 	{
 		GameBoardController controller = board.GetComponent<GameBoardController>();
-		game.Until(() => controller.getDeckCardForPick() != null && controller.getDeckCardForPick().GetUtfString("USER_NAME") == "alice" && Hand(board).Count == 13, "alice's turn");
+		game.Until(() => controller.getDeckCardForPick() != null && controller.getDeckCardForPick().GetUtfString("USER_NAME") == Me && Hand(board).Count == 13, "the player's turn");
 		game.Wait(1);
 	}
 
 	ReceivedRecord Sent(Game game, string cmd, int after)
 	{
 		ReceivedRecord found = null;
-		game.Until(() => (found = server.Received.Skip(after).LastOrDefault(r => r.Cmd == cmd && r.User == "alice")) != null, cmd);
+		game.Until(() => (found = server.Received.Skip(after).LastOrDefault(r => r.Cmd == cmd && r.User == Me)) != null, cmd);
 		return found;
 	}
 
@@ -86,12 +92,12 @@ public class TableTests : IDisposable
 	[Fact]
 	public void DealsThirteenCardsIntoTheHandWithSeatsDealerJokerAndOpenCard()
 	{
-		Game game = new Game().LoggedIn("alice", "alice123").JoinFunTable();
+		Game game = new Game().LoggedIn(Me, Me + "123").JoinFunTable();
 		GameBoardView board = game.Board();
 		GameBoardController controller = board.GetComponent<GameBoardController>();
 		game.Until(() => Hand(board).Count == 13 && board.rightCardOpen.transform.childCount > 0 && board.leftCardOpen.transform.childCount > 0, "the deal");
 		game.Wait(2);
-		Assert.Equal("alice", Seat(controller, 0));
+		Assert.Equal(Me, Seat(controller, 0));
 		Assert.Equal("Robot", Seat(controller, 3));
 		Assert.Single(new[] { 0, 3 }, i => controller.playerSeat[i].GetComponent<GameUserView>().dealer.activeSelf);
 		GameObject[] cut = board.GetComponent<CutForSeatView>().cardsDestination;
@@ -109,7 +115,7 @@ public class TableTests : IDisposable
 	[Fact]
 	public void PicksFromDeckDiscardsByButtonSeesTheRobotAndDiscardsByDrag()
 	{
-		Game game = new Game().LoggedIn("alice", "alice123").JoinFunTable();
+		Game game = new Game().LoggedIn(Me, Me + "123").JoinFunTable();
 		GameBoardView board = game.Board();
 		GameBoardController controller = board.GetComponent<GameBoardController>();
 		MyTurn(game, board);
@@ -143,6 +149,149 @@ public class TableTests : IDisposable
 		finish = Sent(game, "FINISH_PLAYER_TURN", before);
 		Assert.Equal(dragged.GetComponent<CardProperty>().index, finish.Params.GetSFSObject("DISCARDED_CARD").GetUtfString("CARD_INDEX"));
 		game.Until(() => Hand(board).Count == 13, "the dragged card gone from the hand");
+		Assert.Empty(Errors());
+	}
+
+	static List<List<string>> Groups(GameBoardView board)
+	{
+		List<List<string>> groups = new List<List<string>>();
+		Transform panel = board.unvisibleDestination.transform.parent;
+		for (int i = 0; i < panel.childCount; i++)
+		{
+			List<string> g = new List<string>();
+			for (int j = 0; j < panel.GetChild(i).childCount; j++)
+				if (IsCard(panel.GetChild(i).GetChild(j)))
+					g.Add(panel.GetChild(i).GetChild(j).name);
+			if (g.Count > 0) groups.Add(g);
+		}
+		return groups;
+	}
+
+	/// <summary>The groups a RESULT_CARD carried, by card resource, empty ones left out.</summary>
+	static List<List<string>> Groups(ISFSObject sent)
+	{
+		List<List<string>> groups = new List<List<string>>();
+		for (int k = 1; k <= 6; k++)
+		{
+			ISFSArray g = sent.GetSFSArray("GROUP_" + k);
+			List<string> cards = new List<string>();
+			for (int j = 0; j < g.Size(); j++)
+				cards.Add(g.GetSFSObject(j).GetUtfString("CARD_RESOURCE_VALUE"));
+			if (cards.Count > 0) groups.Add(cards);
+		}
+		return groups;
+	}
+
+	/// <summary>Waits for the dealer to get the hand's groups as the board shows them (their order aside: after a sort the last layout sent still has the spades last).</summary>
+	void SentLayout(Game game, GameBoardView board, int after)
+	{
+		game.Until(() => Groups(board).OrderBy(g => g[0]).SequenceEqual(Groups(Sent(game, "RESULT_CARD", after).Params).OrderBy(g => g[0]), new Same()), "the layout sent");
+	}
+
+	class Same : IEqualityComparer<List<string>>
+	{
+		public bool Equals(List<string> a, List<string> b) { return a.SequenceEqual(b); }
+		public int GetHashCode(List<string> a) { return 0; }
+	}
+
+	static void Yes(GameObject dialog)
+	{
+		dialog.transform.Find("Buttons").Find("Yes").GetComponent<Button>().onClick.Invoke();
+	}
+
+	static DialogResultView Result(GameBoardView board)
+	{
+		return board.GetComponent<DialogsGamePlay>().dialogResult.GetComponent<DialogResultView>();
+	}
+
+	static List<TableResultRowView> Rows(GameBoardView board)
+	{
+		Transform rows = Result(board).resultRowContainer;
+		return Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i).GetComponent<TableResultRowView>()).ToList();
+	}
+
+	[Fact]
+	public void SortsMakesAGroupAndDragsToReorder()
+	{
+		Game game = new Game().LoggedIn(Me, Me + "123").JoinFunTable();
+		GameBoardView board = game.Board();
+		MyTurn(game, board);
+
+		// Sort: one group a suit, each in card order; the layout goes to the dealer.
+		int before = server.Received.Count;
+		board.sort();
+		game.Wait(1);
+		List<List<string>> sorted = Groups(board);
+		Assert.True(sorted.Count >= 2);
+		Assert.All(sorted, g => Assert.Single(g.Select(c => c[0]).Distinct()));
+		Assert.All(sorted, g => Assert.Equal(g.OrderBy(c => c, StringComparer.Ordinal), g));
+		Assert.Equal(13, sorted.Sum(g => g.Count));
+		SentLayout(game, board, before);
+
+		// Make a group of two cards of different suits: it comes first.
+		GameObject a = Hand(board).First(), b = Hand(board).Last();
+		Click(a);
+		Click(b);
+		before = server.Received.Count;
+		board.makeGroup();
+		game.Wait(0.5f);
+		Assert.Equal(new[] { a.name, b.name }, Groups(board)[0]);
+		SentLayout(game, board, before);
+
+		// Drag the group's last card onto its first: it takes the first place.
+		Transform first = a.transform.parent;
+		GameObject dragged = first.GetChild(first.childCount - 1).gameObject, target = first.GetChild(0).gameObject;
+		PointerEventData pointer = new PointerEventData(EventSystem.current);
+		before = server.Received.Count;
+		dragged.GetComponent<DragOrderObject>().OnBeginDrag(pointer);
+		target.GetComponent<DragOrderObject>().OnPointerEnter(pointer);
+		dragged.GetComponent<DragOrderObject>().OnEndDrag(pointer);
+		Assert.Equal(dragged.name, Groups(board)[0][0]);
+		Assert.Equal(13, Hand(board).Count);
+		Assert.Empty(Errors());
+	}
+
+	[Fact]
+	public void RefusesAJokerFromTheDiscardPileAndSendsNoGroupsShortOfThirteen()
+	{
+		Game game = new Game().LoggedIn(Me, Me + "123").JoinFunTable();
+		GameBoardView board = game.Board();
+		GameBoardController controller = board.GetComponent<GameBoardController>();
+		MyTurn(game, board);
+		board.pickDeckCard();
+		game.Until(() => Hand(board).Count == 14, "the pick");
+		Click(Hand(board)[0]);
+		board.discardCard();
+		game.Until(() => Hand(board).Count == 13, "the discard");
+		MyTurn(game, board);
+
+		// A joker on top of the pile (a printed one, then one of the dealt joker's rank) is not picked.
+		int before = server.Received.Count;
+		string top = controller.getLastDiscardedCard().GetUtfString("CARD_RESOURCE_VALUE");
+		string rank = controller.getDummyCard().GetUtfString("CARD_RESOURCE_VALUE").Substring(1);
+		foreach (string joker in new[] { "J01", (rank == "01" ? "S" : "H") + rank })
+		{
+			controller.getLastDiscardedCard().PutUtfString("CARD_RESOURCE_VALUE", joker);
+			board.pickDiscardCard();
+			game.Wait(0.5f);
+			Assert.Equal(13, Hand(board).Count);
+		}
+		Assert.DoesNotContain(server.Received.Skip(before), r => r.Cmd == "CARD_PICKED_BY_USER");
+		controller.getLastDiscardedCard().PutUtfString("CARD_RESOURCE_VALUE", top);
+
+		// Groups are sent only when they hold the 13 cards.
+		ISFSObject groups = new SFSObject();
+		for (int k = 1; k <= 6; k++)
+			groups.PutSFSArray("GROUP_" + k, new SFSArray());
+		foreach (GameObject card in Hand(board).Take(12))
+			groups.GetSFSArray("GROUP_1").AddSFSObject(card.GetComponent<CardProperty>().getData());
+		before = server.Received.Count;
+		controller.requestResultCard(groups);
+		game.Wait(0.5f);
+		Assert.DoesNotContain(server.Received.Skip(before), r => r.Cmd == "RESULT_CARD");
+		groups.GetSFSArray("GROUP_2").AddSFSObject(Hand(board)[12].GetComponent<CardProperty>().getData());
+		controller.requestResultCard(groups);
+		Assert.Equal(13, Groups(Sent(game, "RESULT_CARD", before).Params).Sum(g => g.Count));
 		Assert.Empty(Errors());
 	}
 }

@@ -235,6 +235,7 @@ public class GameBoardView : MonoBehaviour {
 
         for (int k = 0; k < destinations.Length; k++)
         {
+            if (destinations[k] == unvisibleDestination) continue; // the hand's group holds cards, not a seat's container
             GameObject cardsContainer = GameUtil.findGameObject(destinations[k], "CardsContainer");
             for (int j = 0; j < cardsContainer.transform.childCount; j++)
             {
@@ -1190,7 +1191,7 @@ public class GameBoardView : MonoBehaviour {
             Animations.Instance.StopCoroutine(timerCoroutine);
         foreach (GameObject destination in destinations)
         {
-            if (destination == null) continue;
+            if (destination == null || destination == unvisibleDestination) continue;
             GameUserView guv = destination.GetComponent<GameUserView>();
             if (guv != null)
                 guv.setTimer(false);
