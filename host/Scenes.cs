@@ -133,6 +133,25 @@ public static class Scenes
 		chats.dialogTableMessage.SetActive(false);
 		window.GetComponent<DialogsGamePlay>().dialogReportProblem.SetActive(false);
 		Part(window, "soundToggle", typeof(ToggleSounds));
+		// The left panel: its discards viewer with a tab a seat, the last hand and the history, each a tab's panel.
+		GameObject left = Part(window, "LeftPannel", typeof(LeftPannelController));
+		controller.LeftPannel = left.transform;
+		LeftPannelController panel = left.GetComponent<LeftPannelController>();
+		panel._discards = Part(left, "_discards", typeof(DialogDiscard));
+		GameObject[] tabs = new GameObject[seats.Length];
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			tabs[i] = Engine.Placeholder("Tab" + (i + 1));
+			tabs[i].transform.SetParent(panel._discards.transform);
+		}
+		panel._discards.GetComponent<DialogDiscard>().tabs = tabs;
+		DialogsGamePlay dialogs = window.GetComponent<DialogsGamePlay>();
+		panel._lastHand = dialogs.dialogLastHand = Part(left, "_lastHand", typeof(DialogResultView));
+		panel._history = dialogs.dialogHistory = Part(left, "_history", typeof(DialogHistoryView));
+		// The panel is closed: opening it shows the discards tab.
+		panel._discards.SetActive(false);
+		panel._lastHand.SetActive(false);
+		panel._history.SetActive(false);
 		return window;
 	}
 
