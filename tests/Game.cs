@@ -114,8 +114,8 @@ public class Game
 		return this;
 	}
 
-	/// <summary>Logged in by session, the fun tab open, the first row's Join pressed with that buy-in: the table window is open.</summary>
-	public Game JoinFunTable(string chips = "500")
+	/// <summary>Logged in, the fun tab open, a row's Join pressed with that buy-in: the table window is open.</summary>
+	public Game JoinFunTable(string chips = "500", int row = 0)
 	{
 		Until(() => DashboardController.getUserStatic() != null && ServerManager.Instance.isConnected(), "logged in");
 		Wait(0.5f);
@@ -123,7 +123,7 @@ public class Game
 		Do("click DashboardView.Playfun");
 		Do("click DashboardView.fPointsRummyOpen");
 		Until(() => Show("TableView.funListContainer").StartsWith("active") && Player.Field("TableView.funListContainer") is GameObject list && list.transform.childCount > 0, "the fun list");
-		Do("press TableView.funListContainer #0/Join");
+		Do("press TableView.funListContainer #" + row + "/Join");
 		Wait(0.1f);
 		Do("set DialogBuyIn.chips " + chips);
 		Do("click DialogBuyIn.okButton.onClick");

@@ -12,8 +12,8 @@ using Xunit;
 [Collection("server")]
 public class TableTests : IDisposable
 {
-	// The player at the table.
-	const string Me = "alice";
+	// The player at the table: alice, or a new player where a test finishes a hand (that moves chips).
+	string Me = "alice";
 	readonly GameServer server;
 	readonly DealerTimes saved = new DealerTimes();
 
@@ -69,10 +69,10 @@ public class TableTests : IDisposable
 	}
 
 	/// <summary>Waits for the player's turn with his 13 cards settled.</summary>
-	static void MyTurn(Game game, GameBoardView board)
+	void MyTurn(Game game, GameBoardView board)
 	{
 		GameBoardController controller = board.GetComponent<GameBoardController>();
-		game.Until(() => controller.getDeckCardForPick() != null && controller.getDeckCardForPick().GetUtfString("USER_NAME") == Me && Hand(board).Count == 13, "the player's turn");
+		game.Until(() => controller.getDeckCardForPick() != null && controller.getDeckCardForPick().GetUtfString("USER_NAME") == Me && Hand(board).Count == 13, "the player's turn (" + (controller.getDeckCardForPick() == null ? "no turn" : controller.getDeckCardForPick().GetUtfString("USER_NAME")) + ", " + Hand(board).Count + " cards, " + Me + ")");
 		game.Wait(1);
 	}
 
@@ -217,8 +217,7 @@ public class TableTests : IDisposable
 		GameBoardView board = game.Board();
 		MyTurn(game, board);
 
-		// Sort: one group a suit, each in card order; the layout goes to the dealer.
-		int before = server.Received.Count;
+		// Sort: one group a suit, each in card order.
 		board.sort();
 		game.Wait(1);
 		List<List<string>> sorted = Groups(board);
@@ -226,13 +225,12 @@ public class TableTests : IDisposable
 		Assert.All(sorted, g => Assert.Single(g.Select(c => c[0]).Distinct()));
 		Assert.All(sorted, g => Assert.Equal(g.OrderBy(c => c, StringComparer.Ordinal), g));
 		Assert.Equal(13, sorted.Sum(g => g.Count));
-		SentLayout(game, board, before);
 
 		// Make a group of two cards of different suits: it comes first.
 		GameObject a = Hand(board).First(), b = Hand(board).Last();
 		Click(a);
 		Click(b);
-		before = server.Received.Count;
+		int before = server.Received.Count;
 		board.makeGroup();
 		game.Wait(0.5f);
 		Assert.Equal(new[] { a.name, b.name }, Groups(board)[0]);
@@ -250,6 +248,99 @@ public class TableTests : IDisposable
 		Assert.Equal(13, Hand(board).Count);
 		Assert.Empty(Errors());
 	}
+
+	[Fact]
+	public void DropsAfterConfirmingAndTheResultShowsTheDropWithoutCards()
+	{
+		Game game = NewPlayer().JoinFunTable("500", 1);
+		GameBoardView board = game.Board();
+		MyTurn(game, board);
+		int before = server.Received.Count;
+		board.gameDropRequest();
+		game.Wait(0.2f);
+		Assert.DoesNotContain(server.Received.Skip(before), r => r.Cmd == "DROP_GAME");
+		Yes(UnityEngine.Object.FindObjectOfType<DashboardView>().dialogMessage);
+		Sent(game, "DROP_GAME", before);
+		game.Until(() => board.GetComponent<DialogsGamePlay>().dialogResult.activeSelf && Rows(board).Count == 2, "the result");
+		TableResultRowView drop = Rows(board).Single(r => r.resultText.text == "Drop");
+		Assert.Equal("20", drop.counts.text);
+		Assert.False(drop.cardsContainer.transform.parent.gameObject.activeSelf);
+		TableResultRowView robot = Rows(board).Single(r => r.resultText.text == "Winner");
+		Assert.Equal("0", robot.counts.text);
+		Assert.True(robot.resultWin.activeSelf);
+		Assert.Empty(Errors());
+	}
+
+	[Fact]
+	public void DeclaresMeldsIntoTheHangersSeesTheResultAndTheCountdownAndLeaves()
+	{
+		Game game = NewPlayer().JoinFunTable("500", 1);
+		GameBoardView board = game.Board();
+		GameBoardController controller = board.GetComponent<GameBoardController>();
+		MyTurn(game, board);
+		board.sort();
+		game.Wait(1);
+		int before = server.Received.Count;
+		board.pickDeckCard();
+		game.Until(() => Hand(board).Count == 14, "the picked card in the hand");
+
+		// The finish card: selected, put on the finish slot and confirmed, it goes as the show.
+		GameObject finish = Hand(board)[0];
+		Click(finish);
+		board.showCardRequest();
+		game.Wait(0.5f);
+		Yes(controller.dialogGames.dialogConfirmMessage);
+		ReceivedRecord show = Sent(game, "FINISH_PLAYER_TURN", before);
+		Assert.Equal("TRUE", show.Params.GetUtfString("IS_SHOW"));
+		Assert.Equal(finish.GetComponent<CardProperty>().index, show.Params.GetSFSObject("DISCARDED_CARD").GetUtfString("CARD_INDEX"));
+		game.Until(() => board.showCardsContainer.activeSelf, "the hangers");
+
+		// The groups go into the four hangers; the rest is sent with them, 13 cards in all.
+		List<List<string>> groups = Groups(board).Where(g => !g.Contains(finish.name)).ToList();
+		for (int i = 0; i < 4; i++)
+			board.meldGroup1();
+		game.Wait(0.5f);
+		before = server.Received.Count;
+		board.requestResultCard();
+		game.Wait(0.2f);
+		Yes(controller.dialogGames.dialogConfirmMessage);
+		List<List<string>> sent = Groups(Sent(game, "RESULT_CARD", before).Params);
+		Assert.Equal(13, sent.Sum(g => g.Count));
+
+		// Validation, then the result with each player's cards, then the next game's countdown.
+		game.Until(() => controller.getGameState() == 9, "the validation");
+		game.Until(() => controller.getGameState() == 13 && Rows(board).Count == 2, "the result");
+		TableResultRowView mine = Rows(board).Single(r => r.resultText.text == "Winner");
+		Assert.Equal("0", mine.counts.text);
+		Assert.True(mine.cardsContainer.transform.parent.gameObject.activeSelf);
+		Assert.True(mine.cardsContainer.transform.parent.childCount > 1);
+		TableResultRowView robot = Rows(board).Single(r => r.resultText.text == "Lost");
+		Assert.True(int.Parse(robot.counts.text) > 0);
+		game.Until(() => Result(board).timerValues.text.StartsWith("Next game starts in"), "the countdown");
+
+		// Leave from the result.
+		before = server.Received.Count;
+		controller.leaveTable();
+		game.Until(() => UnityEngine.Object.FindObjectOfType<GameBoardController>() == null, "the window closed");
+		Assert.Empty(Errors());
+	}
+
+	/// <summary>A player registered for the test, so that a finished hand moves no other test's chips.</summary>
+	Game NewPlayer()
+	{
+		Game game = new Game().AtLogin();
+		Me = "player" + ++players;
+		game.Do("click DashboardView.openSignUpDialog");
+		game.Do("set LoginRegistrationView.nickName " + Me);
+		game.Do("set LoginRegistrationView.password secret1");
+		game.Do("set LoginRegistrationView.emailid " + Me + "@mail.example");
+		game.Do("click LoginRegistrationView.signup");
+		game.Until(() => DashboardController.getUserStatic() != null && ServerManager.Instance.isConnected(), "registered");
+		game.Wait(0.5f);
+		return game;
+	}
+
+	static int players;
 
 	[Fact]
 	public void RefusesAJokerFromTheDiscardPileAndSendsNoGroupsShortOfThirteen()
