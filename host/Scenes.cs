@@ -115,6 +115,11 @@ public static class Scenes
 		// window, where CardShowView looks for the board.
 		GameBoardController controller = window.GetComponent<GameBoardController>();
 		controller.settingViewGameObject = Part(window, "settingViewGameObject", typeof(SettingView));
+		// The settings panel: a group a setting, each with its "On" and "Off" toggles, "On" chosen as the scene has it.
+		SettingView settings = controller.settingViewGameObject.GetComponent<SettingView>();
+		settings.soundToggle = OnOff(controller.settingViewGameObject, "soundGroup");
+		settings.discardToggle = OnOff(controller.settingViewGameObject, "discardGroup");
+		settings.autoRebuyToggle = OnOff(controller.settingViewGameObject, "autoRebuyGroup");
 		controller.gameInfo = Part(window, "gameInfo", typeof(GameInfoView));
 		controller.tournaDetailDialogView = Part(window, "tournaDetailDialogView", typeof(TournaDetailDialog));
 		view.meldGroupButtons = Part(window, "meldGroupButtons", typeof(MeldGroupView));
@@ -122,6 +127,13 @@ public static class Scenes
 		view.showCardsContainer = Part(window, "showCardsContainer", typeof(CardShowView));
 		view.showCardsContainer.GetComponent<CardShowView>().superContainer = hand;
 		view.optionViewObject = Part(window, "optionViewObject", typeof(OptionView));
+		// The table options: drop and go, don't deal next game and none in one group (none chosen), auto drop beside it.
+		OptionView options = view.optionViewObject.GetComponent<OptionView>();
+		options.dropGameToggle = Part(view.optionViewObject, "dropGameToggle", typeof(BetterToggleGroup));
+		options.dropNGo = Choice(options.dropGameToggle, "DropNGo").gameObject;
+		options.doNotDeal = Choice(options.dropGameToggle, "NotDealNextGame");
+		options.none = Choice(options.dropGameToggle, "None");
+		options.none.isOn = true;
 		view.footerViewObject = Part(window, "footerViewObject", typeof(FooterView));
 		// The table's dialogs whose scripts the player reaches before any code asks for them, hidden until
 		// opened, and the sound buttons.
@@ -132,7 +144,15 @@ public static class Scenes
 		chats.dialogChat.SetActive(false);
 		chats.dialogTableMessage.SetActive(false);
 		window.GetComponent<DialogsGamePlay>().dialogReportProblem.SetActive(false);
-		Part(window, "soundToggle", typeof(ToggleSounds));
+		// The sound buttons: the one shown mutes, the other (hidden) turns the sounds back on.
+		GameObject sounds = Part(window, "soundToggle", typeof(ToggleSounds));
+		foreach (string button in new[] { "SoundOn", "SoundOff" })
+		{
+			GameObject b = Engine.Placeholder(button);
+			b.transform.SetParent(sounds.transform);
+			sounds.GetComponent<ToggleSounds>().toggles.Add(b);
+		}
+		sounds.GetComponent<ToggleSounds>().toggles[1].SetActive(false);
 		// The left panel: its discards viewer with a tab a seat, the last hand and the history, each a tab's panel.
 		GameObject left = Part(window, "LeftPannel", typeof(LeftPannelController));
 		controller.LeftPannel = left.transform;
@@ -153,6 +173,25 @@ public static class Scenes
 		panel._lastHand.SetActive(false);
 		panel._history.SetActive(false);
 		return window;
+	}
+
+	/// <summary>A toggle group of the settings panel with its "On" and "Off" toggles, "On" chosen.</summary>
+	static GameObject OnOff(GameObject panel, string name)
+	{
+		GameObject group = Part(panel, name, typeof(BetterToggleGroup));
+		Choice(group, "On").isOn = true;
+		Choice(group, "Off");
+		return group;
+	}
+
+	/// <summary>A toggle of a group, named as the scripts look it up.</summary>
+	static Toggle Choice(GameObject group, string name)
+	{
+		GameObject choice = Engine.Placeholder(name);
+		choice.transform.SetParent(group.transform);
+		Toggle toggle = choice.GetComponent<Toggle>();
+		toggle.group = group.GetComponent<BetterToggleGroup>();
+		return toggle;
 	}
 
 	/// <summary>A part of the table window.</summary>

@@ -176,4 +176,155 @@ public class AtTableTests : System.IDisposable
 		game.Until(() => controller.gameInfo.GetComponent<GameInfoView>().Prize.text == "900", "the prize");
 		Assert.Empty(Engine.errors);
 	}
+
+	static Toggle Choice(GameObject group, string name)
+	{
+		return group.transform.Find(name).GetComponent<Toggle>();
+	}
+
+	static string SimpleMessage(GameBoardController controller)
+	{
+		return GameUtil.findGameObject(controller.dialogGames.dialogSimpleMessage, "Message").GetComponent<Text>().text;
+	}
+
+	static bool Sent(GameServer server, int before, string cmd, string key, string value)
+	{
+		return server.Received.Skip(before).Any(r => r.Cmd == cmd && r.Params.GetUtfString(key) == value);
+	}
+
+	[Fact]
+	public void SoundOffIsKeptAndReloadedAtTheNextTableOptionsReportAndSoundButtonsReachTheServer()
+	{
+		Game game = AtTable("alice");
+		// The buy-in's auto rebuy choice is applied once the settings came, and the panel closes.
+		GameBoardController controller = Board();
+		SettingView settings = controller.settingView;
+		game.Until(() => !controller.settingViewGameObject.activeSelf, "the settings panel closed");
+		int before = server.Received.Count;
+		controller.settingViewGameObject.SetActive(true);
+		game.Until(() => Sent(server, before, "GET_GAME_SETTINGS", "ROOM_NAME", RoomName()), "the settings asked again");
+		game.Wait(0.3f);
+		Assert.True(settings.isAudio());
+		Assert.True(Choice(settings.soundToggle, "On").isOn);
+		before = server.Received.Count;
+		Choice(settings.soundToggle, "Off").isOn = true;
+		game.Until(() => Sent(server, before, "UPDATE_GAME_SETTINGS", "GAME_SOUND", "0"), "the sound setting sent");
+		Assert.False(settings.isAudio());
+		controller.settingViewGameObject.SetActive(false);
+		controller.settingViewGameObject.SetActive(true);
+		game.Wait(0.3f);
+		Assert.True(Choice(settings.soundToggle, "Off").isOn);
+		Assert.Equal("0", settings.getSettingISFSobject().GetUtfString("GAME_SOUND"));
+
+		// The table options: auto drop, then drop and go, then none again.
+		OptionView options = Object.FindObjectOfType<OptionView>();
+		before = server.Received.Count;
+		options.autoDrop.isOn = true;
+		game.Until(() => Sent(server, before, "UPDATE_USER_TABLE_SETTINGS", "IS_AUTO_DROP", "1"), "auto drop sent");
+		before = server.Received.Count;
+		Choice(options.dropGameToggle, "DropNGo").isOn = true;
+		game.Until(() => Sent(server, before, "UPDATE_USER_TABLE_SETTINGS", "DROP_AND_GO", "1"), "drop and go sent");
+		Assert.True(options.none.gameObject.activeSelf);
+		Assert.False(options.none.isOn);
+		before = server.Received.Count;
+		options.none.isOn = true;
+		game.Until(() => Sent(server, before, "UPDATE_USER_TABLE_SETTINGS", "DROP_AND_GO", "0"), "none sent");
+		Assert.False(options.none.gameObject.activeSelf);
+
+		// A report with no words is refused, one with words taken.
+		controller.dialogGames.openReportProblemDialog();
+		game.Wait(0.1f);
+		ReportProblemView report = Object.FindObjectOfType<ReportProblemView>();
+		report.send();
+		game.Until(() => SimpleMessage(controller) == "Please describe the problem.", "the refusal");
+		controller.dialogGames.openReportProblemDialog();
+		report.dropDownIndexChange(1);
+		report.comment.text = "Cards froze";
+		report.send();
+		game.Until(() => SimpleMessage(controller) == "Thank you. Your problem (Gaming) has been reported.", "the report taken");
+		Assert.Equal(string.Empty, report.comment.text);
+
+		// The sound buttons: mute hides itself and shows the other.
+		ToggleSounds sounds = Object.FindObjectOfType<ToggleSounds>();
+		sounds.changeSounds(sounds.toggles[0]);
+		sounds.muteSound();
+		Assert.Equal(new[] { false, true }, sounds.toggles.Select(t => t.activeSelf));
+		Assert.True(GameObject.Find("BellAudio").GetComponent<AudioSource>().mute);
+		sounds.changeSounds(sounds.toggles[1]);
+		sounds.unMuteSound();
+		Assert.False(GameObject.Find("BellAudio").GetComponent<AudioSource>().mute);
+
+		// The next table shows the sound off, as kept; it is put back on.
+		controller.leaveTable();
+		game.Until(() => Board() == null, "the table left");
+		game.Do("press TableView.funListContainer #0/Join");
+		game.Wait(0.1f);
+		game.Do("set DialogBuyIn.chips 500");
+		game.Do("click DialogBuyIn.okButton.onClick");
+		game.Until(() => Board() != null && Board().settingView != null && Board().settingView.getSettingISFSobject() != null, "the next table's settings");
+		controller = Board();
+		settings = controller.settingView;
+		Assert.False(settings.isAudio());
+		game.Until(() => !controller.settingViewGameObject.activeSelf, "the next table's settings panel closed");
+		controller.settingViewGameObject.SetActive(true);
+		game.Until(() => Choice(settings.soundToggle, "Off").isOn, "the sound off reloaded");
+		Assert.False(Choice(settings.soundToggle, "On").isOn);
+		before = server.Received.Count;
+		Choice(settings.soundToggle, "On").isOn = true;
+		game.Until(() => Sent(server, before, "UPDATE_GAME_SETTINGS", "GAME_SOUND", "1"), "the sound back on");
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void SettingsFlagsAreOffOnlyForZeroAndUntilSettingsCome()
+	{
+		GameObject panel = new GameObject("settings");
+		SettingView settings = panel.AddComponent<SettingView>();
+		Assert.False(settings.isAudio());
+		Assert.False(settings.isAutoReBuy());
+		settings.soundToggle = new GameObject("sound");
+		settings.discardToggle = new GameObject("discard");
+		settings.autoRebuyToggle = new GameObject("rebuy");
+		foreach (GameObject g in new[] { settings.soundToggle, settings.discardToggle, settings.autoRebuyToggle })
+			g.AddComponent<BetterToggleGroup>();
+		Engine.Step(Player.FrameTime);
+		ISFSObject data = new SFSObject();
+		data.PutUtfString("GAME_SOUND", "0");
+		data.PutUtfString("AUTO_REBUY", "1");
+		settings.setSetting(data);
+		Assert.False(settings.isAudio());
+		Assert.True(settings.isAutoReBuy());
+		settings.setSetting(new SFSObject());
+		Assert.True(settings.isAudio());
+		Assert.True(settings.isAutoReBuy());
+	}
+
+	[Fact]
+	public void GameInfoShowsTheTableAndItsClockAndLevelDataFillsTheTournamentDialogAndCountsDown()
+	{
+		Game game = AtTable("alice");
+		GameBoardController controller = Board();
+		GameInfoView info = controller.gameInfo.GetComponent<GameInfoView>();
+		GameRecord record = controller.getGameRecord();
+		Assert.Equal(record.bet, info.Bet.text);
+		Assert.Equal(record.gameType, info.GameType.text);
+		Assert.Equal("PRJ", info.GameSubType.text);
+		// A points game shows its clock in the prize's slot.
+		Assert.True(info.timerGameObject.activeSelf);
+		Assert.False(info.prizeGameObject.activeSelf);
+		game.Until(() => controller.topLeftTimerCoroutine != null, "the deal");
+		game.Until(() => info.Timer.text == "00:02", "the game clock at two seconds");
+
+		server.Push("alice", "TOURNAMEMT_LEVEL_DATA_EVENT", Json(RoomName(), ",\"TOURNAMENT_ID\":\"503\",\"TOURNAMENT_ENTRY\":\"100\",\"TOURNAMENT_LEVEL_TITLE\":\"Level 2\",\"TOURNAMENT_LEVEL_BET\":\"100\",\"TOURNAMENT_LEVEL_REBUY\":\"No\",\"TOURNAMENT_LEVEL_DURATION\":\"1800000\",\"TOURNAMENT_LEVEL_CURRENT_TIME\":\"1680000\",\"TOURNAMENT_MIN_CHIPS_FOR_NEXT_GAME\":\"500\",\"TOURNAMENT_MIN_CHIPS_FOR_NEXT_LEVEL\":\"2000\""));
+		TournaDetailDialog dialog = controller.tournaDetailDialogView.GetComponent<TournaDetailDialog>();
+		game.Until(() => dialog.levelText.text == "Level 2", "the level in the tournament dialog");
+		Assert.Equal(new[] { "100", "No", "100", "Min Chips for next Game/Level  500/2000" }, new[] { dialog.entryText.text, dialog.rebuyText.text, dialog.betText.text, dialog.nextGameLevelChips.text });
+		Assert.Equal("100", info.Bet.text);
+		Assert.Equal("Level 2", info.currentLevel.text);
+		// Two minutes left of the level, counted down once a second after half a second.
+		game.Until(() => info.levelTime.text == "02:00", "the level timer");
+		game.Wait(1.1f);
+		Assert.Equal("01:59", info.levelTime.text);
+		Assert.Empty(Engine.errors);
+	}
 }

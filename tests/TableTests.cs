@@ -83,12 +83,6 @@ public class TableTests : IDisposable
 		return found;
 	}
 
-	/// <summary>The scripts' exceptions, but for job 22's settings view (its toggles are not in the window yet).</summary>
-	static List<Exception> Errors()
-	{
-		return Engine.errors.Where(e => !e.StackTrace.Contains("SettingView.setSetting")).ToList();
-	}
-
 	[Fact]
 	public void DealsThirteenCardsIntoTheHandWithSeatsDealerJokerAndOpenCard()
 	{
@@ -109,7 +103,7 @@ public class TableTests : IDisposable
 		Assert.Equal(controller.getDummyCard().GetUtfString("CARD_RESOURCE_VALUE"), board.rightCardOpen.transform.GetChild(0).name);
 		GameObject open = board.leftCardOpen.transform.GetChild(0).gameObject;
 		Assert.Equal("sm/" + open.name, open.GetComponent<Image>().sprite.name);
-		Assert.Empty(Errors());
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
@@ -149,7 +143,7 @@ public class TableTests : IDisposable
 		finish = Sent(game, "FINISH_PLAYER_TURN", before);
 		Assert.Equal(dragged.GetComponent<CardProperty>().index, finish.Params.GetSFSObject("DISCARDED_CARD").GetUtfString("CARD_INDEX"));
 		game.Until(() => Hand(board).Count == 13, "the dragged card gone from the hand");
-		Assert.Empty(Errors());
+		Assert.Empty(Engine.errors);
 	}
 
 	static List<List<string>> Groups(GameBoardView board)
@@ -248,7 +242,7 @@ public class TableTests : IDisposable
 		dragged.GetComponent<DragOrderObject>().OnEndDrag(pointer);
 		Assert.Equal(dragged.name, Groups(board)[0][0]);
 		Assert.Equal(13, Hand(board).Count);
-		Assert.Empty(Errors());
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
@@ -292,6 +286,6 @@ public class TableTests : IDisposable
 		groups.GetSFSArray("GROUP_2").AddSFSObject(Hand(board)[12].GetComponent<CardProperty>().getData());
 		controller.requestResultCard(groups);
 		Assert.Equal(13, Groups(Sent(game, "RESULT_CARD", before).Params).Sum(g => g.Count));
-		Assert.Empty(Errors());
+		Assert.Empty(Engine.errors);
 	}
 }
