@@ -262,7 +262,7 @@ public class TableTests : IDisposable
 		TableResultRowView robot = Rows(board).Single(r => r.resultText.text == "Winner");
 		Assert.Equal("0", robot.counts.text);
 		Assert.True(robot.resultWin.activeSelf);
-		Assert.Empty(Errors());
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
@@ -316,7 +316,7 @@ public class TableTests : IDisposable
 		before = server.Received.Count;
 		controller.leaveTable();
 		game.Until(() => UnityEngine.Object.FindObjectOfType<GameBoardController>() == null, "the window closed");
-		Assert.Empty(Errors());
+		Assert.Empty(Engine.errors);
 	}
 
 	/// <summary>A player registered for the test, so that a finished hand moves no other test's chips.</summary>
