@@ -77,6 +77,7 @@ namespace Server
 				Session session = FindUser(seat.Account.Name).LastOrDefault();
 				if (session != null) seat.Chips = Dealers.Open(table.Name, table.Group.SubType, table.Group.Bet, table.Group.MaxPlayers).Leave(session);
 			};
+			new TournamentHandler(this, lobby);
 		}
 
 		// The game server's TCP port on 127.0.0.1. 0 picks a free port; after Start it is the port

@@ -13,7 +13,7 @@ namespace Server
 	internal sealed class LobbyHandler
 	{
 		// Tables one user may sit at, as the client's window limit.
-		private const int MaxTables = 3;
+		internal const int MaxTables = 3;
 
 		private readonly GameServer server;
 		private readonly Lobby lobby;
@@ -185,8 +185,17 @@ namespace Server
 				account.PlayChips -= amount;
 				account.InPlayPlayChips += amount;
 			}
-			Seat seat = table.Sit(account, amount);
-			server.Say(account.Name + " sits at " + table.Name + " (seat " + seat.Index + ") with " + Account.Amount(amount));
+			Sit(session, cmd, table, amount);
+		}
+
+		// Seats the session's user at the table with the chips brought (already taken from
+		// where they come from) and tells it: the answer under cmd, USER_JOIN_ROOM, the
+		// group's row to everyone else, the counters, the Seated hook.
+		internal void Sit(Session session, string cmd, Table table, decimal chips)
+		{
+			Account account = session.Account;
+			Seat seat = table.Sit(account, chips);
+			server.Say(account.Name + " sits at " + table.Name + " (seat " + seat.Index + ") with " + Account.Amount(chips));
 
 			ISFSObject answer = AccountHandler.Result(Opcodes.OK, "Joined table " + table.Name + ".");
 			table.PutRoom(answer);
@@ -195,7 +204,7 @@ namespace Server
 			table.PutRoom(joined);
 			joined.PutUtfString(Keys.USER_NAME, account.Name);
 			session.SendExtension(Events.USER_JOIN_ROOM, joined);
-			TableChanged(group, session);
+			TableChanged(table.Group, session);
 			Seated?.Invoke(table, seat);
 		}
 
@@ -332,6 +341,12 @@ namespace Server
 		{
 			Leaving?.Invoke(seat.Table, seat);
 			seat.Table.Free(seat);
+			if (seat.Table.Group.Tournament != null)
+			{
+				// Tournament chips stay in the tournament.
+				server.Say(seat.Account.Name + " left " + seat.Table.Name);
+				return;
+			}
 			Account account = seat.Account;
 			if (seat.Table.Group.IsCash)
 			{

@@ -10,7 +10,7 @@ namespace Server
 {
 	// One table of the lobby lists (a "group" on SmartFox): its game and stakes, and the rooms
 	// opened for it as players come. A private table is a group with one room, named after the
-	// private table's id.
+	// private table's id. A tournament has a group of its own for the tables its players sit at.
 	internal sealed class TableGroup
 	{
 		// A private table's players may join from its start for this long (as the client counts).
@@ -38,6 +38,9 @@ namespace Server
 		internal long CreatedMs { get; set; }
 		internal long DelayMs { get; set; }
 		internal List<string> Invited { get; } = new List<string>();
+
+		// A tournament's tables only (null for the others).
+		internal Tournament Tournament { get; set; }
 
 		internal string GroupId
 		{
@@ -67,7 +70,7 @@ namespace Server
 		// What GAME_CATEGORY_TYPE says; the client looks only for "TOURNAMENT".
 		internal string Category
 		{
-			get { return IsPrivate ? "PRIVATE" : "NORMAL"; }
+			get { return Tournament != null ? "TOURNAMENT" : IsPrivate ? "PRIVATE" : "NORMAL"; }
 		}
 
 		internal IList<Table> Tables
@@ -237,7 +240,8 @@ namespace Server
 		}
 
 		// The room's values as the JOIN_ROOM answer, a RECONNECT_USER_GAME_LIST item and the
-		// USER_JOIN_ROOM event give them.
+		// USER_JOIN_ROOM event give them; a tournament's room adds its TOURNAMENT_ENTRY and
+		// CASH_PRIZE (a JOIN_TOURNAMENT answer).
 		internal void PutRoom(ISFSObject target)
 		{
 			TableGroup g = Group;
@@ -247,7 +251,7 @@ namespace Server
 			target.PutUtfString(Keys.GAME_TYPE, g.GameType);
 			target.PutUtfString(Keys.GAME_SUB_TYPE, g.SubType);
 			target.PutUtfString(Keys.GAME_CATEGORY_TYPE, g.Category);
-			target.PutUtfString(Keys.TOURNAMENT_ID, "");
+			target.PutUtfString(Keys.TOURNAMENT_ID, g.Tournament == null ? "" : g.Tournament.Id);
 			target.PutUtfString(Keys.BET, TableGroup.Number(g.Bet));
 			target.PutUtfString(Keys.MIN_PLAYERS, g.MinPlayers.ToString(CultureInfo.InvariantCulture));
 			target.PutUtfString(Keys.MAX_PLAYERS, g.MaxPlayers.ToString(CultureInfo.InvariantCulture));
@@ -256,6 +260,11 @@ namespace Server
 			target.PutUtfString(Keys.WIN_PRIZE, TableGroup.Number(g.WinPrize));
 			target.PutUtfString(Keys.TOTAL_PLAYER_COUNT, Players.Count().ToString(CultureInfo.InvariantCulture));
 			target.PutUtfString(Keys.TABLE_STATUS, Status);
+			if (g.Tournament != null)
+			{
+				target.PutUtfString(Keys.TOURNAMENT_ENTRY, TableGroup.Number(g.Tournament.Entry));
+				target.PutUtfString(Keys.CASH_PRIZE, TableGroup.Number(g.Tournament.CashPrize));
+			}
 		}
 	}
 
@@ -278,9 +287,13 @@ namespace Server
 	}
 
 	// A tournament of the lobby list. Its status follows the clock: announced, registering (or
-	// full), running, complete.
+	// full), running, complete. The entry is paid in real chips; a seat at its tables brings
+	// the starting stack, tournament chips that are not the account's.
 	internal sealed class Tournament
 	{
+		// As the client counts: for an hour from the start a user may still join (and register).
+		internal const long LateRegistrationMs = 3600000L;
+
 		internal string Id { get; set; }
 		// TOURNAMENT_TYPE, the client's tabs: cash, free, gift, damaka, 1strummy.
 		internal string Type { get; set; }
@@ -294,6 +307,12 @@ namespace Server
 		internal List<TournamentLevel> Levels { get; } = new List<TournamentLevel>();
 		// The prize of each rank, first rank first.
 		internal List<decimal> Prizes { get; } = new List<decimal>();
+		internal decimal StartingStack { get; set; }
+		// The users who registered here (Registered also counts the seeded players, who are no
+		// users).
+		internal List<Account> Entrants { get; } = new List<Account>();
+		// The tables its players sit at (GAME_ID is the tournament's id).
+		internal TableGroup Group { get; set; }
 
 		internal long EndMs
 		{
@@ -429,15 +448,21 @@ namespace Server
 			get { return cash.Concat(fun).Concat(privates); }
 		}
 
+		// Every room, the tournaments' included.
 		internal IEnumerable<Table> Tables
 		{
-			get { return Groups.SelectMany(g => g.Tables); }
+			get { return Groups.Concat(tournaments.Select(t => t.Group)).SelectMany(g => g.Tables); }
 		}
 
 		// By GAME_ID or GROUP_ID.
 		internal TableGroup FindGroup(string id)
 		{
 			return id == null ? null : Groups.FirstOrDefault(g => g.Id == id || g.GroupId == id);
+		}
+
+		internal Tournament FindTournament(string id)
+		{
+			return tournaments.FirstOrDefault(t => t.Id == id);
 		}
 
 		internal TableGroup FindPrivate(string id)
@@ -521,6 +546,7 @@ namespace Server
 				Description = Text(element, "description"),
 				RegStartMs = now + Minutes(element, "regOpensInMinutes"),
 				StartMs = now + Minutes(element, "startsInMinutes"),
+				StartingStack = Number(element, "startingStack"),
 			};
 			foreach (JsonElement level in element.GetProperty("levels").EnumerateArray())
 			{
@@ -538,6 +564,18 @@ namespace Server
 			{
 				tournament.Prizes.Add(prize.GetDecimal());
 			}
+			// Points rummy at tables of six, at the first level's bet.
+			tournament.Group = new TableGroup
+			{
+				Id = tournament.Id,
+				GameType = "PFC",
+				SubType = "PRJ",
+				Bet = tournament.Levels[0].Bet,
+				MinPlayers = 2,
+				MaxPlayers = 6,
+				WinPrize = tournament.CashPrize,
+				Tournament = tournament,
+			};
 			return tournament;
 		}
 
