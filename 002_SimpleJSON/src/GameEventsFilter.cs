@@ -783,9 +783,9 @@ public class GameEventsFilter
 
 
     /// <summary>
-    /// This handler never looks the window up for delivery. leaveTable is given the raw ROOM_NAME
-    /// even for tournament events, so it is keyed by room name whatever the category. It runs
-    /// whether or not a window is open.
+    /// This handler never looks the window up for delivery. leaveTable is given the window's key
+    /// as every game event works it out (TOURNAMENT_ID for tournament events). It runs whether or
+    /// not a window is open.
     /// </summary>
     public void leaveRoomEvent(ISFSObject obj)
 	{
@@ -796,7 +796,7 @@ public class GameEventsFilter
 			roomName = obj.GetUtfString("TOURNAMENT_ID");
 		}
 		GameObject windowObject = gwc.getGameWindow(roomName);
-		GameWindowsController.leaveTable(obj.GetUtfString("ROOM_NAME"));
+		GameWindowsController.leaveTable(roomName);
 	}
 
 

@@ -444,10 +444,11 @@ public class TableController : MonoBehaviour
 		gr.maxBuyin = iObj.GetUtfString("MAX_BUY_IN");
 		gr.minBuyin = iObj.GetUtfString("MIN_BUY_IN");
 		gr.tournaId = iObj.GetUtfString("TOURNAMENT_ID");
+		gr.roomName = iObj.GetUtfString("ROOM_NAME");
 
 		dashView.hideDialogStanderd();
 		ApplicationModel.gameBoards ++;
-		GameWindowsController.openGameWindow(iObj.GetUtfString("ROOM_NAME"), gr, null);
+		GameWindowsController.openGameWindow(iObj.GetUtfString("TOURNAMENT_ID"), gr, null);
 		if(ReJoinTableEventer != null) {
 			ReJoinTableEventer(iObj);
 		}
