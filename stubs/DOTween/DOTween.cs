@@ -254,9 +254,11 @@ namespace DG.Tweening
 	{
 		static readonly bool[] XYZ = { true, true, true, false }, X = { true, false, false, false }, Y = { false, true, false, false };
 
+		// A move on some axes leaves the others to whatever else moves them (DOMoveX beside DOMoveY in a sequence).
 		static Tweener Position(Transform t, Vector3 to, float duration, bool[] axes)
 		{
-			return new Tweener(t, () => Vector4.Of(t.position.x, t.position.y, t.position.z, 0), v => t.position = new Vector3(v[0], v[1], v[2]), Vector4.Of(to.x, to.y, to.z, 0), duration, axes);
+			return new Tweener(t, () => Vector4.Of(t.position.x, t.position.y, t.position.z, 0),
+				v => t.position = new Vector3(axes[0] ? v[0] : t.position.x, axes[1] ? v[1] : t.position.y, axes[2] ? v[2] : t.position.z), Vector4.Of(to.x, to.y, to.z, 0), duration, axes);
 		}
 
 		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
