@@ -84,7 +84,26 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
+		Texture2D image;
+
+		/// <summary>A blank sprite's texture is blank too: 4x4 white, as Unity's default texture (and Unity draws an
+		/// Image without a sprite white).</summary>
+		public Texture2D texture
+		{
+			get
+			{
+				if (image == null)
+				{
+					image = new Texture2D(4, 4);
+					image.name = name;
+					for (int i = 0; i < 16; i++)
+						image.SetPixel(i % 4, i / 4, Color.white);
+				}
+				return image;
+			}
+			private set { image = value; }
+		}
+
 		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
