@@ -1,6 +1,7 @@
 // The host's part: the scenes of the build list, with the scripts each scene holds, as the Unity editor would have
 // saved them. Scene content that no script names is left to the engine stand-in's placeholders; only what the code
-// cannot find by itself is set here (the shared "MainCamera" object, the window templates, the sound children).
+// cannot find by itself is set here (the shared "MainCamera" object, the window templates, the sound children, the
+// parts that scripts no other script names work on).
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -44,7 +45,7 @@ public static class Scenes
 		foreach (string clip in new[] { "CardMoveAudio", "BeepAudio", "BellAudio", "WinAudio", "ErrorAudio" })
 			Obj(clip, typeof(AudioSource)).transform.SetParent(sound.transform);
 		Template("dialogForgot", typeof(ForgotView));
-		Template("dialogCreateTable", typeof(CreateTableView));
+		CreateForm(Template("dialogCreateTable", typeof(CreateTableView)).GetComponent<CreateTableView>());
 		// The carousels are the game screens DashboardView shows when cash or fun play is chosen.
 		Carousel("CashCarousel", "CASH_POINTS", "CASH_201", "CASH_101", "CASH_BESTOFX", "CASH_GUN").transform.SetParent(Template("cashGame").transform);
 		Carousel("FunCarousel", "FUN_POINTS", "FUN_201", "FUN_101", "FUN_BESTOFX", "FUN_GUN").transform.SetParent(Template("funGame").transform);
@@ -58,6 +59,47 @@ public static class Scenes
 		windows.lobbyButton.transform.Find("Text").GetComponent<Text>().text = "LOBBY";
 		windows.lobbyButton.transform.Find("Label");
 		windows.gameTableDetailWindowPref = Template("TableDetailWindow", typeof(TournaTableDetailView));
+		// The canvas is laid out for 1024x768 and fitted to the screen; on it the user's round picture and a list view.
+		GameObject canvas = Obj("Canvas", typeof(IScaler));
+		canvas.GetComponent<IScaler>().m_ReferenceResolution = new Vector2(1024, 768);
+		GameObject picture = Obj("userPictureImg", typeof(Image), typeof(ImageUtil));
+		picture.GetComponent<ImageUtil>().circle = true;
+		picture.transform.SetParent(canvas.transform);
+		camera.GetComponent<DashboardView>().userPictureImg = picture.GetComponent<Image>();
+		GameObject list = Obj("ListPanel", typeof(ListViewImpl));
+		list.transform.SetParent(canvas.transform);
+		list.GetComponent<RectTransform>().sizeDelta = new Vector2(400, 300);
+		// The login dialog: Enter presses its Login button, Tab goes from its name field to its password field.
+		GameObject login = Engine.Placeholder("dialogLogin");
+		login.AddComponent<RootSubmitHandler>();
+		camera.GetComponent<DashboardView>().dialogLogin = login;
+		LoginRegistrationView loginView = camera.GetComponent<LoginRegistrationView>();
+		loginView.nickNameLogin = Part(login, "nickNameLogin", typeof(InputField)).GetComponent<InputField>();
+		loginView.passwordLogin = Part(login, "passwordLogin", typeof(InputField)).GetComponent<InputField>();
+		Part(login, "Login", typeof(SubmitButton)).GetComponent<SubmitButton>().onClick.AddListener(loginView.login);
+		Obj("EventSystem", typeof(UnityEngine.EventSystems.EventSystem), typeof(TabSelect));
+		Obj("Browser", typeof(Browser));
+		Obj("ResultManagement", typeof(ResultManagement));
+	}
+
+	/// <summary>The private table form: its rows light up as they are chosen, and its start delays are one toggle group.</summary>
+	static void CreateForm(CreateTableView form)
+	{
+		form.gameTypeRowConatiner = Part(form.gameObject, "gameTypeRowConatiner", typeof(ListGroup));
+		form.betRowConatiner = Part(form.gameObject, "betRowConatiner", typeof(ListGroup));
+		form.gameOptionRowConatiner = Part(form.gameObject, "gameOptionRowConatiner", typeof(ListGroup));
+		foreach (GameObject rows in new[] { form.gameTypeRowConatiner, form.betRowConatiner, form.gameOptionRowConatiner })
+		{
+			rows.GetComponent<ListGroup>().normalColor = Color.white;
+			rows.GetComponent<ListGroup>().selectedColor = new Color(0, 1, 0);
+		}
+		form.delayTimeGameToggle = Part(form.gameObject, "delayTimeGameToggle", typeof(BetterToggleGroup));
+		foreach (string delay in new[] { "15m", "30m", "45m", "60m", "custom" })
+		{
+			Toggle toggle = Part(form.delayTimeGameToggle, delay, typeof(Toggle)).GetComponent<Toggle>();
+			toggle.group = form.delayTimeGameToggle.GetComponent<BetterToggleGroup>();
+			toggle.isOn = delay == "15m";
+		}
 	}
 
 	/// <summary>A carousel of game-type cards, each keyed as LobbyContoller.onClickGetList knows them.</summary>
@@ -155,7 +197,7 @@ public static class Scenes
 		return window;
 	}
 
-	/// <summary>A part of the table window.</summary>
+	/// <summary>A part of a window or dialog.</summary>
 	static GameObject Part(GameObject window, string name, Type script)
 	{
 		GameObject part = Engine.Placeholder(name);
