@@ -6,7 +6,7 @@ using Xunit;
 // The project's own rules, called as the program calls them: hand scoring, the site's JSON answer, a table's record.
 public class RulesTests
 {
-	static ISFSObject Card(int suit, int value)
+	internal static ISFSObject Card(int suit, int value)
 	{
 		ISFSObject c = new SFSObject();
 		c.PutInt("CARD_SUIT", suit);
@@ -14,7 +14,7 @@ public class RulesTests
 		return c;
 	}
 
-	static ISFSArray Group(params int[] suitValue)
+	internal static ISFSArray Group(params int[] suitValue)
 	{
 		ISFSArray g = new SFSArray();
 		for (int i = 0; i < suitValue.Length; i += 2)
@@ -22,7 +22,7 @@ public class RulesTests
 		return g;
 	}
 
-	static ResultManagement Scorer()
+	internal static ResultManagement Scorer()
 	{
 		return new GameObject("Result").AddComponent<ResultManagement>();
 	}

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static RulesTests;
 
 // Jobs 28 to 30: hand scoring by the scene's ResultManagement, the UI scripts where scene 1 holds them (picture crop,
 // canvas fitting, list view, form rows and toggles, keyboard, tooltips, toasts, browser), the tween scripts of scene 2
@@ -22,33 +23,12 @@ public class ScriptTests
 		ApplicationModel.gameBoards = 0;
 	}
 
-	static ISFSObject Card(int suit, int value)
-	{
-		ISFSObject c = new SFSObject();
-		c.PutInt("CARD_SUIT", suit);
-		c.PutInt("CARD_VALUE", value);
-		return c;
-	}
-
-	static ISFSArray Group(params int[] suitValue)
-	{
-		ISFSArray g = new SFSArray();
-		for (int i = 0; i < suitValue.Length; i += 2)
-			g.AddSFSObject(Card(suitValue[i], suitValue[i + 1]));
-		return g;
-	}
-
 	static ISFSArray Hand(params ISFSArray[] groups)
 	{
 		ISFSArray hand = new SFSArray();
 		foreach (ISFSArray g in groups)
 			hand.AddSFSArray(g);
 		return hand;
-	}
-
-	static ResultManagement Scorer()
-	{
-		return new GameObject("Result").AddComponent<ResultManagement>();
 	}
 
 	[Fact]
