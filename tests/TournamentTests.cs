@@ -27,7 +27,7 @@ public class TournamentTests : IDisposable
 			{ ""id"": ""603"", ""type"": ""cash"", ""entry"": 10, ""maxPlayers"": 12, ""registered"": 12, ""cashPrize"": 100, ""startingStack"": 1000, ""description"": ""Full"",
 				""regOpensInMinutes"": -60, ""startsInMinutes"": 30, ""prizes"": [ 100 ], ""levels"": [ { ""title"": ""Final"", ""minutes"": 30, ""bet"": 5, ""qualify"": 1, ""rebuy"": ""No"", ""reload"": ""No"" } ] },
 			{ ""id"": ""604"", ""type"": ""cash"", ""entry"": 10, ""maxPlayers"": 60, ""registered"": 0, ""cashPrize"": 100, ""startingStack"": 2000, ""description"": ""Starts now"",
-				""regOpensInMinutes"": -60, ""startsInMinutes"": 0.08, ""prizes"": [ 100 ], ""levels"": [ { ""title"": ""Final"", ""minutes"": 30, ""bet"": 5, ""qualify"": 1, ""rebuy"": ""No"", ""reload"": ""No"" } ] },
+				""regOpensInMinutes"": -60, ""startsInMinutes"": 0.12, ""prizes"": [ 100 ], ""levels"": [ { ""title"": ""Final"", ""minutes"": 30, ""bet"": 5, ""qualify"": 1, ""rebuy"": ""No"", ""reload"": ""No"" } ] },
 			{ ""id"": ""605"", ""type"": ""cash"", ""entry"": 10, ""maxPlayers"": 60, ""registered"": 5, ""cashPrize"": 100, ""startingStack"": 1000, ""description"": ""Running"",
 				""regOpensInMinutes"": -300, ""startsInMinutes"": -10, ""prizes"": [ 100 ], ""levels"": [ { ""title"": ""Final"", ""minutes"": 60, ""bet"": 5, ""qualify"": 1, ""rebuy"": ""No"", ""reload"": ""No"" } ] },
 			{ ""id"": ""606"", ""type"": ""cash"", ""entry"": 10, ""maxPlayers"": 60, ""registered"": 5, ""cashPrize"": 100, ""startingStack"": 1000, ""description"": ""Running long"",
