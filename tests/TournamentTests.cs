@@ -223,5 +223,13 @@ public class TournamentTests : IDisposable
 		game.Until(() => GameWindowsController.activeGameWindowId == "605" && game.Board() != null, "the table window");
 		Assert.Equal(2490.50m, RealChips("alice"));
 		Assert.Equal("605_1", game.Board().GetComponent<GameBoardController>().getRoomName());
+		// Leaving the table frees the seat the window names by the tournament.
+		game.Wait(0.5f);
+		game.Do("click GameBoardView.leaveTable");
+		Confirm(game);
+		game.Until(() => game.Board() == null, "the window closed");
+		Open(game, "605");
+		game.Wait(0.5f);
+		Assert.Equal(0, game.Rows("TournaTableDetailView.tablesContainer"));
 	}
 }

@@ -256,6 +256,12 @@ namespace Server
 		{
 			string roomName = p.GetUtfString(Keys.ROOM_NAME);
 			Table table = lobby.FindTable(roomName);
+			// The client names a tournament's table by the tournament's id, its window's key.
+			Tournament tournament = lobby.FindTournament(p.GetUtfString(Keys.TOURNAMENT_ID));
+			if (table == null && tournament != null && session.Account != null)
+			{
+				table = tournament.Group.Tables.FirstOrDefault(t => t.SeatOf(session.Account) != null);
+			}
 			Seat seat = table == null || session.Account == null ? null : table.SeatOf(session.Account);
 			string message;
 			if (seat != null)
