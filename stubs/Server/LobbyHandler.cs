@@ -258,9 +258,9 @@ namespace Server
 			Table table = lobby.FindTable(roomName);
 			// The client names a tournament's table by the tournament's id, its window's key.
 			Tournament tournament = lobby.FindTournament(p.GetUtfString(Keys.TOURNAMENT_ID));
-			if (table == null && tournament != null && session.Account != null)
+			if (table == null && tournament != null && tournament.SeatOf(session.Account) != null)
 			{
-				table = tournament.Group.Tables.FirstOrDefault(t => t.SeatOf(session.Account) != null);
+				table = tournament.SeatOf(session.Account).Table;
 			}
 			Seat seat = table == null || session.Account == null ? null : table.SeatOf(session.Account);
 			string message;

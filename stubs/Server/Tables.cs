@@ -319,6 +319,12 @@ namespace Server
 			get { return StartMs + Levels.Sum(l => l.DurationMs); }
 		}
 
+		// The user's seat at one of its tables, or null.
+		internal Seat SeatOf(Account account)
+		{
+			return Group.Tables.Select(t => t.SeatOf(account)).FirstOrDefault(s => s != null);
+		}
+
 		// TOURNAMENT_STATUS as the client reads it: "0" announced, "1" registering, "2" full,
 		// "5" running, "6" complete.
 		internal string Status(long now)

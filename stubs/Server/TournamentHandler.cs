@@ -168,7 +168,7 @@ namespace Server
 				return;
 			}
 			long now = Lobby.Now();
-			Seat seat = SeatOf(tournament, account);
+			Seat seat = tournament.SeatOf(account);
 			if (seat != null)
 			{
 				ISFSObject again = AccountHandler.Result(Opcodes.OK, "You sit at table " + seat.Table.Name + ".");
@@ -214,13 +214,8 @@ namespace Server
 		// A registered user's chips: at the tournament's table, else the starting stack.
 		private static decimal Chips(Tournament tournament, Account account)
 		{
-			Seat seat = SeatOf(tournament, account);
+			Seat seat = tournament.SeatOf(account);
 			return seat == null ? tournament.StartingStack : seat.Chips;
-		}
-
-		private static Seat SeatOf(Tournament tournament, Account account)
-		{
-			return tournament.Group.Tables.Select(t => t.SeatOf(account)).FirstOrDefault(s => s != null);
 		}
 
 		// Registers the user, paying the entry from the real chips; false (refused) when they
