@@ -240,6 +240,14 @@ public class TableTests : IDisposable
 		dragged.GetComponent<DragOrderObject>().OnEndDrag(pointer);
 		Assert.Equal(dragged.name, Groups(board)[0][0]);
 		Assert.Equal(13, Hand(board).Count);
+
+		// Add a card of another group to the first group: it lands there.
+		GameObject added = Groups(board)[1].Select(n => Hand(board).First(c => c.name == n)).Last();
+		Click(added);
+		board.addCardToGroup1();
+		game.Wait(1);
+		Assert.Contains(added.name, Groups(board)[0]);
+		Assert.Equal(13, Hand(board).Count);
 		Assert.Empty(Engine.errors);
 	}
 
