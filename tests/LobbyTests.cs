@@ -104,8 +104,7 @@ public class LobbyTests
 	public void BannerImageIsLoadedAndLinksCarryTheToken()
 	{
 		Game game = new Game().LoggedIn("alice", "alice123");
-		game.Until(() => ((Image)Player.Field("DashboardView.adImage")).sprite.texture != null, "the banner image");
-		Assert.Equal(2, ((Image)Player.Field("DashboardView.adImage")).sprite.texture.width);
+		game.Until(() => ((Image)Player.Field("DashboardView.adImage")).sprite.texture.width == 2, "the banner image, 2x1");
 		game.Do("click DashboardView.adOpen");
 		Assert.Equal(server.SiteUrl + "/promotions", UnityEngine.Application.opened.Last());
 		game.Do("click DashboardView.buyChips");

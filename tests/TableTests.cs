@@ -47,15 +47,8 @@ public class TableTests : IDisposable
 		Transform groups = board.unvisibleDestination.transform.parent;
 		for (int i = 0; i < groups.childCount; i++)
 			for (int j = 0; j < groups.GetChild(i).childCount; j++)
-				if (IsCard(groups.GetChild(i).GetChild(j)))
-					cards.Add(groups.GetChild(i).GetChild(j).gameObject);
+				cards.Add(groups.GetChild(i).GetChild(j).gameObject);
 		return cards;
-	}
-
-	// The seat lookups by name (resetView, resetUserTimer) leave a blank CardsContainer and TimerImage in the hand's template.
-	static bool IsCard(Transform t)
-	{
-		return t.name != "CardsContainer" && t.name != "TimerImage";
 	}
 
 	static string Seat(GameBoardController controller, int i)
@@ -117,11 +110,12 @@ public class TableTests : IDisposable
 		board.pickDeckCard();
 		Assert.Equal("DECK_LOCALION", Sent(game, "CARD_PICKED_BY_USER", before).Params.GetUtfString("CARD_LOCATION"));
 		game.Until(() => Hand(board).Count == 14, "the picked card in the hand");
-		GameObject card = Hand(board)[0];
+		GameObject card = Hand(board).First(c => c.GetComponent<CardProperty>().index != null);
+		string index = card.GetComponent<CardProperty>().index;
 		Click(card);
 		board.discardCard();
 		ReceivedRecord finish = Sent(game, "FINISH_PLAYER_TURN", before);
-		Assert.Equal(card.GetComponent<CardProperty>().index, finish.Params.GetSFSObject("DISCARDED_CARD").GetUtfString("CARD_INDEX"));
+		Assert.Equal(index, finish.Params.GetSFSObject("DISCARDED_CARD").GetUtfString("CARD_INDEX"));
 		Assert.Equal("FALSE", finish.Params.GetUtfString("IS_SHOW"));
 		game.Until(() => Hand(board).Count == 13, "the discard gone from the hand");
 
@@ -134,14 +128,15 @@ public class TableTests : IDisposable
 		before = server.Received.Count;
 		board.pickDeckCard();
 		game.Until(() => Hand(board).Count == 14, "the second pick");
-		GameObject dragged = Hand(board)[3];
+		GameObject dragged = Hand(board).Where(c => c.GetComponent<CardProperty>().index != null).ElementAt(3);
+		string draggedIndex = dragged.GetComponent<CardProperty>().index;
 		DragOrderObject drag = dragged.GetComponent<DragOrderObject>();
 		PointerEventData pointer = new PointerEventData(EventSystem.current);
 		drag.OnBeginDrag(pointer);
 		board.leftCardOpen.GetComponent<DragDiscardContainer>().OnDrop(pointer);
 		drag.OnEndDrag(pointer);
 		finish = Sent(game, "FINISH_PLAYER_TURN", before);
-		Assert.Equal(dragged.GetComponent<CardProperty>().index, finish.Params.GetSFSObject("DISCARDED_CARD").GetUtfString("CARD_INDEX"));
+		Assert.Equal(draggedIndex, finish.Params.GetSFSObject("DISCARDED_CARD").GetUtfString("CARD_INDEX"));
 		game.Until(() => Hand(board).Count == 13, "the dragged card gone from the hand");
 		Assert.Empty(Engine.errors);
 	}
@@ -154,8 +149,7 @@ public class TableTests : IDisposable
 		{
 			List<string> g = new List<string>();
 			for (int j = 0; j < panel.GetChild(i).childCount; j++)
-				if (IsCard(panel.GetChild(i).GetChild(j)))
-					g.Add(panel.GetChild(i).GetChild(j).name);
+				g.Add(panel.GetChild(i).GetChild(j).name);
 			if (g.Count > 0) groups.Add(g);
 		}
 		return groups;

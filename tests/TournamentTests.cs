@@ -121,7 +121,8 @@ public class TournamentTests : IDisposable
 		Assert.False(Sent("JOIN_TOURNAMENT", "604"));
 
 		GameRecord record = ((TableController)Player.Script("TableController")).getListOfTourna().Cast<GameRecord>().First(r => r.tournaId == "604");
-		game.Until(() => GameUtil.milliSecond() > long.Parse(record.startDate), "the start");
+		while (GameUtil.milliSecond() <= long.Parse(record.startDate))
+			game.Wait(0.1f);
 		Assert.Equal("0 0 0", game.Show("TournaTableDetailView.days") + " " + game.Show("TournaTableDetailView.hours") + " " + game.Show("TournaTableDetailView.minute"));
 		game.Do("click TournaTableDetailView.registerTournament");
 		game.Until(() => game.Board() != null && GameWindowsController.activeGameWindowId == "604", "the tournament's table window");
