@@ -476,30 +476,32 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>The object of that name that holds the component: an ancestor, or the object whose field the
-		/// component's placeholder fills, and so on up (a prefab's part pointing at its root, as "gamePlay").</summary>
-		static GameObject Around(Component owner, string name)
+		/// <summary>The objects that hold the component, nearest first: its own, its ancestors, and where a
+		/// placeholder fills a field, the object of the part whose field it fills, and so on up.</summary>
+		static IEnumerable<GameObject> Holders(Component owner)
 		{
 			for (GameObject go = owner.gameObject; go != null; )
 			{
-				if (string.Equals(go.name.Replace("(Clone)", string.Empty), name, StringComparison.OrdinalIgnoreCase)) return go;
+				yield return go;
 				if (go.transform.parentTransform != null) go = go.transform.parentTransform.gameObject;
 				else go = go.filledFor == null ? null : go.filledFor.gameObject;
 			}
+		}
+
+		/// <summary>The holder of that name (a prefab's part pointing at its root, as "gamePlay").</summary>
+		static GameObject Around(Component owner, string name)
+		{
+			foreach (GameObject go in Holders(owner))
+				if (string.Equals(go.name.Replace("(Clone)", string.Empty), name, StringComparison.OrdinalIgnoreCase)) return go;
 			return null;
 		}
 
-		/// <summary>The script of that type on the objects that hold the component, as Around goes up: a prefab's
-		/// part pointing at its own prefab's script.</summary>
+		/// <summary>The script of that type on the nearest holder: a prefab's part pointing at its own prefab's script.</summary>
 		static Component AroundOfType(Component owner, Type type)
 		{
-			for (GameObject go = owner.gameObject; go != null; )
-			{
+			foreach (GameObject go in Holders(owner))
 				foreach (Component found in go.components)
 					if (type.IsInstanceOfType(found) && !found.destroyed) return found;
-				if (go.transform.parentTransform != null) go = go.transform.parentTransform.gameObject;
-				else go = go.filledFor == null ? null : go.filledFor.gameObject;
-			}
 			return null;
 		}
 
