@@ -50,7 +50,7 @@ public static class Scenes
 		Carousel("CashCarousel", "CASH_POINTS", "CASH_201", "CASH_101", "CASH_BESTOFX", "CASH_GUN").transform.SetParent(Template("cashGame").transform);
 		Carousel("FunCarousel", "FUN_POINTS", "FUN_201", "FUN_101", "FUN_BESTOFX", "FUN_GUN").transform.SetParent(Template("funGame").transform);
 		Obj("InPlayChips", typeof(InPlayChipsView));
-		Obj("DialogController", typeof(DialogController));
+		SaveBetSplit(Obj("DialogController", typeof(DialogController)).GetComponent<DialogController>());
 		Obj("DialogOuterController", typeof(DialogOuterController));
 		GameWindowsController windows = camera.GetComponent<GameWindowsController>();
 		windows.gameWindowPref = GameWindow();
@@ -215,6 +215,20 @@ public static class Scenes
 		panel._lastHand.SetActive(false);
 		panel._history.SetActive(false);
 		return window;
+	}
+
+	/// <summary>The save bet/split dialog: its option toggles named as tableChange looks them up, "SaveBet" chosen.</summary>
+	static void SaveBetSplit(DialogController dialogs)
+	{
+		GameObject dialog = Engine.Placeholder("dialogSaveBetSplit");
+		SaveBetSplitView view = dialog.AddComponent<SaveBetSplitView>();
+		view.optionButtons = Part(dialog, "optionButtons", typeof(BetterToggleGroup));
+		view.optionsButtonGroup = view.optionButtons.GetComponent<BetterToggleGroup>();
+		Choice(view.optionButtons, "SaveBet").isOn = true;
+		Choice(view.optionButtons, "Split");
+		Choice(view.optionButtons, "OkForAnyThing");
+		dialog.SetActive(false);
+		dialogs.dialogSaveBetSplit = dialog;
 	}
 
 	/// <summary>A toggle group of the settings panel with its "On" and "Off" toggles, "On" chosen.</summary>

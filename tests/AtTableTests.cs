@@ -133,7 +133,6 @@ public class AtTableTests : System.IDisposable
 		game.Until(() => Confirm(controller).Contains("Required 100 more chips"), "the rebuy question");
 		game.Wait(1.2f);
 		Assert.Equal("14 Seconds", controller.dialogGames.dialogConfirmMessage.GetComponent<DialogJoinConfirm>().temp.text);
-		// Declined: the server stand-in keeps a rebuy on the dealer's seat only, so the account would not get it back on leaving.
 		controller.dialogGames.dialogConfirmMessage.GetComponent<DialogJoinConfirm>().dialogCallbackNo();
 		Assert.False(controller.dialogGames.dialogConfirmMessage.activeSelf);
 		server.Push("alice", "UPDATED_USER_CHIPS_EVENT", Json(RoomName(), ",\"USER_NAME\":\"alice\",\"TABLE_CHIPS\":\"777.00\""));
@@ -174,6 +173,10 @@ public class AtTableTests : System.IDisposable
 		game.Until(() => Confirm(controller) == "Deck shuffled", "the deck shuffled message");
 		server.Push("alice", "GAME_VALUES", Json(room, ",\"WIN_PRIZE\":\"900\",\"USER_CURRENT_GAME_COUNTER\":\"3\""));
 		game.Until(() => controller.gameInfo.GetComponent<GameInfoView>().Prize.text == "900", "the prize");
+		// The bank timer on the player's turn shows one life marker of three.
+		GameObject bank = game.Board().bankTimer;
+		server.Push("alice", "BANK_TIMER", Json(room, ",\"USER_NAME\":\"alice\",\"PLAYER_TURN_TIME_OUT\":\"30\",\"CURRENT_STATE_MODE_TIME\":\"5\",\"PLAYER_REMAINING_LIFE_COUNT\":\"1\""));
+		game.Until(() => bank.activeSelf && bank.transform.childCount == 3 && bank.transform.GetChild(0).gameObject.activeSelf && !bank.transform.GetChild(1).gameObject.activeSelf && !bank.transform.GetChild(2).gameObject.activeSelf, "the bank timer with one life");
 		Assert.Empty(Engine.errors);
 	}
 
@@ -325,6 +328,111 @@ public class AtTableTests : System.IDisposable
 		game.Until(() => info.levelTime.text == "02:00", "the level timer");
 		game.Wait(1.1f);
 		Assert.Equal("01:59", info.levelTime.text);
+		Assert.Empty(Engine.errors);
+	}
+
+	/// <summary>A new player alone at a table no other test joins (row 3, 800 to 4000): no robot joins, so no deal moves his chips or closes a dialog.</summary>
+	Game Alone(string me)
+	{
+		server.DealerTimes.RobotJoinSeconds = 600;
+		Game game = new Game().SignedUp(me).JoinFunTable("800", 3);
+		game.Until(() => Board() != null && GameUtil.findGameObject(Board().dialogGames.dialogMobSimpleMessage, "Message").GetComponent<Text>().text == "Please wait till another player(s) joins.", "the wait for another player");
+		return game;
+	}
+
+	static string Rebuy(Game game, string amount)
+	{
+		game.Do("click GameBoardView.reBuyDialog");
+		game.Wait(0.1f);
+		game.Do("set DialogBuyIn.chips " + amount);
+		game.Do("click DialogBuyIn.okButton.onClick");
+		game.Wait(0.1f);
+		DashboardView dash = Object.FindObjectOfType<DashboardView>();
+		return dash.dialogSimpleMessage.activeSelf ? dash.dialogSimpleMessage.GetComponent<DialogSimpleMessageView>().messageText.GetComponent<Text>().text : null;
+	}
+
+	[Fact]
+	public void ChipsNeededAcceptedThenTheRebuyDialogRefusesBelowMinAboveMaxAndBalanceAndSendsAValidAmountGivenBackOnLeaving()
+	{
+		string me = "rebuyer";
+		Game game = Alone(me);
+		GameBoardController controller = Board();
+		int before = server.Received.Count;
+		server.Push(me, "CHIPS_NEEDED", Json(RoomName(), ",\"CHIPS_NEEDED\":\"100\",\"STATE_MODE_MAX_TIME\":\"20\",\"CURRENT_STATE_MODE_TIME\":\"5\""));
+		game.Until(() => Confirm(controller).Contains("Required 100 more chips"), "the rebuy question");
+		controller.dialogGames.dialogConfirmMessage.GetComponent<DialogJoinConfirm>().dialogCallback();
+		game.Until(() => Sent(server, before, "RE_BUY_CHIPS", "CHIPS_NEEDED", "100"), "the needed chips sent");
+		game.Until(() => controller.getUserList().GetSFSObject(0).GetUtfString("TABLE_CHIPS") == "900.00", "the table chips with the needed chips");
+
+		GameRecord record = controller.getGameRecord();
+		float min = float.Parse(record.minBuyin), max = float.Parse(record.maxBuyin);
+		before = server.Received.Count;
+		Assert.Equal("Please Enter Min Amount " + record.minBuyin + " or greater.", Rebuy(game, "" + (min - 1)));
+		Assert.Equal("Please Enter Max Amount " + record.maxBuyin + " or less.", Rebuy(game, "" + (max + 1)));
+		Assert.Equal("Please Enter an amount less then your balance.", Rebuy(game, "" + (DashboardController.getUserStatic().playChips + 1)));
+		Assert.DoesNotContain(server.Received.Skip(before), r => r.Cmd == "RE_BUY_CHIPS");
+		Assert.Null(Rebuy(game, "" + min));
+		game.Until(() => Sent(server, before, "RE_BUY_CHIPS", "CHIPS_NEEDED", "" + min), "the rebuy sent");
+		game.Until(() => controller.getUserList().GetSFSObject(0).GetUtfString("TABLE_CHIPS") == (900 + min).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), "the table chips with the rebuy");
+
+		// Leaving gives back the buy-in and both rebuys.
+		controller.leaveTable();
+		game.Until(() => Board() == null, "the table left");
+		game.Until(() => server.Accounts.FindByName(me).PlayChips == 10000m, "the chips given back");
+		Assert.Equal(0m, server.Accounts.FindByName(me).InPlayPlayChips);
+		Assert.Empty(Engine.errors);
+	}
+
+	static string RowChoice(GameObject container, int row)
+	{
+		return GameUtil.findGameObject(container.transform.GetChild(row).gameObject, "PlayerChoice").transform.GetChild(0).GetComponent<Text>().text;
+	}
+
+	static string LastChoice(GameServer server, int before, string key)
+	{
+		return server.Received.Skip(before).Last(r => r.Cmd == "SAVE_BET_AND_SPLIT_USER_CHOICE").Params.GetUtfString(key);
+	}
+
+	[Fact]
+	public void SaveBetSplitChoicesSendTheirFlagsAndTheOtherPlayersChoicesShowInTheirRows()
+	{
+		string me = "splitter";
+		Game game = Alone(me);
+		GameBoardController controller = Board();
+		string room = RoomName();
+		string rows = ",\"GAME_UNIQUE_ID\":\"G1\",\"REMAINING_POOL_PRIZE\":\"50\",\"STATE_MODE_MAX_TIME\":\"20\"";
+		foreach (string list in new[] { "SAVE_BET_DATA", "SPLIT_DATA", "OK_FOR_ANY_THING" })
+			rows += ",\"" + list + "\":[{\"USER_NAME\":\"" + me + "\",\"PLAYER_TOTAL_SCORE\":\"80\",\"WINING_PRIZE\":\"30\",\"PLAYER_CHOICE\":\"\"},{\"USER_NAME\":\"bob\",\"PLAYER_TOTAL_SCORE\":\"90\",\"WINING_PRIZE\":\"20\",\"PLAYER_CHOICE\":\"\"}]";
+		string[] flags = { "MANUAL_SPLIT", "SAVE_BET", "OK_FOR_ANY_THING" };
+		string[] toggles = { "Split", "SaveBet", "OkForAnyThing" };
+		for (int i = 0; i < 3; i++)
+		{
+			SaveBetSplitView shown = controller.saveBetSplitView;
+			server.Push(me, "SAVE_BET_AND_SPLIT", Json(room, ",\"SAVE_SPLIT_FLAG\":\"SAVE_SPLIT\"" + rows));
+			game.Until(() => controller.saveBetSplitView != shown && controller.saveBetSplitView.titleText.text == "Save bet/Split Request", "a new save bet/split dialog");
+			game.Wait(0.1f);
+			SaveBetSplitView save = controller.saveBetSplitView;
+			// SaveBet is chosen by a switch away and back, so that its toggle, not the default, sets the flag.
+			if (toggles[i] == "SaveBet") Choice(save.optionButtons, "Split").isOn = true;
+			Choice(save.optionButtons, toggles[i]).isOn = true;
+			int before = server.Received.Count;
+			save.confirm();
+			GameObject container = new[] { save.splitTableContainer, save.saveTableContainer, save.okAnythingTableContainer }[i];
+			game.Until(() => RowChoice(container, 0) == "OK", "the player's choice in his row of " + flags[i]);
+			Assert.Equal(flags[i], LastChoice(server, before, "SAVE_SPLIT_FLAG"));
+			Assert.Equal("OK", LastChoice(server, before, "PLAYER_CHOICE"));
+			server.Push(me, "SAVE_BET_AND_SPLIT_USER_CHOICE", Json(room, ",\"USER_NAME\":\"bob\",\"SAVE_SPLIT_FLAG\":\"" + flags[i] + "\",\"PLAYER_CHOICE\":\"CANCEL\""));
+			game.Until(() => RowChoice(container, 1) == "CANCEL", "bob's choice in his row of " + flags[i]);
+		}
+
+		// A split offer skipped sends its flag with CANCEL.
+		server.Push(me, "SAVE_BET_AND_SPLIT", Json(room, ",\"SAVE_SPLIT_FLAG\":\"MANUAL_SPLIT\"" + rows));
+		game.Until(() => controller.saveBetSplitView != null && controller.saveBetSplitView.titleText.text == "Split Request", "the split dialog");
+		int last = server.Received.Count;
+		controller.saveBetSplitView.skip();
+		game.Until(() => server.Received.Skip(last).Any(r => r.Cmd == "SAVE_BET_AND_SPLIT_USER_CHOICE"), "the skip sent");
+		Assert.Equal("MANUAL_SPLIT", LastChoice(server, last, "SAVE_SPLIT_FLAG"));
+		Assert.Equal("CANCEL", LastChoice(server, last, "PLAYER_CHOICE"));
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -103,6 +103,20 @@ public class Game
 		return GameUtil.findGameObject(((GameObject)Player.Field(container)).transform.GetChild(row).gameObject, part).GetComponent<UnityEngine.UI.Text>().text;
 	}
 
+	/// <summary>Signed up as a new player, so that the chips a test moves are no other test's.</summary>
+	public Game SignedUp(string name)
+	{
+		AtLogin();
+		Do("click DashboardView.openSignUpDialog");
+		Do("set LoginRegistrationView.nickName " + name);
+		Do("set LoginRegistrationView.password secret1");
+		Do("set LoginRegistrationView.emailid " + name + "@mail.example");
+		Do("click LoginRegistrationView.signup");
+		Until(() => DashboardController.getUserStatic() != null && ServerManager.Instance.isConnected(), "registered");
+		Wait(0.5f);
+		return this;
+	}
+
 	public Game LoggedIn(string name, string password)
 	{
 		AtLogin();

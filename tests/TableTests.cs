@@ -321,19 +321,10 @@ public class TableTests : IDisposable
 		Assert.Empty(Engine.errors);
 	}
 
-	/// <summary>A player registered for the test, so that a finished hand moves no other test's chips.</summary>
 	Game NewPlayer()
 	{
-		Game game = new Game().AtLogin();
 		Me = "player" + ++players;
-		game.Do("click DashboardView.openSignUpDialog");
-		game.Do("set LoginRegistrationView.nickName " + Me);
-		game.Do("set LoginRegistrationView.password secret1");
-		game.Do("set LoginRegistrationView.emailid " + Me + "@mail.example");
-		game.Do("click LoginRegistrationView.signup");
-		game.Until(() => DashboardController.getUserStatic() != null && ServerManager.Instance.isConnected(), "registered");
-		game.Wait(0.5f);
-		return game;
+		return new Game().SignedUp(Me);
 	}
 
 	static int players;

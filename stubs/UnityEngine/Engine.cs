@@ -513,9 +513,10 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>An active script of the type, as FindObjectOfType finds it: a window's empty field does not take a hidden dialog template.</summary>
 		static object FindObjectInScene(Type t)
 		{
-			foreach (Object o in FindAll(t, true))
+			foreach (Object o in FindAll(t, false))
 				return o;
 			return null;
 		}
