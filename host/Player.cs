@@ -164,7 +164,9 @@ public class Player
 		foreach (string part in child.Split('/'))
 			button = button == null ? null : part.StartsWith("#") ? button.GetChild(int.Parse(part.Substring(1))) : button.Find(part);
 		if (button == null) throw new ArgumentException("no " + child + " under " + path);
-		button.GetComponent<Button>().onClick.Invoke();
+		Toggle[] toggle = button.GetComponents<Toggle>();
+		if (toggle.Length > 0) toggle[0].isOn = true;
+		else button.GetComponent<Button>().onClick.Invoke();
 	}
 
 	static string Click(string path, string[] args)

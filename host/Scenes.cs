@@ -121,7 +121,7 @@ public static class Scenes
 	static GameObject GameWindow()
 	{
 		GameObject window = Template("gamePlay", typeof(GameBoardController), typeof(GameBoardView), typeof(CutForSeatView),
-			typeof(DialogBottomChats), typeof(DialogsGamePlay));
+			typeof(DialogBottomChats), typeof(DialogsGamePlay), typeof(DialogTopHow));
 		GameObject[] seats = new GameObject[6];
 		for (int i = 0; i < seats.Length; i++)
 		{
@@ -162,6 +162,7 @@ public static class Scenes
 		settings.soundToggle = OnOff(controller.settingViewGameObject, "soundGroup");
 		settings.discardToggle = OnOff(controller.settingViewGameObject, "discardGroup");
 		settings.autoRebuyToggle = OnOff(controller.settingViewGameObject, "autoRebuyGroup");
+		window.GetComponent<DialogTopHow>().dialogSetting = controller.settingViewGameObject;
 		controller.gameInfo = Part(window, "gameInfo", typeof(GameInfoView));
 		controller.tournaDetailDialogView = Part(window, "tournaDetailDialogView", typeof(TournaDetailDialog));
 		view.meldGroupButtons = Part(window, "meldGroupButtons", typeof(MeldGroupView));

@@ -99,7 +99,8 @@ public class AccountTests
 	public void LogsInAndRemembersTheNameForTheNextStart()
 	{
 		Game game = new Game().LoggedIn("alice", "alice123");
-		Assert.Equal("10000.00", game.Show("DashboardView.playChips"));
+		// Her balance as the server keeps it: the table tests' games move her chips.
+		Assert.Equal(Account.Amount(server.Accounts.FindByName("alice").PlayChips), game.Show("DashboardView.playChips"));
 		Assert.Equal(string.Empty, game.Show("LoginRegistrationView.passwordLogin"));
 
 		game = new Game().AtLogin();

@@ -204,7 +204,7 @@ public class AtTableTests : System.IDisposable
 		SettingView settings = controller.settingView;
 		game.Until(() => !controller.settingViewGameObject.activeSelf, "the settings panel closed");
 		int before = server.Received.Count;
-		controller.settingViewGameObject.SetActive(true);
+		game.Do("click DialogTopHow.openSettingDialog");
 		game.Until(() => Sent(server, before, "GET_GAME_SETTINGS", "ROOM_NAME", RoomName()), "the settings asked again");
 		game.Wait(0.3f);
 		Assert.True(settings.isAudio());
@@ -213,8 +213,8 @@ public class AtTableTests : System.IDisposable
 		Choice(settings.soundToggle, "Off").isOn = true;
 		game.Until(() => Sent(server, before, "UPDATE_GAME_SETTINGS", "GAME_SOUND", "0"), "the sound setting sent");
 		Assert.False(settings.isAudio());
-		controller.settingViewGameObject.SetActive(false);
-		controller.settingViewGameObject.SetActive(true);
+		game.Do("click DialogTopHow.openSettingDialog");
+		game.Do("click DialogTopHow.openSettingDialog");
 		game.Wait(0.3f);
 		Assert.True(Choice(settings.soundToggle, "Off").isOn);
 		Assert.Equal("0", settings.getSettingISFSobject().GetUtfString("GAME_SOUND"));
@@ -269,7 +269,7 @@ public class AtTableTests : System.IDisposable
 		settings = controller.settingView;
 		Assert.False(settings.isAudio());
 		game.Until(() => !controller.settingViewGameObject.activeSelf, "the next table's settings panel closed");
-		controller.settingViewGameObject.SetActive(true);
+		game.Do("click DialogTopHow.openSettingDialog");
 		game.Until(() => Choice(settings.soundToggle, "Off").isOn, "the sound off reloaded");
 		Assert.False(Choice(settings.soundToggle, "On").isOn);
 		before = server.Received.Count;

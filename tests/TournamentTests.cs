@@ -138,7 +138,7 @@ public class TournamentTests : IDisposable
 		game.Until(() => game.Rows("TournaTableDetailView.tablesContainer") == 1, "the tournament's tables");
 		Assert.Equal("alice 2000", Cell(game, "leaderBoardContainer", 0, "Player") + " " + Cell(game, "leaderBoardContainer", 0, "Chips"));
 		Assert.Equal("604_1 1/6", Cell(game, "tablesContainer", 0, "TableId") + " " + Cell(game, "tablesContainer", 0, "Players"));
-		Assert.Equal("Running", game.Show("TournaTableDetailView.statusText"));
+		game.Until(() => game.Show("TournaTableDetailView.statusText") == "Running", "the status of the started tournament");
 
 		// The server takes the player off the table: the window keyed by the tournament closes.
 		server.Push("alice", "USER_LEAVE_ROOM", "{\"OPCODE\":\"200\",\"ROOM_NAME\":\"604_1\",\"GAME_CATEGORY_TYPE\":\"TOURNAMENT\",\"TOURNAMENT_ID\":\"604\"}");

@@ -159,6 +159,13 @@ namespace Server
 			return seat.Chips;
 		}
 
+		// The connection seated under the account's name (closed or not), or null.
+		internal Session SessionOf(string name)
+		{
+			Seat seat = seats.FirstOrDefault(s => !s.Robot && s.Name == name);
+			return seat == null ? null : seat.Session;
+		}
+
 		internal bool IsSeated(Session session)
 		{
 			return session != null && Mine(session) != null;

@@ -74,8 +74,10 @@ namespace Server
 			};
 			lobby.Leaving += (table, seat) =>
 			{
-				Session session = FindUser(seat.Account.Name).LastOrDefault();
-				if (session != null) seat.Chips = Dealers.Open(table.Name, table.Group.SubType, table.Group.Bet, table.Group.MaxPlayers).Leave(session);
+				// The connection seated at the dealer, a closed one too, so the chips the game and rebuys left come back.
+				Dealer dealer = Dealers.Open(table.Name, table.Group.SubType, table.Group.Bet, table.Group.MaxPlayers);
+				Session session = dealer.SessionOf(seat.Account.Name);
+				if (session != null) seat.Chips = dealer.Leave(session);
 			};
 			new TournamentHandler(this, lobby);
 		}
