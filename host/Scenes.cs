@@ -158,7 +158,7 @@ public static class Scenes
 		GameBoardController controller = window.GetComponent<GameBoardController>();
 		controller.settingViewGameObject = Part(window, "settingViewGameObject", typeof(SettingView));
 		// The settings panel: a group a setting, each with its "On" and "Off" toggles, "On" chosen as the scene has it.
-		SettingView settings = controller.settingViewGameObject.GetComponent<SettingView>();
+		SettingView settings = controller.settingView = controller.settingViewGameObject.GetComponent<SettingView>();
 		settings.soundToggle = OnOff(controller.settingViewGameObject, "soundGroup");
 		settings.discardToggle = OnOff(controller.settingViewGameObject, "discardGroup");
 		settings.autoRebuyToggle = OnOff(controller.settingViewGameObject, "autoRebuyGroup");
