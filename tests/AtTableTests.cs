@@ -12,30 +12,17 @@ public class AtTableTests : System.IDisposable
 {
 	readonly GameServer server;
 
-	readonly DealerTimes saved = new DealerTimes();
+	readonly QuickTable table;
 
 	public AtTableTests(ServerFixture fixture)
 	{
 		server = fixture.Server;
-		ApplicationModel.gameBoards = 0;
-		Copy(server.DealerTimes, saved);
-		server.DealerTimes.Scale(0.2);
-		server.DealerTimes.TurnSeconds = 30;
+		table = new QuickTable(server);
 	}
 
-	static void Copy(DealerTimes from, DealerTimes to)
-	{
-		foreach (var p in typeof(DealerTimes).GetProperties())
-			p.SetValue(to, p.GetValue(from));
-	}
-
-	/// <summary>The table is left, so that the next test finds no seat of this one.</summary>
 	public void Dispose()
 	{
-		Copy(saved, server.DealerTimes);
-		if (Board() != null) GameWindowsController.leaveTable();
-		for (int i = 0; i < 30; i++) Engine.Step(Player.FrameTime);
-		System.Threading.Thread.Sleep(300);
+		table.Dispose();
 	}
 
 	static GameBoardController Board()

@@ -21,6 +21,37 @@ public sealed class ServerFixture : IDisposable
 	}
 }
 
+/// <summary>A test at a table: the dealer quick while it runs; after it the table is left, so that the next test
+/// finds no seat of this one, and the dealer's times are put back.</summary>
+public sealed class QuickTable : IDisposable
+{
+	readonly GameServer server;
+	readonly DealerTimes saved = new DealerTimes();
+
+	public QuickTable(GameServer server)
+	{
+		this.server = server;
+		ApplicationModel.gameBoards = 0;
+		Copy(server.DealerTimes, saved);
+		server.DealerTimes.Scale(0.2);
+		server.DealerTimes.TurnSeconds = 30;
+	}
+
+	public void Dispose()
+	{
+		if (UnityEngine.Object.FindObjectOfType<GameBoardController>() != null) GameWindowsController.leaveTable();
+		for (int i = 0; i < 30; i++) Engine.Step(Player.FrameTime);
+		Thread.Sleep(300);
+		Copy(saved, server.DealerTimes);
+	}
+
+	static void Copy(DealerTimes from, DealerTimes to)
+	{
+		foreach (var p in typeof(DealerTimes).GetProperties())
+			p.SetValue(to, p.GetValue(from));
+	}
+}
+
 [CollectionDefinition("server")]
 public class ServerCollection : ICollectionFixture<ServerFixture>
 {

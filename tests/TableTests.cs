@@ -15,30 +15,17 @@ public class TableTests : IDisposable
 	// The player at the table: alice, or a new player where a test finishes a hand (that moves chips).
 	string Me = "alice";
 	readonly GameServer server;
-	readonly DealerTimes saved = new DealerTimes();
+	readonly QuickTable table;
 
 	public TableTests(ServerFixture fixture)
 	{
 		server = fixture.Server;
-		ApplicationModel.gameBoards = 0;
-		Copy(server.DealerTimes, saved);
-		server.DealerTimes.Scale(0.2);
-		server.DealerTimes.TurnSeconds = 30;
+		table = new QuickTable(server);
 	}
 
-	/// <summary>The table is left, so that the next test finds no seat of this one.</summary>
 	public void Dispose()
 	{
-		if (UnityEngine.Object.FindObjectOfType<GameBoardController>() != null) GameWindowsController.leaveTable();
-		for (int i = 0; i < 30; i++) Engine.Step(Player.FrameTime);
-		System.Threading.Thread.Sleep(300);
-		Copy(saved, server.DealerTimes);
-	}
-
-	static void Copy(DealerTimes from, DealerTimes to)
-	{
-		foreach (var p in typeof(DealerTimes).GetProperties())
-			p.SetValue(to, p.GetValue(from));
+		table.Dispose();
 	}
 
 	static List<GameObject> Hand(GameBoardView board)
