@@ -164,6 +164,7 @@ public class Player
 		foreach (string part in child.Split('/'))
 			button = button == null ? null : part.StartsWith("#") ? button.GetChild(int.Parse(part.Substring(1))) : button.Find(part);
 		if (button == null) throw new ArgumentException("no " + child + " under " + path);
+		// GetComponents, not GetComponent: asking a blank button for a Toggle would add one to it.
 		Toggle[] toggle = button.GetComponents<Toggle>();
 		if (toggle.Length > 0) toggle[0].isOn = true;
 		else button.GetComponent<Button>().onClick.Invoke();
