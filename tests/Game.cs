@@ -21,8 +21,9 @@ public sealed class ServerFixture : IDisposable
 	}
 }
 
-/// <summary>A test at a table: the dealer quick while it runs; after it the table is left, so that the next test
-/// finds no seat of this one, and the dealer's times are put back.</summary>
+/// <summary>A test at a table: the dealer quick while it runs; after it the table is left as its leave button
+/// leaves it (a seat at a dealt game outlasts a lost connection), so that the next test finds no seat of this one,
+/// and the dealer's times are put back.</summary>
 public sealed class QuickTable : IDisposable
 {
 	readonly GameServer server;
@@ -39,8 +40,14 @@ public sealed class QuickTable : IDisposable
 
 	public void Dispose()
 	{
+		GameBoardController board = UnityEngine.Object.FindObjectOfType<GameBoardController>();
+		if (board != null) board.leaveTable();
+		for (int i = 0; i < 30; i++)
+		{
+			Engine.Step(Player.FrameTime);
+			Thread.Sleep(10);
+		}
 		if (UnityEngine.Object.FindObjectOfType<GameBoardController>() != null) GameWindowsController.leaveTable();
-		for (int i = 0; i < 30; i++) Engine.Step(Player.FrameTime);
 		Thread.Sleep(300);
 		Copy(saved, server.DealerTimes);
 	}

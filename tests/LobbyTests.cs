@@ -186,17 +186,43 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void WatchingATableOpensItsWindowWithoutASeat()
+	public void WatchingATableInADealtGameOpensItsWindowWithoutASeatShowingTheJokerAndOpenCard()
 	{
 		Game game = CashPoints("alice", "alice123");
+		using (new QuickTable(server))
 		using (OtherPlayer carol = new OtherPlayer("carol", "carol123"))
 		{
 			carol.Join(TableView.Instance.currentElemets[0].gameId, "80");
-			game.Wait(0.5f);
+			carol.WaitFor("DISTRIBUTE_CARD");
 			TableView.Instance.selectedGameRecord = TableView.Instance.currentElemets[0];
 			game.Do("click TableView.watchTable");
 			game.Until(() => ApplicationModel.gameBoards == 1, "the watched table's window");
-			Assert.True(((GameBoardController)Player.Script("GameBoardController")).isSpectatorUser());
+			GameBoardView board = game.Board();
+			Assert.True(board.GetComponent<GameBoardController>().isSpectatorUser());
+			game.Until(() => board.rightCardOpen.transform.childCount == 1 && board.leftCardOpen.transform.childCount == 1, "the joker and the open card");
+			Assert.Empty(Engine.errors);
+		}
+	}
+
+	[Fact]
+	public void ALostConnectionDuringADealtGameBringsTheWindowBackWithTheHandAndPlayGoesOn()
+	{
+		using (new QuickTable(server))
+		{
+			Game game = new Game("session-alice").JoinFunTable();
+			GameBoardController controller = game.Board().GetComponent<GameBoardController>();
+			game.Until(() => TableTests.Hand(game.Board()).Count == 13 && controller.getDeckCardForPick() != null, "the deal and the first turn");
+			server.Kick("alice");
+			game.Until(() => game.Show("DialogOuterController.dialogDisconnect").StartsWith("active"), "the disconnect dialog");
+			game.Until(() => server.Received.Any(r => r.Cmd == "RECONNECT_IN_GAME"), "the window rebuilt");
+			GameBoardView board = game.Board();
+			game.Until(() => TableTests.Hand(board).Count == 13 && board.rightCardOpen.transform.childCount == 1 && board.leftCardOpen.transform.childCount == 1, "the hand, the joker and the open card back");
+			controller = board.GetComponent<GameBoardController>();
+			game.Until(() => controller.getDeckCardForPick() != null && controller.getDeckCardForPick().GetUtfString("USER_NAME") == "alice", "her turn");
+			game.Wait(1);
+			board.pickDeckCard();
+			game.Until(() => TableTests.Hand(board).Count == 14, "the picked card in the hand");
+			Assert.Empty(Engine.errors);
 		}
 	}
 

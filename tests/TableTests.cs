@@ -28,7 +28,7 @@ public class TableTests : IDisposable
 		table.Dispose();
 	}
 
-	static List<GameObject> Hand(GameBoardView board)
+	internal static List<GameObject> Hand(GameBoardView board)
 	{
 		List<GameObject> cards = new List<GameObject>();
 		Transform groups = board.unvisibleDestination.transform.parent;

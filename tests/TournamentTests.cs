@@ -128,6 +128,10 @@ public class TournamentTests : IDisposable
 		game.Until(() => game.Board() != null && GameWindowsController.activeGameWindowId == "604", "the tournament's table window");
 		GameBoardController board = game.Board().GetComponent<GameBoardController>();
 		Assert.Equal("604_1", board.getRoomName());
+		// The table deals as the player sits down: the window opens with the hand, the joker and the open card.
+		GameBoardView view = game.Board();
+		game.Until(() => TableTests.Hand(view).Count == 13 && view.rightCardOpen.transform.childCount == 1 && view.leftCardOpen.transform.childCount == 1, "the dealt hand");
+		Assert.Empty(Engine.errors);
 		// The dealer's first event carries the tournament's id: it reaches this window (which asks for its settings again)
 		// and opens no other.
 		game.Until(() => server.Received.Count(r => r.Cmd == "GET_GAME_SETTINGS" && r.Params.GetUtfString("TOURNAMENT_ID") == "604") > 1, "the dealer's first event");

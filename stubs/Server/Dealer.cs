@@ -3,12 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Sfs2X.Entities.Data;
 
 namespace Server
 {
 	// The lobby's entry point, called from its handlers (so under the server lock):
-	//   Dealer dealer = server.Dealers.Open(roomName, gameSubType, bet, maxPlayers);
+	//   Dealer dealer = server.Dealers.Open(table);
 	//   ... send the JOIN_ROOM answer (it opens the client's table window), then
 	//   if (!dealer.Sit(session, tableChips)) { the table is full }
 	//   decimal chipsBack = dealer.Leave(session);   (LEAVE_ROOM; the chips left at the seat)
@@ -19,6 +20,10 @@ namespace Server
 		private const string RobotName = "Robot";
 		private const int FirstDrop = 20;
 		private const int MiddleDrop = 40;
+		// CURRENT_GAME_STATE as the client numbers it, by phase: 0 waiting for players (and again
+		// once the game is over), 1 waiting for the start, 2 cut for seat, 3 dealt, 5 turns,
+		// 10 show, 9 validating.
+		private static readonly int[] States = { 0, 1, 2, 3, 5, 10, 9, 0 };
 
 		private static int lastGameId = 100000;
 
@@ -41,14 +46,18 @@ namespace Server
 		private decimal pot;
 		private Timer timer;
 		private int timerGeneration;
+		// When the step under way and the game under way began.
+		private DateTime stepStarted;
+		private DateTime dealtAt;
 
-		internal Dealer(GameServer server, string roomName, string gameSubType, decimal bet, int maxPlayers)
+		internal Dealer(GameServer server, Table table)
 		{
 			this.server = server;
-			RoomName = roomName;
-			GameSubType = gameSubType;
-			Bet = bet;
-			MaxPlayers = Math.Max(2, maxPlayers);
+			Room = table;
+			RoomName = table.Name;
+			GameSubType = table.Group.SubType;
+			Bet = table.Group.Bet;
+			MaxPlayers = Math.Max(2, table.Group.MaxPlayers);
 		}
 
 		private enum Phase
@@ -63,6 +72,8 @@ namespace Server
 			Result
 		}
 
+		// The lobby's room this dealer plays at; its State follows the game.
+		internal Table Room { get; }
 		internal string RoomName { get; }
 		// PRJ, GUN: a loser pays count x Bet from his table chips to the winner. 101, 201, BT...:
 		// counts add up (the result's total column shows them) and chips stay.
@@ -130,7 +141,16 @@ namespace Server
 			Say(name + " sits down with " + Account.Amount(tableChips));
 			if (phase == Phase.Waiting || phase == Phase.Starting)
 			{
-				if (seats.Count >= 2)
+				if (TournamentId != null)
+				{
+					// A tournament's table deals at once, the robot beside a player who is alone.
+					if (seats.Count == 1)
+					{
+						SeatRobot();
+					}
+					Deal();
+				}
+				else if (seats.Count >= 2)
 				{
 					StartCountdown();
 				}
@@ -308,6 +328,49 @@ namespace Server
 			return seat.Total;
 		}
 
+		// The table as a window is built from it (the lobby's Describing hook): CURRENT_GAME_STATE,
+		// GAME_USER_LIST and, once a game was dealt, GAME_UNIQUE_ID, DUMMY_CARD, DISCARDED_CARD (the
+		// open pile's top card), STATE_TIMER (seconds into the step), TOTAL_GAME_TIMER (seconds since
+		// the deal), USER_CURRENT_GAME_COUNTER (the game's number at the table) and WIN_PRIZE. A
+		// player seated here also gets his cards as he last grouped them in
+		// DISCONNECTED_USER_CARD_GROUPS, and his seat follows this connection (a reconnection). A
+		// spectator is sent GAME_PLAYER_LIST_UPDATED a moment after the answer has opened his
+		// window, which draws the game there.
+		internal void Describe(Session session, ISFSObject target)
+		{
+			Seat seat = seats.FirstOrDefault(s => !s.Robot && s.Name == NameOf(session));
+			target.PutUtfString(Keys.CURRENT_GAME_STATE, Text(Room.State));
+			target.PutSFSArray(TableKeys.GAME_USER_LIST, UserList());
+			if (seat == null)
+			{
+				ISFSObject list = Table();
+				list.PutSFSArray(TableKeys.GAME_USER_LIST, UserList());
+				Task.Delay(300).ContinueWith(t =>
+				{
+					lock (server.Sync)
+					{
+						session.SendExtension(TableEvents.GAME_PLAYER_LIST_UPDATED, list);
+					}
+				});
+			}
+			else
+			{
+				seat.Session = session;
+				target.PutSFSObject(TableKeys.DISCONNECTED_USER_CARD_GROUPS, Groups(GroupsOf(seat)));
+			}
+			if (joker == null)
+			{
+				return;
+			}
+			target.PutUtfString(TableKeys.GAME_UNIQUE_ID, gameId);
+			target.PutSFSObject(TableKeys.DUMMY_CARD, joker.ToSFSObject());
+			target.PutSFSObject(TableKeys.DISCARDED_CARD, PileCard(pile[pile.Count - 1]));
+			target.PutUtfString(TableKeys.STATE_TIMER, Text((int)(DateTime.UtcNow - stepStarted).TotalSeconds));
+			target.PutUtfString(TableKeys.TOTAL_GAME_TIMER, Text((int)(DateTime.UtcNow - dealtAt).TotalSeconds));
+			target.PutUtfString(TableKeys.USER_CURRENT_GAME_COUNTER, Text(Hands.Count + (Running ? 1 : 0)));
+			target.PutUtfString(Keys.WIN_PRIZE, TableGroup.Number(Room.Group.WinPrize));
+		}
+
 		// Sends the player the last table event he was sent again (after a reconnection).
 		internal void SendLast(Session session)
 		{
@@ -344,12 +407,18 @@ namespace Server
 			}
 		}
 
+		private void SetPhase(Phase next)
+		{
+			phase = next;
+			Room.State = States[(int)next];
+		}
+
 		private void Reset()
 		{
 			CancelTimer();
 			seats.Clear();
 			dealt = new List<Seat>();
-			phase = Phase.Waiting;
+			SetPhase(Phase.Waiting);
 			dealer = null;
 			turn = null;
 			declarer = null;
@@ -361,7 +430,7 @@ namespace Server
 		private void ToWaiting()
 		{
 			CancelTimer();
-			phase = Phase.Waiting;
+			SetPhase(Phase.Waiting);
 			foreach (Seat seat in Humans(seats))
 			{
 				Send(seat, TableEvents.WAITING_FOR_PLAYER, WaitingForPlayer(null));
@@ -379,6 +448,12 @@ namespace Server
 			{
 				return;
 			}
+			SeatRobot();
+			StartCountdown();
+		}
+
+		private void SeatRobot()
+		{
 			string name = RobotName;
 			for (int i = 2; seats.Any(s => s.Name == name); i++)
 			{
@@ -386,13 +461,12 @@ namespace Server
 			}
 			seats.Add(new Seat { Robot = true, Name = name, UserId = "0", Level = "1", Chips = Math.Max(seats[0].Chips, HandCount.Max * Bet) });
 			Say(name + " sits down");
-			StartCountdown();
 		}
 
 		// WAITING_FOR_GAME_TO_START to everyone seated, then the cut for seats.
 		private void StartCountdown()
 		{
-			phase = Phase.Starting;
+			SetPhase(Phase.Starting);
 			foreach (Seat seat in Humans(seats))
 			{
 				ISFSObject p = Table();
@@ -419,7 +493,7 @@ namespace Server
 		// deals.
 		private void Cut()
 		{
-			phase = Phase.Cutting;
+			SetPhase(Phase.Cutting);
 			gameId = NewGameId();
 			List<Card> cards = Card.Deck(Random.Shared);
 			for (int i = 0; i < seats.Count; i++)
@@ -450,7 +524,7 @@ namespace Server
 				ToWaiting();
 				return;
 			}
-			phase = Phase.Dealing;
+			SetPhase(Phase.Dealing);
 			if (gameId == null)
 			{
 				gameId = NewGameId();
@@ -461,6 +535,7 @@ namespace Server
 			}
 			int first = (seats.IndexOf(dealer) + 1) % seats.Count;
 			dealt = seats.Skip(first).Concat(seats.Take(first)).ToList();
+			dealtAt = DateTime.UtcNow;
 			List<Card> shoe = Card.Shoe(Random.Shared);
 			foreach (Seat seat in dealt)
 			{
@@ -504,7 +579,7 @@ namespace Server
 		// DISCARDED_CARD is the open pile's top card with USER_NAME of who discarded it.
 		private void StartTurn(Seat seat)
 		{
-			phase = Phase.Playing;
+			SetPhase(Phase.Playing);
 			turn = seat;
 			seat.Picked = false;
 			seat.LastPicked = null;
@@ -575,7 +650,7 @@ namespace Server
 			Seat seat = turn;
 			if (seat.Session != null && seat.Session.IsClosed)
 			{
-				Stand(seat);
+				StandLost(seat);
 				return;
 			}
 			if (seat.Lives == 0)
@@ -638,7 +713,7 @@ namespace Server
 				// The declarer left before his show: the game goes on.
 				declarer = null;
 				AddToPile(finishCard, seat.Name);
-				phase = Phase.Playing;
+				SetPhase(Phase.Playing);
 			}
 			List<Seat> left = dealt.Where(s => !s.Out).ToList();
 			if (phase == Phase.Showing || phase == Phase.Validating)
@@ -672,7 +747,7 @@ namespace Server
 		// cards with RESULT_CARD); his declared groups count if none come in time.
 		private void Declare(Seat seat, Card card, List<List<Card>> groups)
 		{
-			phase = Phase.Showing;
+			SetPhase(Phase.Showing);
 			declarer = seat;
 			finishCard = card;
 			seat.Groups = groups ?? new List<List<Card>> { seat.Hand.ToList() };
@@ -689,7 +764,7 @@ namespace Server
 		// VALIDATING_CARDS to every player of the game (USER_NAME the declarer), then the result.
 		private void Validate()
 		{
-			phase = Phase.Validating;
+			SetPhase(Phase.Validating);
 			ISFSObject p = Table();
 			p.PutUtfString(TableKeys.GAME_UNIQUE_ID, gameId);
 			p.PutUtfString(TableKeys.USER_NAME, declarer.Name);
@@ -705,7 +780,7 @@ namespace Server
 		// WAITING_NEXT_GAME with the same rows and the countdown, then the next deal.
 		private void End(Seat winner)
 		{
-			phase = Phase.Result;
+			SetPhase(Phase.Result);
 			turn = null;
 			foreach (Seat seat in dealt)
 			{
@@ -771,9 +846,17 @@ namespace Server
 			List<Seat> closed = seats.Where(s => s.Session != null && s.Session.IsClosed).ToList();
 			foreach (Seat seat in closed)
 			{
-				Stand(seat);
+				StandLost(seat);
 			}
 			return closed.Count > 0;
+		}
+
+		// A player whose connection is gone stands up, and the lobby frees his seat with the chips
+		// the game left him.
+		private void StandLost(Seat seat)
+		{
+			Stand(seat);
+			server.LobbyHandler.Abandoned(Room, seat.Name, seat.Chips);
 		}
 
 		private ISFSObject Result()
@@ -988,6 +1071,7 @@ namespace Server
 		private void Schedule(double seconds, Action step)
 		{
 			CancelTimer();
+			stepStarted = DateTime.UtcNow;
 			int generation = timerGeneration;
 			timer = new Timer(state =>
 			{

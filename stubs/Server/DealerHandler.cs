@@ -25,13 +25,13 @@ namespace Server
 
 		// The dealer of the room, made on first use with the game's sub type (PRJ, 201, 101, BT2,
 		// GUN...), bet and seats; later calls get the same dealer (its settings stay).
-		internal Dealer Open(string roomName, string gameSubType, decimal bet, int maxPlayers)
+		internal Dealer Open(Table table)
 		{
 			Dealer dealer;
-			if (!dealers.TryGetValue(roomName, out dealer))
+			if (!dealers.TryGetValue(table.Name, out dealer))
 			{
-				dealer = new Dealer(server, roomName, gameSubType, bet, maxPlayers);
-				dealers.Add(roomName, dealer);
+				dealer = new Dealer(server, table);
+				dealers.Add(table.Name, dealer);
 			}
 			return dealer;
 		}

@@ -56,6 +56,7 @@ namespace Server
 			new AccountHandler(this);
 			new ConnectionHandler(this);
 			LobbyHandler lobby = new LobbyHandler(this);
+			LobbyHandler = lobby;
 			new PrivateTableHandler(this, lobby);
 			Dealers = new DealerHandler(this);
 			new TableHandler(this);
@@ -68,16 +69,22 @@ namespace Server
 				{
 					lock (sync)
 					{
-						Dealers.Open(table.Name, table.Group.SubType, table.Group.Bet, table.Group.MaxPlayers).Sit(session, seat.Chips);
+						Dealers.Open(table).Sit(session, seat.Chips);
 					}
 				});
 			};
 			lobby.Leaving += (table, seat) =>
 			{
 				// The connection seated at the dealer, a closed one too, so the chips the game and rebuys left come back.
-				Dealer dealer = Dealers.Open(table.Name, table.Group.SubType, table.Group.Bet, table.Group.MaxPlayers);
+				Dealer dealer = Dealers.Open(table);
 				Session session = dealer.SessionOf(seat.Account.Name);
 				if (session != null) seat.Chips = dealer.Leave(session);
+			};
+			// A window built from an answer gets the game the table's dealer plays.
+			lobby.Describing += (table, session, target) =>
+			{
+				Dealer dealer = Dealers.Find(table.Name);
+				if (dealer != null) dealer.Describe(session, target);
 			};
 			new TournamentHandler(this, lobby);
 		}
@@ -117,6 +124,9 @@ namespace Server
 
 		// The dealers of the tables, by room name.
 		internal DealerHandler Dealers { get; }
+
+		// The lobby's seats, which a dealer frees when it stands up a player whose connection is gone.
+		internal LobbyHandler LobbyHandler { get; }
 
 		// The lock every message is handled under; the dealers' timers take it too.
 		internal object Sync

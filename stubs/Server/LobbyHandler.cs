@@ -35,16 +35,17 @@ namespace Server
 			server.SessionClosed += SessionClosed;
 		}
 
-		// Hooks for the dealer of each table (a later step); nothing listens yet. All run under
+		// Hooks for the dealer of each table (GameServer joins them to the dealers). All run under
 		// the server's lock, like the commands.
 		// A user sat down; the JOIN answer and the lobby updates have gone out.
 		internal event Action<Table, Seat> Seated;
 		// A seat is about to be freed (LEAVE_ROOM, or a lost connection while no cards are
 		// dealt); the seat's chips go back to the account after it.
 		internal event Action<Table, Seat> Leaving;
-		// Add the running game's state to a spectator's SPECTATOR_JOIN_ROOM answer (seat null)
-		// or to a seat's RECONNECT_USER_GAME_LIST item, which the client rebuilds the window from.
-		internal event Action<Table, Seat, ISFSObject> Describing;
+		// Add the running game's state to a spectator's SPECTATOR_JOIN_ROOM answer, to a seat's
+		// RECONNECT_USER_GAME_LIST item or to a JOIN_TOURNAMENT answer, which the client builds
+		// the window from; the session is the one the answer goes to.
+		internal event Action<Table, Session, ISFSObject> Describing;
 
 		// Answer: OPCODE, RESULT_MESSAGE and the rows (see TableGroup.PutRow) by sub type in
 		// GAME_LIST_PRJ, GAME_LIST_201, GAME_LIST_101, GAME_LIST_BEST_OF_X (BT2, BT3),
@@ -189,8 +190,9 @@ namespace Server
 		}
 
 		// Seats the session's user at the table with the chips brought (already taken from
-		// where they come from) and tells it: the answer under cmd, USER_JOIN_ROOM, the
-		// group's row to everyone else, the counters, the Seated hook.
+		// where they come from) and tells it: the answer under cmd (a tournament's with the game
+		// its dealer has dealt, the Describing hook), USER_JOIN_ROOM, the group's row to everyone
+		// else, the counters, the Seated hook.
 		internal void Sit(Session session, string cmd, Table table, decimal chips)
 		{
 			Account account = session.Account;
@@ -199,6 +201,10 @@ namespace Server
 
 			ISFSObject answer = AccountHandler.Result(Opcodes.OK, "Joined table " + table.Name + ".");
 			table.PutRoom(answer);
+			if (table.Group.Tournament != null)
+			{
+				Describing?.Invoke(table, session, answer);
+			}
 			session.SendExtension(cmd, answer);
 			ISFSObject joined = new SFSObject();
 			table.PutRoom(joined);
@@ -239,7 +245,7 @@ namespace Server
 				answer.PutUtfString(Keys.RESULT, "TRUE");
 				table.PutRoom(answer);
 				answer.PutUtfString(Keys.CURRENT_GAME_STATE, table.State.ToString(CultureInfo.InvariantCulture));
-				Describing?.Invoke(table, null, answer);
+				Describing?.Invoke(table, session, answer);
 				session.SendExtension(Commands.SPECTATOR_JOIN_ROOM, answer);
 				return;
 			}
@@ -313,7 +319,7 @@ namespace Server
 				seat.Table.PutRoom(item);
 				item.PutUtfString(Keys.CASH_PRIZE, TableGroup.Number(seat.Table.Group.WinPrize));
 				item.PutUtfString(Keys.TABLE_CHIPS, Account.Amount(seat.Chips));
-				Describing?.Invoke(seat.Table, seat, item);
+				Describing?.Invoke(seat.Table, session, item);
 				rooms.AddSFSObject(item);
 			}
 			ISFSObject answer = AccountHandler.Result(Opcodes.OK, rooms.Count == 0 ? "No tables to reconnect to." : "Reconnecting to " + rooms.Count + " table(s).");
@@ -335,12 +341,29 @@ namespace Server
 			{
 				foreach (Seat seat in lobby.SeatsOf(account).Where(s => !s.Table.InGame))
 				{
-					server.Say(account.Name + " lost the connection: the seat at " + seat.Table.Name + " is freed");
-					Free(seat);
-					TableChanged(seat.Table.Group, null);
+					Lost(seat);
 				}
 			}
 			PushCounters(null);
+		}
+
+		// The dealer stood up a player whose connection was lost (between games, or when his turn
+		// ran out): the seat kept for him is freed with the chips the game left.
+		internal void Abandoned(Table table, string name, decimal chips)
+		{
+			Seat seat = table.Players.FirstOrDefault(s => s.Account.Name == name);
+			if (seat != null)
+			{
+				seat.Chips = chips;
+				Lost(seat);
+			}
+		}
+
+		private void Lost(Seat seat)
+		{
+			server.Say(seat.Account.Name + " lost the connection: the seat at " + seat.Table.Name + " is freed");
+			Free(seat);
+			TableChanged(seat.Table.Group, null);
 		}
 
 		private void Free(Seat seat)

@@ -65,6 +65,9 @@ namespace Server
 		public const string IS_DEALER = "IS_DEALER";
 		public const string GAME_USER_LIST = "GAME_USER_LIST";
 		public const string STATE_TIMER = "STATE_TIMER";
+		public const string TOTAL_GAME_TIMER = "TOTAL_GAME_TIMER";
+		public const string USER_CURRENT_GAME_COUNTER = "USER_CURRENT_GAME_COUNTER";
+		public const string DISCONNECTED_USER_CARD_GROUPS = "DISCONNECTED_USER_CARD_GROUPS";
 		public const string STATE_MODE = "STATE_MODE";
 		public const string STATE_MODE_MAX_TIME = "STATE_MODE_MAX_TIME";
 		public const string CURRENT_STATE_MODE_TIME = "CURRENT_STATE_MODE_TIME";

@@ -155,9 +155,10 @@ namespace Server
 		}
 
 		// Once the tournament has started and until it ends: seats a registered user at its
-		// table filling up (a new one when all are full) with the starting stack, through the
-		// lobby's seating (the answer under JOIN_TOURNAMENT is the room, see Table.PutRoom; the
-		// dealer seats him after it). A user seated already gets the room again.
+		// table filling up (a new one when all are full) with the starting stack, at its dealer,
+		// who deals at once, and through the lobby's seating (the answer under JOIN_TOURNAMENT is
+		// the room, see Table.PutRoom, with the game, see Dealer.Describe). A user seated already
+		// gets the room and the game again.
 		private void Join(Session session, ISFSObject p)
 		{
 			string cmd = Commands.JOIN_TOURNAMENT;
@@ -173,6 +174,7 @@ namespace Server
 			{
 				ISFSObject again = AccountHandler.Result(Opcodes.OK, "You sit at table " + seat.Table.Name + ".");
 				seat.Table.PutRoom(again);
+				server.Dealers.Open(seat.Table).Describe(session, again);
 				session.SendExtension(cmd, again);
 				return;
 			}
@@ -201,7 +203,9 @@ namespace Server
 			TableGroup group = tournament.Group;
 			Table table = group.FreeTable() ?? group.OpenTable();
 			// The table's dealer sends its events with the tournament's id.
-			server.Dealers.Open(table.Name, group.SubType, group.Bet, group.MaxPlayers).TournamentId = tournament.Id;
+			Dealer dealer = server.Dealers.Open(table);
+			dealer.TournamentId = tournament.Id;
+			dealer.Sit(session, tournament.StartingStack);
 			tables.Sit(session, cmd, table, tournament.StartingStack);
 		}
 
