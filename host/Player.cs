@@ -29,7 +29,7 @@ public class Player
 	static Dictionary<FieldInfo, object> firstStatics;
 
 	/// <summary>The program's static fields as a new process starts with them, for another start in the same process:
-	/// the values of the first start are put back, and a collection is a new empty one.</summary>
+	/// the values of the first start are put back, and a collection is a new one holding what it held then.</summary>
 	static void FreshStatics()
 	{
 		if (firstStatics == null)
@@ -41,7 +41,7 @@ public class Player
 						if (!f.IsLiteral && !f.IsInitOnly) firstStatics[f] = f.GetValue(null);
 		}
 		foreach (KeyValuePair<FieldInfo, object> kv in firstStatics)
-			kv.Key.SetValue(null, kv.Value is ICollection ? Activator.CreateInstance(kv.Value.GetType()) : kv.Value);
+			kv.Key.SetValue(null, kv.Value is ICollection ? Activator.CreateInstance(kv.Value.GetType(), kv.Value) : kv.Value);
 	}
 
 	/// <summary>Runs frames for the given game time; in real time, each frame also waits its length.</summary>

@@ -29,6 +29,7 @@ public class LobbyTests
 	{
 		Game game = CashPoints("alice", "alice123");
 		Assert.Equal(6, game.Rows("TableView.cashListContainer"));
+		Assert.All(Enumerable.Range(0, 6), i => Assert.Equal("Points Rummy", game.Cell("TableView.cashListContainer", i, "GameType")));
 		game.Do("click DashboardView.cashPlayer2Changed true");
 		Assert.Equal(3, game.Rows("TableView.cashListContainer"));
 		game.Do("click DashboardView.cashBetLawChanged true");
@@ -40,7 +41,7 @@ public class LobbyTests
 		game.Do("click DashboardView.payForFunOpen");
 		game.Do("click DashboardView.fGunShotOpen");
 		Assert.True(game.Rows("TableView.funListContainer") > 0);
-		Assert.All(Enumerable.Range(0, game.Rows("TableView.funListContainer")), i => Assert.Equal("GUN", game.Cell("TableView.funListContainer", i, "GameType")));
+		Assert.All(Enumerable.Range(0, game.Rows("TableView.funListContainer")), i => Assert.Equal("Gun Shot", game.Cell("TableView.funListContainer", i, "GameType")));
 		game.Do("click DashboardView.tournamentsOpen");
 		game.Do("click DashboardView.tViewAllChanged true");
 		Assert.True(game.Rows("TableView.tournaListContainer") > 0);
@@ -136,7 +137,7 @@ public class LobbyTests
 		game.Do("click CreateTableView.createTable");
 		Assert.Equal("Please select GameType and Bet", game.Show("CreateTableView.error"));
 		game.Do("press CreateTableView.gameTypeRowConatiner #0");
-		game.Do("press CreateTableView.betRowConatiner #0");
+		game.Do("press CreateTableView.betRowConatiner #1");
 		game.Do("set CreateTableView.passcode 12");
 		game.Do("click CreateTableView.createTable");
 		Assert.Equal("Please enter minmum 4 character for passcode", game.Show("CreateTableView.error"));
@@ -144,7 +145,7 @@ public class LobbyTests
 		game.Do("click CreateTableView.createTable");
 		game.Until(() => game.Show("DashboardView.dialogInvitePlayers") == "active", "the invite dialog");
 		game.Wait(0.1f);
-		Assert.StartsWith("Table ID : ", game.Show("InviteDialogView.tableDetail"));
+		Assert.Matches(@"^Table ID : \d+ \| Points Rummy \| Bet : 20 Real Chips$", game.Show("InviteDialogView.tableDetail"));
 		for (int i = 0; i < 9; i++)
 		{
 			game.Do("set InviteDialogView.inputEmail friend" + i);
