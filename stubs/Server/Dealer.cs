@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 using Sfs2X.Entities.Data;
 
 namespace Server
@@ -321,9 +320,7 @@ namespace Server
 		{
 			Seat seat = Mine(session);
 			seat.Total = seats.Where(s => s != seat).Select(s => s.Total).DefaultIfEmpty(0).Max() + 1;
-			ISFSObject list = Table();
-			list.PutSFSArray(TableKeys.GAME_USER_LIST, UserList());
-			SendAll(Humans(seats), TableEvents.GAME_PLAYER_LIST_UPDATED, list);
+			SendAll(Humans(seats), TableEvents.GAME_PLAYER_LIST_UPDATED, PlayerList());
 			Say(seat.Name + " rejoins with a total of " + seat.Total);
 			return seat.Total;
 		}
@@ -343,15 +340,8 @@ namespace Server
 			target.PutSFSArray(TableKeys.GAME_USER_LIST, UserList());
 			if (seat == null)
 			{
-				ISFSObject list = Table();
-				list.PutSFSArray(TableKeys.GAME_USER_LIST, UserList());
-				Task.Delay(300).ContinueWith(t =>
-				{
-					lock (server.Sync)
-					{
-						session.SendExtension(TableEvents.GAME_PLAYER_LIST_UPDATED, list);
-					}
-				});
+				ISFSObject list = PlayerList();
+				server.AfterAnswer(() => session.SendExtension(TableEvents.GAME_PLAYER_LIST_UPDATED, list));
 			}
 			else
 			{
@@ -557,9 +547,7 @@ namespace Server
 			declarer = null;
 			turn = null;
 			pot = 0m;
-			ISFSObject list = Table();
-			list.PutSFSArray(TableKeys.GAME_USER_LIST, UserList());
-			SendAll(Humans(dealt), TableEvents.GAME_PLAYER_LIST_UPDATED, list);
+			SendAll(Humans(dealt), TableEvents.GAME_PLAYER_LIST_UPDATED, PlayerList());
 			foreach (Seat seat in Humans(dealt))
 			{
 				ISFSObject p = Table();
@@ -1017,6 +1005,14 @@ namespace Server
 				list.AddSFSObject(row);
 			}
 			return list;
+		}
+
+		// GAME_PLAYER_LIST_UPDATED: the table's keys and GAME_USER_LIST.
+		private ISFSObject PlayerList()
+		{
+			ISFSObject p = Table();
+			p.PutSFSArray(TableKeys.GAME_USER_LIST, UserList());
+			return p;
 		}
 
 		private ISFSObject WaitingForPlayer(string message)

@@ -65,13 +65,7 @@ namespace Server
 			lobby.Seated += (table, seat) =>
 			{
 				Session session = FindUser(seat.Account.Name).LastOrDefault();
-				System.Threading.Tasks.Task.Delay(300).ContinueWith(t =>
-				{
-					lock (sync)
-					{
-						Dealers.Open(table).Sit(session, seat.Chips);
-					}
-				});
+				AfterAnswer(() => Dealers.Open(table).Sit(session, seat.Chips));
 			};
 			lobby.Leaving += (table, seat) =>
 			{
@@ -290,6 +284,19 @@ namespace Server
 		internal void On(string cmd, Action<Session, ISFSObject> handler)
 		{
 			commands.Add(cmd, handler);
+		}
+
+		// Runs the step under the lock a moment after the answer now being sent, once the client's table
+		// window that the answer opens has started.
+		internal void AfterAnswer(Action step)
+		{
+			Task.Delay(300).ContinueWith(t =>
+			{
+				lock (sync)
+				{
+					step();
+				}
+			});
 		}
 
 		internal void Say(string text)
