@@ -96,7 +96,7 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void LogsInAndRemembersTheNameForTheNextStart()
+	public void LogsInAndRemembersTheNameForTheNextStartButNotThePasswordNorLogsTheToken()
 	{
 		Game game = new Game().LoggedIn("alice", "alice123");
 		// Her balance as the server keeps it: the table tests' games move her chips.
@@ -107,12 +107,25 @@ public class AccountTests
 		game.Do("set LoginRegistrationView.nickNameLogin alice");
 		game.Do("set LoginRegistrationView.passwordLogin alice123");
 		game.Do("toggle LoginRegistrationView.remeber on");
-		game.Do("click LoginRegistrationView.login");
-		game.Until(() => DashboardController.getUserStatic() != null, "logged in");
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		try
+		{
+			game.Do("click LoginRegistrationView.login");
+			game.Until(() => DashboardController.getUserStatic() != null, "logged in");
+		}
+		finally
+		{
+			System.Console.SetOut(console);
+		}
+		Assert.Contains("user.token=***", log.ToString());
+		Assert.DoesNotContain(server.Accounts.FindByName("alice").Token, log.ToString());
 		game = new Game();
 		game.Wait(1.5f);
 		Assert.Equal("alice", game.Show("LoginRegistrationView.nickNameLogin"));
-		Assert.Equal("alice123", game.Show("LoginRegistrationView.passwordLogin"));
+		Assert.Equal(string.Empty, game.Show("LoginRegistrationView.passwordLogin"));
+		Assert.DoesNotContain("alice123", System.IO.File.ReadAllText(PlayerPrefs.path));
 	}
 
 	[Fact]
@@ -206,13 +219,27 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void RefreshedChipsAndInPlayChipsAreShown()
+	public void RefreshedChipsAndInPlayChipsAreShownOnADeviceWritingDecimalCommas()
 	{
-		Game game = new Game().LoggedIn("bobby", "bobby123");
-		Assert.Equal("450.00", game.Show("DashboardView.playChips"));
-		game.Do("click DashboardView.refreshPlayChips");
-		game.Until(() => game.Show("DashboardView.playChips") == "10000.00", "the refreshed balance");
-		game.Do("click InPlayChipsView.OnPointerEnter");
-		game.Until(() => game.Show("InPlayChipsView.playChips.ToolTipView") == "In Play 200.00", "the in-play chips");
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo commas = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		commas.NumberFormat.NumberDecimalSeparator = ",";
+		commas.NumberFormat.NumberGroupSeparator = ".";
+		System.Globalization.CultureInfo.CurrentCulture = commas;
+		try
+		{
+			Game game = new Game().LoggedIn("bobby", "bobby123");
+			Assert.Equal("450.00", game.Show("DashboardView.playChips"));
+			Assert.Equal(450, DashboardController.getUserStatic().playChips);
+			game.Do("click DashboardView.refreshPlayChips");
+			game.Until(() => game.Show("DashboardView.playChips") == "10000.00", "the refreshed balance");
+			Assert.Equal(10000, DashboardController.getUserStatic().playChips);
+			game.Do("click InPlayChipsView.OnPointerEnter");
+			game.Until(() => game.Show("InPlayChipsView.playChips.ToolTipView") == "In Play 200.00", "the in-play chips");
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 	}
 }

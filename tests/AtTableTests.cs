@@ -304,6 +304,9 @@ public class AtTableTests : System.IDisposable
 		Assert.False(info.prizeGameObject.activeSelf);
 		game.Until(() => controller.topLeftTimerCoroutine != null, "the deal");
 		game.Until(() => info.Timer.text == "00:02", "the game clock at two seconds");
+		// The info's own clock counts from zero.
+		info.startTimer();
+		Assert.Equal("00:00", info.Timer.text);
 
 		server.Push("alice", "TOURNAMEMT_LEVEL_DATA_EVENT", Json(RoomName(), ",\"TOURNAMENT_ID\":\"503\",\"TOURNAMENT_ENTRY\":\"100\",\"TOURNAMENT_LEVEL_TITLE\":\"Level 2\",\"TOURNAMENT_LEVEL_BET\":\"100\",\"TOURNAMENT_LEVEL_REBUY\":\"No\",\"TOURNAMENT_LEVEL_DURATION\":\"1800000\",\"TOURNAMENT_LEVEL_CURRENT_TIME\":\"1680000\",\"TOURNAMENT_MIN_CHIPS_FOR_NEXT_GAME\":\"500\",\"TOURNAMENT_MIN_CHIPS_FOR_NEXT_LEVEL\":\"2000\""));
 		TournaDetailDialog dialog = controller.tournaDetailDialogView.GetComponent<TournaDetailDialog>();

@@ -95,6 +95,11 @@ public class LobbyTests
 		card.minus.onClick.Invoke();
 		card.minus.onClick.Invoke();
 		Assert.Equal(0, LobbyContoller.ins.i);
+		// The card arriving again at the centre shows its list from the first record.
+		card.plus.onClick.Invoke();
+		LobbyContoller.ins.onClickGetList(card.name, card.gameObject);
+		Assert.Equal(0, LobbyContoller.ins.i);
+		Assert.Equal(LobbyContoller.ins.selectedList[0].bet, game.Show("LobbyContoller.betAmount"));
 		card.player_6.onClick.Invoke();
 		Assert.All(LobbyContoller.ins.selectedList, r => Assert.Equal("6", r.maxPlayer));
 		card.JoinBtn.onClick.Invoke();
@@ -154,6 +159,11 @@ public class LobbyTests
 		Assert.Equal(8, game.Rows("InviteDialogView.emailIdContainer"));
 		game.Do("click InviteDialogView.sendInvite");
 		Assert.True(server.WaitForReceived(r => r.Cmd == "INVITE_USERS_IN_PRIVATE_TABLE" && r.Params.GetUtfString("INVITED_USERS_IN_PRIVATE_TABLE").Split(',').Length == 8, 5000));
+		// None of them has an account: the refusal reopens the dialog, and Send sends the same eight again.
+		int before = server.Received.Count;
+		game.Until(() => ((Button)Player.Field("InviteDialogView.sendButton")).interactable, "the refusal");
+		game.Do("click InviteDialogView.sendInvite");
+		game.Until(() => server.Received.Skip(before).Any(r => r.Cmd == "INVITE_USERS_IN_PRIVATE_TABLE" && r.Params.GetUtfString("INVITED_USERS_IN_PRIVATE_TABLE").Split(',').Length == 8), "the invite sent again");
 	}
 
 	[Fact]

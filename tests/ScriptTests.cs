@@ -81,6 +81,18 @@ public class ScriptTests
 	public void LogsInFromTheKeyboardTabbingToThePasswordAndPressingEnter()
 	{
 		Game game = InLobby();
+		// Tab with nothing selected does nothing.
+		EventSystem.current.SetSelectedGameObject(null);
+		game.Do("key Tab");
+		Assert.Null(EventSystem.current.currentSelectedGameObject);
+		Assert.Empty(Engine.errors);
+		// Enter held for three frames submits once.
+		int clicks = 0;
+		UnityEngine.Object.FindObjectsOfType<SubmitButton>().Single(b => b.name == "Login").onClick.AddListener(() => clicks++);
+		Input.Press(KeyCode.Return);
+		game.Wait(3 * Player.FrameTime);
+		Input.Release(KeyCode.Return);
+		Assert.Equal(1, clicks);
 		game.Do("click LoginRegistrationView.nickNameLogin.OnPointerClick");
 		game.Do("set LoginRegistrationView.nickNameLogin carol");
 		game.Do("key Tab");

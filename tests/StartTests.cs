@@ -21,10 +21,16 @@ public class StartTests
 	}
 
 	[Fact]
-	public void WithoutASessionInTheAddressOneIsMade()
+	public void WithoutASessionInTheAddressOneIsMadeAndOtherParametersAreNotPartOfIt()
 	{
-		new Player("http://127.0.0.1/game").Step(Player.FrameTime);
-		Assert.StartsWith("a0j111lk95p4sq4vv13ph2a356", ApplicationModel.session);
-		Assert.True(ApplicationModel.session.Length > "a0j111lk95p4sq4vv13ph2a356".Length);
+		foreach (string address in new[] { "http://127.0.0.1/game", "http://127.0.0.1/game?abc" })
+		{
+			new Player(address).Step(Player.FrameTime);
+			Assert.StartsWith("a0j111lk95p4sq4vv13ph2a356", ApplicationModel.session);
+			Assert.True(ApplicationModel.session.Length > "a0j111lk95p4sq4vv13ph2a356".Length);
+			Assert.Empty(Engine.errors);
+		}
+		new Player("http://127.0.0.1/game?session=abc123&lang=en").Step(Player.FrameTime);
+		Assert.Equal("abc123", ApplicationModel.session);
 	}
 }

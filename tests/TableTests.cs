@@ -125,7 +125,21 @@ public class TableTests : IDisposable
 		finish = Sent(game, "FINISH_PLAYER_TURN", before);
 		Assert.Equal(draggedIndex, finish.Params.GetSFSObject("DISCARDED_CARD").GetUtfString("CARD_INDEX"));
 		game.Until(() => Hand(board).Count == 13, "the dragged card gone from the hand");
+
+		// The bank timer says the deck's card was picked already: it joins the hand, and no pick is sent again.
+		MyTurn(game, board);
+		ISFSObject deck = controller.getDeckCardForPick();
+		before = server.Received.Count;
+		server.Push(Me, "BANK_TIMER", "{\"ROOM_NAME\":\"" + controller.getRoomName() + "\",\"USER_NAME\":\"" + Me + "\",\"PLAYER_TURN_TIME_OUT\":\"30\",\"CURRENT_STATE_MODE_TIME\":\"5\",\"PLAYER_REMAINING_LIFE_COUNT\":\"2\",\"IS_CARD_PICKED\":\"TRUE\",\"CARD_PICKED_EVENT_DATA\":{\"CARD_LOCATION\":\"DECK_LOCALION\"},\"PICKED_CARD\":" + Json(deck) + ",\"DISCARDED_CARD\":" + Json(controller.getLastDiscardedCard()) + "}");
+		game.Until(() => Hand(board).Count == 14, "the picked card in the hand");
+		Assert.Contains(Hand(board), c => c.GetComponent<CardProperty>().index == deck.GetUtfString("CARD_INDEX"));
+		Assert.DoesNotContain(server.Received.Skip(before), r => r.Cmd == "CARD_PICKED_BY_USER");
 		Assert.Empty(Engine.errors);
+	}
+
+	static string Json(ISFSObject card)
+	{
+		return "{\"CARD_RESOURCE_VALUE\":\"" + card.GetUtfString("CARD_RESOURCE_VALUE") + "\",\"CARD_SUIT\":" + card.GetInt("CARD_SUIT") + ",\"CARD_VALUE\":" + card.GetInt("CARD_VALUE") + ",\"CARD_INDEX\":\"" + card.GetUtfString("CARD_INDEX") + "\",\"USER_NAME\":\"" + card.GetUtfString("USER_NAME") + "\"}";
 	}
 
 	static List<List<string>> Groups(GameBoardView board)
@@ -221,6 +235,22 @@ public class TableTests : IDisposable
 		dragged.GetComponent<DragOrderObject>().OnEndDrag(pointer);
 		Assert.Equal(dragged.name, Groups(board)[0][0]);
 		Assert.Equal(13, Hand(board).Count);
+
+		// Over its own group a card keeps its place; let go off any card, its copy flies back, and a drag
+		// begun meanwhile keeps its own copy.
+		before = server.Received.Count;
+		dragged.GetComponent<DragOrderObject>().OnBeginDrag(pointer);
+		first.GetComponent<DragOrderContainer>().OnPointerEnter(pointer);
+		Assert.Equal(dragged.name, Groups(board)[0][0]);
+		target.GetComponent<DragOrderObject>().OnPointerExit(pointer);
+		dragged.GetComponent<DragOrderObject>().OnEndDrag(pointer);
+		target.GetComponent<DragOrderObject>().OnBeginDrag(pointer);
+		game.Wait(0.5f);
+		Assert.True((GameObject)typeof(DragOrderObject).GetField("dragCard", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null) != null);
+		target.GetComponent<DragOrderObject>().OnDrag(pointer);
+		target.GetComponent<DragOrderObject>().OnEndDrag(pointer);
+		game.Wait(0.5f);
+		Assert.DoesNotContain(server.Received.Skip(before), r => r.Cmd == "RESULT_CARD");
 
 		// Add a card of another group to the first group: it lands there.
 		GameObject added = Groups(board)[1].Select(n => Hand(board).First(c => c.name == n)).Last();
@@ -357,6 +387,20 @@ public class TableTests : IDisposable
 		groups.GetSFSArray("GROUP_2").AddSFSObject(Hand(board)[12].GetComponent<CardProperty>().getData());
 		controller.requestResultCard(groups);
 		Assert.Equal(13, Groups(Sent(game, "RESULT_CARD", before).Params).Sum(g => g.Count));
+
+		// Sending a hand of more groups than the six sent: the dialog closes and nothing goes.
+		while (Groups(board).Count < 7)
+		{
+			Click(Hand(board).First(c => c.transform.parent.childCount > 1));
+			board.makeGroup();
+			game.Wait(0.2f);
+		}
+		before = server.Received.Count;
+		board.requestResultCard();
+		game.Wait(0.2f);
+		Yes(controller.dialogGames.dialogConfirmMessage);
+		game.Wait(0.5f);
+		Assert.DoesNotContain(server.Received.Skip(before), r => r.Cmd == "RESULT_CARD");
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -165,8 +165,8 @@ public class DialogResultView : MonoBehaviour {
 		}
 
 		if(tableBody == null) {
-			for(int i = 0; i < transform.childCount; i++) {
-				GameObject child = transform.GetChild(i).gameObject;
+			for(int i = 0; i < resultRowContainer.childCount; i++) {
+				GameObject child = resultRowContainer.GetChild(i).gameObject;
 				if(child.name.Contains("UserResultRow(Clone)")) {
 					Destroy(child);
 				}

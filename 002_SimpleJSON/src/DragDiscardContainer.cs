@@ -29,9 +29,7 @@ public class DragDiscardContainer : MonoBehaviour, IDropHandler, IPointerEnterHa
         if (dropped != null)
         {
             GameObject parentContainer = dropped.transform.parent.gameObject;
-            // Compares a GameObject with this component, so the two are never equal and this check
-            // always passes.
-            if (parentContainer != this)
+            if (parentContainer != gameObject)
             {
                 DragDiscardContainer.objectBeingDragged.transform.SetParent(transform);
                 if (DragDiscardContainer.DropDiscardCardEventer != null)

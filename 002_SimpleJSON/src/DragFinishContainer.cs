@@ -29,7 +29,7 @@ public class DragFinishContainer : MonoBehaviour, IDropHandler, IPointerEnterHan
         if (dropped != null)
         {
             GameObject parentContainer = dropped.transform.parent.gameObject;
-            if (parentContainer != this)
+            if (parentContainer != gameObject)
             {
                 DragFinishContainer.objectBeingDragged.transform.SetParent(transform);
                 if (DragFinishContainer.DropCardFinishEventer != null)

@@ -40,7 +40,7 @@ public class DragOrderContainer : MonoBehaviour, IDropHandler, IPointerEnterHand
         if (dropped != null)
         {
             GameObject parentContainer = dropped.transform.parent.gameObject;
-            if (parentContainer != this)
+            if (parentContainer != gameObject)
             {
                 DragOrderContainer.objectBeingDragged.transform.SetParent(transform);
                 if (DropCardEventer != null) {

@@ -74,9 +74,10 @@ public class DragOrderObject : MonoBehaviour, IPointerEnterHandler, IPointerExit
 		// destroyed.
 		if (!isDropEnd && !DragOrderContainer.isDropEnd && !DragFinishContainer.isDropEnd && !DragDiscardContainer.isDropEnd)
         {
+			GameObject copy = dragCard;
 			Animations.Instance.StartCoroutine(Animations.Instance.cardMove(dragCard.transform.parent.gameObject,dragCard,gameObject,()=>{
                 Debug.Log("Hello This from On End drag=");
-                Destroy(dragCard);
+                Destroy(copy);
             }));
 		}
         else{

@@ -459,9 +459,9 @@ public class GameBoardView : MonoBehaviour {
             if (finishCard.transform.childCount == 0)
                 controller.dialogGames.hideAllDialog();
             // A timed turn that the server marks as picked while the hand has only 13 cards gets
-            // the discard-pile card added locally. This call does send the pick event.
+            // the picked card added locally, from where it was picked, without sending it again.
             if (findCardsInHand() == 13 && obj.GetUtfString("IS_CARD_PICKED") == "TRUE")
-                pickDiscardCard();
+                Animations.Instance.StartCoroutine(pickCardEnum(obj));
         }
         else
         {
@@ -735,9 +735,9 @@ public class GameBoardView : MonoBehaviour {
         djc = controller.dialogGames.openConfirmDialog(delegate {
             int cardCount = 0;
             ISFSObject finalResult = null;
-            // Rebuilds the groups until exactly 13 cards are counted. First come the four hangers
-            // from the show area, then the hand's groups fill any empty slots in order. If the
-            // count never reaches 13, this loop does not exit.
+            // Builds the groups in one pass. First come the four hangers from the show area, then
+            // the hand's groups fill any empty slots in order. The controller sends them only when
+            // they hold 13 cards.
             do
             {
                 cardCount = 0;
@@ -792,7 +792,7 @@ public class GameBoardView : MonoBehaviour {
                 controller.dialogGames.hideAllDialog();
                 
                 Debug.Log("Card Calculate Count = " + cardCount);
-            } while (cardCount != 13);
+            } while (false);
             controller.requestResultCard(finalResult);
             djc.stopTimer();
             djc = null;
@@ -1584,7 +1584,7 @@ public class GameBoardView : MonoBehaviour {
                 controller.dialogGames.hideAllDialog();
                 
                 Debug.Log("Card Calculate Count = " + cardCount);
-            } while (cardCount != 13);
+            } while (false);
             controller.requestResultCard(finalResult);
         }, "Other groups which are not include in send box. Will be send automatic.", true, false, false, delegate {
             controller.dialogGames.hideAllDialog();

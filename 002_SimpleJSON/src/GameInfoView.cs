@@ -112,11 +112,11 @@ public class GameInfoView : MonoBehaviour
 	IEnumerator timer()
 	{
 		int seconds = 0;
-		for (; seconds > 0; seconds++)
+		for (; seconds >= 0; seconds++)
 		{
 			int min = seconds / 60;
 			int sec = seconds % 60;
-			Timer.text = (min > 9 ? string.Empty + min : "0" + min) + (sec > 9 ? string.Empty + sec : "0" + sec);
+			Timer.text = (min > 9 ? string.Empty + min : "0" + min) + ":" + (sec > 9 ? string.Empty + sec : "0" + sec);
 			yield return new WaitForSeconds(1f);
 		}
 

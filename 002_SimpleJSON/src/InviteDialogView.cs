@@ -148,8 +148,7 @@ public class InviteDialogView : MonoBehaviour
 		param.PutUtfString ("PRIVATE_TABLE_ID", data.GetUtfString ("ROOM_NAME"));
 		param.PutUtfString ("INVITED_USERS_IN_PRIVATE_TABLE", emails);
 		ServerManager.Instance.inviteUserPrivateTable (param);
-		// The list is emptied but the rows stay on screen until the dialog is re-enabled.
-		emailids.Clear ();
+		// The list is kept until the server accepts it, so a refused invite can be sent again.
 		sendButton.interactable = false;
 	}
 
@@ -170,6 +169,7 @@ public class InviteDialogView : MonoBehaviour
 	{
 		// Any opcode other than "200" reopens the invite dialog and lets the player send again.
 		if (param.GetUtfString ("OPCODE") == "200") {
+			emailids.Clear ();
 			dashView.hideDialogs ();
 			dashView.hideDialogStanderd ();
 			dashView.openSimpleMessageDialog (param.GetUtfString ("RESULT_MESSAGE"), true, false);

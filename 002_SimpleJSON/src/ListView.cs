@@ -63,7 +63,7 @@ public class ListView : MonoBehaviour {
         RectTransform rTransScrollBarVertical = scrollBarVertical.GetComponent<RectTransform>();
         rTransScrollBarVertical.pivot = new Vector2(1, 1);
         rTransScrollBarVertical.anchorMin = new Vector2(1, 0);
-        rTransScrollBarVertical.anchorMax = new Vector2(1, 0);
+        rTransScrollBarVertical.anchorMax = new Vector2(1, 1);
         rTransScrollBarVertical.offsetMin = new Vector2(0, 0);
         rTransScrollBarVertical.offsetMax = new Vector2(0, 0);
         rTransScrollBarVertical.sizeDelta = new Vector2(11, 0);

@@ -255,6 +255,7 @@ public class LobbyContoller : MonoBehaviour
         currentList.Clear();
         currentList_2.Clear();
         currentList_6.Clear();
+        i = -1;
         // Any gameType not matched below is treated as a private table list.
         isPrivate = false;
 

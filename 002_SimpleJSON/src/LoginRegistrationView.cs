@@ -93,7 +93,7 @@ public class LoginRegistrationView : MonoBehaviour {
 		loginRegController.login(string.Empty+nickNameLogin.text,string.Empty+passwordLogin.text,ApplicationModel.session,new ServerManager.LoginResponse(loginResponse));
 		if(remeber!=null && remeber.isOn){
 			PlayerPrefs.SetString("r_username",string.Empty+nickNameLogin.text);
-			PlayerPrefs.SetString("r_password",string.Empty+passwordLogin.text);
+			PlayerPrefs.DeleteKey("r_password");
 		}
 		passwordLogin.text=string.Empty;	
 	}

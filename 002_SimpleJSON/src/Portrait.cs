@@ -14,7 +14,7 @@ public class Portrait : MonoBehaviour
         Debug.Log("OnEnable............");
         // Flips to portrait while this object is enabled, and sets landscape back when it is
         // disabled.
-        Screen.orientation = ScreenOrientation.PortraitUpsideDown;
+        Screen.orientation = ScreenOrientation.Portrait;
     }
 
     // OnDisable is called when the behaviour becomes disabled or inactive.

@@ -17,8 +17,8 @@ public class RootSubmitHandler : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         
-	    // GetKey is true on every frame the key is held, so a held Enter clicks once per frame.
-	    if(Input.GetKey(KeyCode.Return))
+	    // GetKeyDown is true only on the frame Enter goes down, so a held Enter clicks once.
+	    if(Input.GetKeyDown(KeyCode.Return))
         {
             // Only the first button in the list that is active and interactable is clicked.
             for(int i=0; i< childButtons.Count; i++)

@@ -628,7 +628,7 @@ public class ServerManager : MonoBehaviour
 
             case Constants.ClientRequestType.LOGIN:
             case Constants.ClientRequestType.REGISTRATION:
-                Debug.Log("Constants.ClientRequestType.REGISTRATION=" + dt.GetDump());
+                Debug.Log("Constants.ClientRequestType.REGISTRATION=" + dt.GetUtfString(Constants.ServerResponceParams.OPCODE));
 
                 if (dt.GetUtfString(Constants.ServerResponceParams.OPCODE) == "200")
                 {
@@ -661,11 +661,11 @@ public class ServerManager : MonoBehaviour
                         if (user.realChipsStr.Trim() == string.Empty) user.realChipsStr = "0.00";
                         if (user.bonusChips.Trim() == string.Empty) user.bonusChips = "0.00";
 
-                        user.playChips = (double.Parse("0" + user.playChipsStr, System.Globalization.NumberStyles.Float));
-                        user.realChips = (double.Parse("0" + user.realChipsStr, System.Globalization.NumberStyles.Float));
+                        user.playChips = (double.Parse("0" + user.playChipsStr, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture));
+                        user.realChips = (double.Parse("0" + user.realChipsStr, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture));
                         // Points have no blank check. They rely only on the "0" prefix, so an
                         // empty value parses as "0", which gives 0.
-                        user.points = (double.Parse("0" + userdata.GetUtfString(Constants.ConstantsParam.POINT_CHIPS), System.Globalization.NumberStyles.Float));
+                        user.points = (double.Parse("0" + userdata.GetUtfString(Constants.ConstantsParam.POINT_CHIPS), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture));
                         Debug.Log("*********Play Chips= " + user.playChipsStr);
                         Debug.Log("*********realChipsStr Chips= " + user.realChipsStr);
 
@@ -721,9 +721,9 @@ public class ServerManager : MonoBehaviour
                     if (user.realChipsStr.Trim() == string.Empty) user.realChipsStr = "0";
                     if (user.bonusChips.Trim() == string.Empty) user.bonusChips = "0";
 
-                    user.playChips = (double.Parse("0" + user.playChipsStr, System.Globalization.NumberStyles.Float));
-                    user.realChips = (double.Parse("0" + user.realChipsStr, System.Globalization.NumberStyles.Float));
-                    user.points = (double.Parse("0" + dt.GetUtfString(Constants.ConstantsParam.POINT_CHIPS), System.Globalization.NumberStyles.Float));
+                    user.playChips = (double.Parse("0" + user.playChipsStr, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture));
+                    user.realChips = (double.Parse("0" + user.realChipsStr, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture));
+                    user.points = (double.Parse("0" + dt.GetUtfString(Constants.ConstantsParam.POINT_CHIPS), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture));
 
 
                     PlayerPrefs.SetString(Constants.PrefsKey.USER_ID, dt.GetUtfString(Constants.ConstantsParam.USER_ID));

@@ -14,9 +14,11 @@ public class TabSelect : MonoBehaviour {
 	void Update () {
 	    if(Input.GetKeyDown(KeyCode.Tab))
         {
-            // Follows the Down navigation of the currently selected control. Something must
-            // already be selected, or this throws.
-            Selectable nextSelectable = eventSystem.currentSelectedGameObject.GetComponent<Selectable>().FindSelectableOnDown();
+            // Follows the Down navigation of the currently selected control. With nothing selected,
+            // or no Selectable on it, Tab does nothing.
+            GameObject selected = eventSystem.currentSelectedGameObject;
+            Selectable current = selected == null ? null : selected.GetComponent<Selectable>();
+            Selectable nextSelectable = current == null ? null : current.FindSelectableOnDown();
             if(nextSelectable != null)
             {
                 InputField inputField = nextSelectable.GetComponent<InputField>();

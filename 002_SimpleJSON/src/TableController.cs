@@ -52,6 +52,8 @@ public class TableController : MonoBehaviour
 		ServerManager.WatchTableEventer -= watchTableEvent;
 		ServerManager.ReConnectTablesEventer -= reJoinTable;
 		ServerManager.JoinTournaTableEventer -= joinTournaTable;
+		ServerManager.GameRecordUpdate -= gameRecordUpdateEvent;
+		ServerManager.GameRecordTournaUpdate -= gameRecordUpdateTournaEvent;
 	}
 
 	/**

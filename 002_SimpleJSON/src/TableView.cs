@@ -156,11 +156,6 @@ public class TableView : MonoBehaviour
                 if (gameTypeFilter != null && (!gr.gameSubType.Contains(gameTypeFilter))) {
                     continue;
                 }
-                if (gr.gameSubType.Contains("BT")) {
-                    // This clears the seat filter for the rest of the pass, so every record after
-                    // the first "BT" one also skips the seat check.
-                    maxPlayerFilter = null;
-                }
 
 
                 // The stake bands come from a third of the highest bet. With a top bet of 100 the
@@ -168,7 +163,8 @@ public class TableView : MonoBehaviour
                 // above 66, "6" drops above 33 up to 66, and "8" keeps 33 and up. Any other filter
                 // value keeps every row.
                 if(!viewAll){
-                    if(maxPlayerFilter!=null && gr.maxPlayer != maxPlayerFilter ){
+                    // "BT" records skip the seat check.
+                    if(maxPlayerFilter!=null && !gr.gameSubType.Contains("BT") && gr.maxPlayer != maxPlayerFilter ){
                         continue;
                     }
 
@@ -443,7 +439,8 @@ public class TableView : MonoBehaviour
          // redraw from that list also shows nothing.
          if(dashView.controller.getUser()==null){
             
-            tableArrayList.Clear();
+            if(tableArrayList!=null)
+                tableArrayList.Clear();
 
             if(container!=null)
                 GameUtil.Clear(container.transform);
@@ -522,7 +519,7 @@ public class TableView : MonoBehaviour
         GameUtil.findGameObject(go,"Status").GetComponent<Text>().text= gr.status=="OPN"?"Open":gr.status=="REG"?"Registering":gr.status=="STG"?"Seating":"Open";
         
         GameUtil.findGameObject(go,"Reg Table").GetComponent<Text>().text= gr.regTable+"/"+gr.maxPlayer;
-        if(gr.minBuyin!="0"){
+        if(gr.minBuyin!=null && gr.minBuyin!="0"){
         GameUtil.findGameObject(go,"MinBuyIn").GetComponent<Text>().text= gr.minBuyin;
         }
       }

@@ -130,6 +130,12 @@ namespace UnityEngine
 			Save();
 		}
 
+		public static void DeleteKey(string key)
+		{
+			Values().Remove(key);
+			Save();
+		}
+
 		public static void Save()
 		{
 			List<string> lines = new List<string>();

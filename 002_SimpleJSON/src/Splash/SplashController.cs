@@ -13,14 +13,14 @@ namespace Splash
             int pos = Application.absoluteURL.IndexOf("?");
             Debug.Log("pm=" + pos);
 
-            if (pos != -1)
+            if (pos != -1 && Application.absoluteURL.IndexOf("=", pos) != -1)
             {
 
                 string pageName = Application.absoluteURL.Split("?"[0])[1];
                 Debug.Log("Url Of browser query received");
                 Debug.Log("Session Id received");
 
-                ApplicationModel.session = pageName.Split("="[0])[1];
+                ApplicationModel.session = pageName.Split("="[0])[1].Split("&"[0])[0];
             }
             else
             {
