@@ -211,6 +211,13 @@ public class LobbyTests
 			GameBoardView board = game.Board();
 			Assert.True(board.GetComponent<GameBoardController>().isSpectatorUser());
 			game.Until(() => board.rightCardOpen.transform.childCount == 1 && board.leftCardOpen.transform.childCount == 1, "the joker and the open card");
+			// The table finished under the spectator: he is asked to leave, and no waiting message follows.
+			GameBoardController controller = board.GetComponent<GameBoardController>();
+			server.Push("alice", "WAITING_FOR_PLAYER", "{\"ROOM_NAME\":\"" + controller.getRoomName() + "\",\"GAME_USER_LIST\":[]}");
+			game.Until(() => controller.dialogGames.dialogConfirmMessage.activeSelf, "the table finished");
+			game.Wait(1);
+			Assert.True(controller.dialogGames.dialogConfirmMessage.activeSelf);
+			Assert.False(controller.dialogGames.dialogMobSimpleMessage.activeSelf);
 			Assert.Empty(Engine.errors);
 		}
 	}

@@ -69,7 +69,7 @@ public class AddGroupView : MonoBehaviour
 
 
             /***show buttons on top of the last card */
-            Transform lastParent = go.transform.GetChild(0);
+            Transform lastParent = go.transform.GetChild(go.transform.childCount - 1);
 
             addButtons[i].SetActive(true);
 

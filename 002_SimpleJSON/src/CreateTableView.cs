@@ -221,6 +221,7 @@ public class CreateTableView : MonoBehaviour
             return;
         }
         GameRecord gr = gameRecordSelected;
+        error.text = string.Empty;
         
         ISFSObject gameCreateRequest = new SFSObject();
 

@@ -1232,6 +1232,7 @@ public class DashboardView : MonoBehaviour
 	public void openSignUpDialog() {
 		hideDialogStanderd ();
 		dialogLogin.transform.parent.gameObject.SetActive (true);
+		dialogLogin.SetActive (false);
 		dialogSignUp.SetActive (true);
 		GameUtil.findChildGameObject(dialogSignUp,"Error").GetComponent<Text>().text=string.Empty;
 	}

@@ -15,7 +15,9 @@ public class DialogBuyIn : MonoBehaviour
       
         okButton.onClick.AddListener(() => {
 			if(dialogCallback!=null){
-				dialogCallback(float.Parse("0"+chips.text));
+				float amount;
+				float.TryParse("0"+chips.text, out amount);
+				dialogCallback(amount);
 			}
 		});
     }

@@ -83,9 +83,8 @@ public class DialogChatMessage : MonoBehaviour
         go.GetComponent<ChatContent>().SenderName.text = userName;
         go.GetComponent<ChatContent>().time.text = monthVar;
         go.GetComponent<ChatContent>().ChatMessage.text = message;
-        // Takes the sender's first letter, so an empty or null USER_NAME throws here and the row
-        // is left half filled.
-        go.GetComponent<ChatContent>().FirstLetter.text = userName.Substring(0, 1);
+        // Takes the sender's first letter; an empty or null USER_NAME leaves it empty.
+        go.GetComponent<ChatContent>().FirstLetter.text = String.IsNullOrEmpty(userName) ? String.Empty : userName.Substring(0, 1);
         go.SetActive(true);
 
         // Rows alternate colours; the flag lives on this instance, so the pattern carries on

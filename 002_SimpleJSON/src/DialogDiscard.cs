@@ -70,6 +70,7 @@ public class DialogDiscard : MonoBehaviour
         {
             return;
         }
+        hideAllTab();
         for (int i = 0; i < list.Size(); i++)
         {
             var sfsObj = list.GetSFSObject(i);

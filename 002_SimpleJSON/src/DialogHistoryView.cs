@@ -33,6 +33,7 @@ public class DialogHistoryView : MonoBehaviour
         GameUtil.Clear(container.transform);
 
         var hitoryList = data.GetSFSArray("GAME_HISTORY_LIST");
+        oddRow = false;
 
         for (int i = 0; i < hitoryList.Size(); i++)
         {
@@ -50,8 +51,7 @@ public class DialogHistoryView : MonoBehaviour
             GameUtil.findGameObject(clone, "Count").GetComponent<Text>().text = row.GetUtfString("GAME_COUNT");
             GameUtil.findGameObject(clone, "TotalChips").GetComponent<Text>().text = row.GetUtfString("GAME_TOTAL_CHIPS");
 
-            // The flag is kept across calls, so after an odd-length load the next load starts
-            // shaded. Only odd rows are tinted; the rest keep the prefab colour.
+            // Each load starts unshaded. Only odd rows are tinted; the rest keep the prefab colour.
             if (oddRow)
             {
                 Color color = clone.GetComponent<Image>().color;

@@ -122,6 +122,9 @@ public class GameBoardController : MonoBehaviour {
 		if (timerCoroutine != null && Animations.Instance != null) {
 			Animations.Instance.StopCoroutine (timerCoroutine);
 		}
+		if (topLeftTimerCoroutine != null && Animations.Instance != null) {
+			Animations.Instance.StopCoroutine (topLeftTimerCoroutine);
+		}
 		ServerManager.JoinBackEventer -= joinBackEvent;
 		ServerManager.LegValueEventer -= legValueEvent;
 	}
@@ -308,7 +311,7 @@ public class GameBoardController : MonoBehaviour {
             {
                 view.leaveTable();
             }, "This table has been finished. Choose another table for watch", false);
-            yield return null;
+            yield break;
 
         }
         while (dialogGames == null)
@@ -1197,7 +1200,6 @@ public class GameBoardController : MonoBehaviour {
 		});
 		int maxStateTime = int.Parse (param.GetUtfString ("STATE_MODE_MAX_TIME"));
 		int runtime = int.Parse (param.GetUtfString ("CURRENT_STATE_MODE_TIME"));
-		Animations.Instance.StartCoroutine (timer (confirmDialog.temp, maxStateTime, maxStateTime - runtime, false));
 		if (dialogTimerCoroutine != null) {
 			Animations.Instance.StopCoroutine (dialogTimerCoroutine);
 			dialogTimerCoroutine = null;
@@ -1206,9 +1208,9 @@ public class GameBoardController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Writes "N Seconds" into text every second until start reaches max or falls below 0, then
-	/// clears the text. Descending example: max 30 and runtime 10 give start 20, which shows 20
-	/// down to 0. If start already equals max, nothing is shown.
+	/// Writes "N Seconds" into text every second until start reaches max (counting up) or falls
+	/// below 0, then clears the text. Descending example: max 30 and runtime 10 give start 20,
+	/// which shows 20 down to 0.
 	/// </summary>
 	private IEnumerator timer (Text text, int max, int start, bool isAssending = true) {
 		int change = 0;
@@ -1217,7 +1219,7 @@ public class GameBoardController : MonoBehaviour {
 		} else {
 			change = -1;
 		}
-		while (start != max && start > -1) {
+		while ((!isAssending || start != max) && start > -1) {
 			if (text != null) {
 				text.text = "" + start + " Seconds";
 			}
@@ -1564,7 +1566,7 @@ public class GameBoardController : MonoBehaviour {
 		view.userCardsSetup ();
 		int stateTimer = int.Parse (obj.GetUtfString ("STATE_TIMER"));
 		deckCardForPick = obj.GetSFSObject ("PICKED_CARD");
-		deckCardForPick = lastDiscardedCard = obj.GetSFSObject ("DISCARDED_CARD");
+		lastDiscardedCard = obj.GetSFSObject ("DISCARDED_CARD");
 		dialogGames.openSimpleMessageDialog ("Please wait while setup table.", false, false, false);
 		// The pause lets the rebuilt hand settle before the pack animations play for players who
 		// dropped.

@@ -678,7 +678,7 @@ public class GameBoardView : MonoBehaviour {
                 // pack animation can fold it. resetView destroys it later through cContainer.
                 cContainer = p.transform.GetChild(0).gameObject;
                 cContainer.transform.SetParent(p.transform.parent);
-                cContainer.transform.SetSiblingIndex(p.transform.GetSiblingIndex() - 1);
+                cContainer.transform.SetSiblingIndex(p.transform.GetSiblingIndex());
                 Animations.Instance.StartCoroutine(Animations.Instance.cardPackOfCurrentUser(cContainer, preFabsCardBack55));
             }
             else

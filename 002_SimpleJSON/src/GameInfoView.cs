@@ -139,15 +139,15 @@ public class GameInfoView : MonoBehaviour
 
 	/// <summary>
 	/// This is meant to be run as a coroutine itself. It waits half a second, then starts the
-	/// countdown on Animations.Instance in place of any earlier one.
+	/// countdown on Animations.Instance in place of any earlier one, also one started meanwhile.
 	/// </summary>
 	public IEnumerator startTimerLevel(int startValue)
 	{
+		yield return new WaitForSeconds(0.5f);
 		if (coroutineLevelTimer != null)
 		{
 			Animations.Instance.StopCoroutine(coroutineLevelTimer);
 		}
-		yield return new WaitForSeconds(0.5f);
 		coroutineLevelTimer = Animations.Instance.StartCoroutine(levelTimer(startValue));
 	}
 

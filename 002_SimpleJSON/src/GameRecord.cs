@@ -88,6 +88,7 @@ public class GameRecord{
             gr.gameRegDate=gameRegDate;
             gr.tournaId=tournaId;
             gr.gameCategoryType=gameCategoryType;
+            gr.currentLevel=currentLevel;
             gr.param=param;
         return gr;
 	}

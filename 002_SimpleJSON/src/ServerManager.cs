@@ -1794,7 +1794,7 @@ public class ServerManager : MonoBehaviour
         param.PutUtfString(Constants.ConstantsParam.MAX_PLAYERS, gr.maxPlayer);
         param.PutUtfString(Constants.ConstantsParam.MIN_BUY_IN, gr.minBuyin);
         param.PutUtfString(Constants.ConstantsParam.MAX_BUY_IN, gr.maxBuyin);
-        param.PutUtfString(Constants.ConstantsParam.TABLE_CHIPS, "" + amount);
+        param.PutUtfString(Constants.ConstantsParam.TABLE_CHIPS, amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
         Debug.Log("joinTable request=" + param.GetDump());
         if (sfs != null && sfs.IsConnected)
         {
@@ -1869,7 +1869,7 @@ public class ServerManager : MonoBehaviour
         param.PutUtfString(Constants.ConstantsParam.MAX_PLAYERS, gr.maxPlayer);
         param.PutUtfString(Constants.ConstantsParam.MIN_BUY_IN, gr.minBuyin);
         param.PutUtfString(Constants.ConstantsParam.MAX_BUY_IN, gr.maxBuyin);
-        param.PutUtfString(Constants.ConstantsParam.TABLE_CHIPS, "" + amount);
+        param.PutUtfString(Constants.ConstantsParam.TABLE_CHIPS, amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
         Debug.Log("joinTournaTable request=" + param.GetDump());
         if (sfs != null && sfs.IsConnected)
         {
@@ -2103,7 +2103,7 @@ public class ServerManager : MonoBehaviour
         param.PutUtfString(Constants.ConstantsParam.MAX_PLAYERS, gr.maxPlayer);
         param.PutUtfString(Constants.ConstantsParam.MIN_BUY_IN, gr.minBuyin);
         param.PutUtfString(Constants.ConstantsParam.MAX_BUY_IN, gr.maxBuyin);
-        param.PutUtfString(Constants.ConstantsParam.TABLE_CHIPS, "" + amount);
+        param.PutUtfString(Constants.ConstantsParam.TABLE_CHIPS, amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
         // The private table is identified by the record's roomName, sent as PRIVATE_TABLE_ID,
         // along with the passcode.
         param.PutUtfString(Constants.ConstantsParam.PRIVATE_TABLE_ID, gr.roomName);
@@ -2269,6 +2269,7 @@ public class ServerManager : MonoBehaviour
             if (action != null)
                 action(www.downloadHandler.text);
         }
+        www.Dispose();
     }
 
 
