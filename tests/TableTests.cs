@@ -313,10 +313,7 @@ public class TableTests : IDisposable
 		for (int i = 0; i < 4; i++)
 			board.meldGroup1();
 		game.Wait(0.5f);
-		before = server.Received.Count;
-		board.requestResultCard();
-		game.Wait(0.2f);
-		Yes(controller.dialogGames.dialogConfirmMessage);
+		before = SendGroups(game, board);
 		List<List<string>> sent = Groups(Sent(game, "RESULT_CARD", before).Params);
 		Assert.Equal(13, sent.Sum(g => g.Count));
 
@@ -336,6 +333,16 @@ public class TableTests : IDisposable
 		controller.leaveTable();
 		game.Until(() => UnityEngine.Object.FindObjectOfType<GameBoardController>() == null, "the window closed");
 		Assert.Empty(Engine.errors);
+	}
+
+	/// <summary>Sends the hand's groups with the board's Send, confirmed; gives the count of what reached the server before.</summary>
+	int SendGroups(Game game, GameBoardView board)
+	{
+		int before = server.Received.Count;
+		board.requestResultCard();
+		game.Wait(0.2f);
+		Yes(board.GetComponent<GameBoardController>().dialogGames.dialogConfirmMessage);
+		return before;
 	}
 
 	Game NewPlayer()
@@ -395,10 +402,7 @@ public class TableTests : IDisposable
 			board.makeGroup();
 			game.Wait(0.2f);
 		}
-		before = server.Received.Count;
-		board.requestResultCard();
-		game.Wait(0.2f);
-		Yes(controller.dialogGames.dialogConfirmMessage);
+		before = SendGroups(game, board);
 		game.Wait(0.5f);
 		Assert.DoesNotContain(server.Received.Skip(before), r => r.Cmd == "RESULT_CARD");
 		Assert.Empty(Engine.errors);
