@@ -221,15 +221,13 @@ public class Animations : MonoBehaviour
             if(i > 0.5f) {
                 front.SetActive(true);
                 back.SetActive(false);
-                Sprite im = Resources.Load("sm/" + cp.cardNo, typeof(Sprite)) as Sprite;
-                imgM.sprite = im;
+                imgM.sprite = Resources.Load("sm/" + cp.cardNo, typeof(Sprite)) as Sprite;
             }
             yield return null;
         }
 
         // An all-zero quaternion is set here as the end rotation rather than Quaternion.identity.
-        Quaternion q = new Quaternion(0, 0, 0, 0);
-        obj.transform.localRotation = q; 
+        obj.transform.localRotation = new Quaternion(0, 0, 0, 0);
         front.SetActive(false);
         back.SetActive(false);
 

@@ -1303,8 +1303,7 @@ public class DashboardView : MonoBehaviour
 		dialogMessage.SetActive (true);
 		//Here pass the call back method of the dialog to the Join confirm dialog
 		dialogMessage.GetComponent<DialogJoinConfirm>().SetupDelegateCallback(dialogCallback);
-		GameObject temp = GameUtil.findGameObject (dialogMessage, "Message");
-		temp.GetComponent<Text> ().text = message;
+		GameUtil.findGameObject (dialogMessage, "Message").GetComponent<Text> ().text = message;
 
 		GameObject temp2 = GameUtil.findGameObject (dialogMessage, "No");
 		Button noBtn = temp2.GetComponent<Button> ();

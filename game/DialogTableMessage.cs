@@ -61,9 +61,7 @@ public class DialogTableMessage : MonoBehaviour {
 
 		// Every second message is drawn in opaque black, starting with the second one received.
 		if (oddRow) {
-			Color list = chatMessage.GetComponent<Text> ().color;
-			Color n = new Color(0, 0, 0, 1);
-			chatMessage.GetComponent<Text>().color = n;
+			chatMessage.GetComponent<Text>().color = new Color(0, 0, 0, 1);
 		}
 		oddRow = !oddRow;
 

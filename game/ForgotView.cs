@@ -27,8 +27,7 @@ public class ForgotView : MonoBehaviour {
 		if(emailStr==string.Empty){
 			error.text="Please enter valid email id";
 		}
-		bool check = IsValidEmail(emailStr);
-		if(check){
+		if(IsValidEmail(emailStr)){
 			Dictionary<string,string> dic = new Dictionary<string,string>();
 			dic.Add("email",emailStr);
 			dashView.openSimpleMessageDialog("Login...",false,true);

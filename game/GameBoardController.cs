@@ -1496,8 +1496,7 @@ public class GameBoardController : MonoBehaviour {
 	public bool isSpectatorUser () {
 		// Any stored spectator object marks this window as spectating. Player-only dialogs return
 		// early on this check.
-		bool isSpec = spectatorIsfsObject == null ? false : true;
-		return isSpec;
+		return spectatorIsfsObject == null ? false : true;
 	}
 
 	public void spectatorSetup (ISFSObject obj) {

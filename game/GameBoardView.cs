@@ -1006,7 +1006,6 @@ public class GameBoardView : MonoBehaviour {
             GameObject cContainer = p.transform.GetChild(k).gameObject;
 
             RectTransform rectCC = cContainer.GetComponent<RectTransform>();
-            Vector2 cotVector = rectCC.sizeDelta;
             // Each group container is sized to hold its cards: 35 units per card plus 25 of
             // padding. For example, a group of 4 cards gets a width of 4*35+25 = 165, and its
             // height follows the hand panel.
@@ -1017,7 +1016,6 @@ public class GameBoardView : MonoBehaviour {
         }
         if (destinationGROUP != null) {
             RectTransform rect = destinationGROUP.GetComponent<RectTransform>();
-            Vector2 v = rect.sizeDelta;
             rect.sizeDelta = new Vector2((list.Count * 35) + 25, rectParent.sizeDelta.y);
             if (destinationGROUP.transform.childCount == 0)
                 Destroy(destinationGROUP);
@@ -1700,8 +1698,7 @@ public class GameBoardView : MonoBehaviour {
         // The joker is kept as the cardNo shown face up, and pickDiscardCard compares discards
         // against it.
         cardJoker = cp.cardNo;
-        Vector3 wp = rightCardOpen.transform.position;
-        card.transform.position = wp;
+        card.transform.position = rightCardOpen.transform.position;
         Image img = card.GetComponent<Image>();
         Sprite imgSprite = Resources.Load("sm/" + cp.cardNo, typeof(Sprite)) as Sprite;
         img.sprite = imgSprite;
@@ -1720,8 +1717,7 @@ public class GameBoardView : MonoBehaviour {
         CardProperty cp = card.GetComponent<CardProperty>();
         cp.setData(discardCard);
         card.name = cp.cardNo;
-        Vector3 wp = leftCardOpen.transform.position;
-        card.transform.position = wp;
+        card.transform.position = leftCardOpen.transform.position;
         Image img = card.GetComponent<Image>();
         Sprite imgSprite = Resources.Load("sm/" + cp.cardNo, typeof(Sprite)) as Sprite;
         img.sprite = imgSprite;
@@ -1848,7 +1844,6 @@ public class GameBoardView : MonoBehaviour {
             card.SetActive(true);
             card.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
             card.AddComponent(typeof(DragOrderObject));
-            Vector3 wp = source.transform.position;
             CardProperty cp = card.GetComponent<CardProperty>();
             cp.setData(arr.GetSFSObject(i));
             card.name = cp.cardNo;
@@ -1907,33 +1902,27 @@ public class GameBoardView : MonoBehaviour {
     
     public void addCardToGroup1()
     {
-        GameObject sGO = controller.getSelectedCard();
-        addCardToGroup(sGO, 0);
+        addCardToGroup(controller.getSelectedCard(), 0);
     }
     public void addCardToGroup2()
     {
-        GameObject sGO = controller.getSelectedCard();
-        addCardToGroup(sGO, 1);
+        addCardToGroup(controller.getSelectedCard(), 1);
     }
     public void addCardToGroup3()
     {
-        GameObject sGO = controller.getSelectedCard();
-        addCardToGroup(sGO, 2);
+        addCardToGroup(controller.getSelectedCard(), 2);
     }
     public void addCardToGroup4()
     {
-        GameObject sGO = controller.getSelectedCard();
-        addCardToGroup(sGO, 3);
+        addCardToGroup(controller.getSelectedCard(), 3);
     }
     public void addCardToGroup5()
     {
-        GameObject sGO = controller.getSelectedCard();
-        addCardToGroup(sGO, 4);
+        addCardToGroup(controller.getSelectedCard(), 4);
     }
     public void addCardToGroup6()
     {
-        GameObject sGO = controller.getSelectedCard();
-        addCardToGroup(sGO, 5);
+        addCardToGroup(controller.getSelectedCard(), 5);
     }
 
     /// <summary>

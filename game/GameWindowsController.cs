@@ -84,7 +84,7 @@ public class GameWindowsController : MonoBehaviour
 			// Zero offsets stretch the new window to fill the parent canvas.
 			activeGameWindow = GameObject.Instantiate(gameWindowsController.gameWindowPref, new Vector3(0,0,0), gameWindowsController.superParentCanvas.transform.rotation) as GameObject;
 			activeGameWindow.transform.SetParent(gameWindowsController.superParentCanvas.transform);   
-			RectTransform rt=activeGameWindow.GetComponent<RectTransform>() as RectTransform;
+			RectTransform rt=activeGameWindow.GetComponent<RectTransform>();
 			rt.localPosition = new Vector3(0,0,0);
 			rt.offsetMin = new Vector3(0,0,0);
 			rt.offsetMax = new Vector3(0,0,0);
@@ -154,7 +154,7 @@ public class GameWindowsController : MonoBehaviour
 		{
 			activeGameWindow = GameObject.Instantiate(gameWindowsController.gameTableDetailWindowPref, new Vector3(0, 0, 0), gameWindowsController.superParentCanvas.transform.rotation) as GameObject;
 			activeGameWindow.transform.SetParent(gameWindowsController.superParentCanvas.transform);   
-			RectTransform rt = activeGameWindow.GetComponent<RectTransform>() as RectTransform;
+			RectTransform rt = activeGameWindow.GetComponent<RectTransform>();
 			rt.localPosition = new Vector3(0, 0, 0);
 			rt.offsetMin = new Vector3(0, 0, 0);
 			rt.offsetMax = new Vector3(0, 0, 0);
@@ -251,14 +251,12 @@ public class GameWindowsController : MonoBehaviour
 		{
 			tabButtonParent.transform.GetChild(i).GetComponent<Image>().sprite = unSelecetedImage;
 			Text text = tabButtonParent.transform.GetChild(i).GetChild(1).GetComponent<Text>();
-			Color c = new Color(1,1,1,1);
-			text.color = c;
+			text.color = new Color(1,1,1,1);
 		}
 		Image image = button.GetComponent<Image>();
 		image.sprite = selecetedImage;
 		Text t = button.transform.GetChild(1).GetComponent<Text>();
-		Color c1 = new Color(1, 0,0, 1);
-		t.color = c1;
+		t.color = new Color(1, 0,0, 1);
 		String winid = GameUtil.findChildGameObject(button,"Text").GetComponent<Text>().text;
 		// The "LOBBY" label hides all windows. Any other label reopens its window by id with no
 		// record, which relies on that window already being in the map.

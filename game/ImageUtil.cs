@@ -31,10 +31,8 @@ public class ImageUtil : MonoBehaviour {
     {
         // Converts a Texture2D to a sprite, assign this texture to a new sprite and return its reference
 
-        Sprite newSprite = new Sprite();
         // Pivot (0,0) places the sprite's origin at its bottom-left corner.
-        newSprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0, 0), PixelsPerUnit, 0, spriteType);
-        return newSprite;
+        return Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0, 0), PixelsPerUnit, 0, spriteType);
     }
 
     /// <summary>
@@ -49,8 +47,8 @@ public class ImageUtil : MonoBehaviour {
         {
             for (int y = (int)(cy - r); y < cy + r; y++)
             {
-                float dx = (float)(x - cx);
-                float dy = (float)(y - cy);
+                float dx = x - cx;
+                float dy = y - cy;
                 float dist = Mathf.Sqrt(dx * dx + dy * dy);
                 if (dist <= r)
                 {
@@ -75,8 +73,8 @@ public class ImageUtil : MonoBehaviour {
         {
             for (int y = (int)(cy - r); y < cy + r; y++)
             {
-                float dx = (float)(x - cx);
-                float dy = (float)(y - cy);
+                float dx = x - cx;
+                float dy = y - cy;
                 float dist = Mathf.Sqrt(dx * dx + dy * dy);
                 if (dist <= r)
                 {

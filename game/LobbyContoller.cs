@@ -212,7 +212,7 @@ public class LobbyContoller : MonoBehaviour
             // gets Join.
             btnStatus = gr.createdByUser == view.controller.getUser().nickName ? "Invite" : "Join";
         }
-        else if (CurrentTime > StartTimeOfGame && CurrentTime < (StartTimeOfGame + Convert.ToInt64(6 * 3600000)))
+        else if (CurrentTime > StartTimeOfGame && CurrentTime < (StartTimeOfGame + 6 * 3600000))
         {
             // Join stays open for 6 × 3600000 = 21,600,000 ms, six hours, after the start. For
             // example, with a start of 1,000,000 and a current time of 5,000,000 it shows Join,

@@ -35,14 +35,14 @@ public class MeldGroupView: MonoBehaviour
 		for (int i = 0; i < superContainer.transform.childCount && i<4; i++)
 		{
 			GameObject go = superContainer.transform.GetChild(i).gameObject;
-			RectTransform rt = go.GetComponent<RectTransform>() as RectTransform;
+			RectTransform rt = go.GetComponent<RectTransform>();
 			Vector2 s = rt.sizeDelta;
 			if (go.transform.childCount == 0)
 			{
 				x += s.x;
 				continue;
 			}
-			RectTransform R = meldButtons[i].GetComponent<RectTransform>() as RectTransform;
+			RectTransform R = meldButtons[i].GetComponent<RectTransform>();
 			Vector3 Pos = R.localPosition;
 			R.localPosition = new Vector3(x-385, Pos.y, Pos.z);
 			meldButtons[i].SetActive(true);

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using Sfs2X.Entities.Data;
-using System.Collections;
 using System;
 
 public class ResultManagement : MonoBehaviour

@@ -27,7 +27,7 @@ public class RootSubmitHandler : MonoBehaviour {
                 GameObject go = tempSubumitButton.gameObject;
                 if (go.activeInHierarchy && tempSubumitButton.IsInteractable())
                 {
-                    (childButtons[i] as SubmitButton).onClick.Invoke();
+                    tempSubumitButton.onClick.Invoke();
                     Debug.Log("go=" + go.name);
                     break;
                 }

@@ -1135,10 +1135,8 @@ public class ServerManager : MonoBehaviour
                 break;
             case "GET_GROUP_AND_AVAILABLE_ROOM_INFO":
                 Debug.Log(" Constants.ClientRequestType.GET_GROUP_AND_AVAILABLE_ROOM_INFO   :- " + dt.GetDump());
-                // The raw params object is passed instead of dt because this event's delegate
-                // takes the concrete SFSObject type.
                 if (GameRecordUpdate != null)
-                    GameRecordUpdate((SFSObject)e.Params["params"]);
+                    GameRecordUpdate(dt);
                 break;
            
 

@@ -132,7 +132,7 @@ public class TableController : MonoBehaviour
 		// At most three game windows. The count only goes up when a join, watch or rejoin
 		// succeeds, so this check compares against windows already open, not requests still
 		// pending.
-		if (ApplicationModel.gameBoards >= 3) {
+		if (ApplicationModel.gameBoards >= ApplicationModel.MAX_GAMEBOARD) {
 			dashView.openSimpleMessageDialog("You cannot open more than three game window.", true, false);
 			return true;
 		}
@@ -245,7 +245,7 @@ public class TableController : MonoBehaviour
             return false;
         }
 
-		if (ApplicationModel.gameBoards >= 3) {
+		if (ApplicationModel.gameBoards >= ApplicationModel.MAX_GAMEBOARD) {
 			dashView.openSimpleMessageDialog("You cannot open more than three game window.", true, false);
 			return true;
 		}
@@ -463,7 +463,7 @@ public class TableController : MonoBehaviour
 		{
 			return false;
 		}
-		if (ApplicationModel.gameBoards >= 3) {
+		if (ApplicationModel.gameBoards >= ApplicationModel.MAX_GAMEBOARD) {
 			dashView.openSimpleMessageDialog("You cannot open more than three game window.", true, false);
 			return true;
 		}
@@ -503,7 +503,7 @@ public class TableController : MonoBehaviour
             return false;
         }
 
-		if (ApplicationModel.gameBoards >= 3) {
+		if (ApplicationModel.gameBoards >= ApplicationModel.MAX_GAMEBOARD) {
 			dashView.openSimpleMessageDialog("You cannot open more than three game window.", true, false);
 			return true;
 		}
@@ -592,7 +592,7 @@ public class TableController : MonoBehaviour
             return false;
         }
 
-		if (ApplicationModel.gameBoards >= 3) {
+		if (ApplicationModel.gameBoards >= ApplicationModel.MAX_GAMEBOARD) {
 			dashView.openSimpleMessageDialog("You cannot open more than three game window.", true, false);
 			return true;
 		}

@@ -130,7 +130,7 @@ public class TableResultRowView : MonoBehaviour
         if (list.Count == 0)
             return;
       
-        GameObject cardsContainerParent = (GameObject)cardsContainer.transform.parent.gameObject;
+        GameObject cardsContainerParent = cardsContainer.transform.parent.gameObject;
         HorizontalLayoutGroup horizontalCardLayout = cardsContainerParent.GetComponent<HorizontalLayoutGroup>();
         horizontalCardLayout.enabled = true;
         GameObject go = (GameObject)GameObject.Instantiate(cardsContainer, cardsContainer.transform.position, cardsContainer.transform.rotation);

@@ -746,7 +746,7 @@ public class TableView : MonoBehaviour
             if(gr.createdByUser == dashView.controller.getUser().nickName){
 
                 GameObject invitePlayer= dashView.openInvitePlayerDialog();
-                InviteDialogView inviteView= (InviteDialogView)invitePlayer.GetComponent<InviteDialogView>();
+                InviteDialogView inviteView= invitePlayer.GetComponent<InviteDialogView>();
                  inviteView.setData(gr.toSFSObject());
             }else{
                 UnityEngine.Debug.Log("gr.startDate="+gr.gameStartTime);

@@ -81,7 +81,7 @@ int len;//lenth of string
         if(isMessage){
             float x=  512;
             float y= 354;
-            GUI.backgroundColor = (Color32) new Color32 (0,255,0,255); 
+            GUI.backgroundColor = new Color32 (0,255,0,255); 
 
             len=currentMessage.Length;
             // Width is 10 px per character, capped at 300. Height is 15 px per 30-character line

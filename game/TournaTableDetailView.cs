@@ -429,9 +429,9 @@ public class TournaTableDetailView : MonoBehaviour
 
     private GameObject makePrizeRow()
     {
-        GameObject rowObj = null, sprefCol = prizesRowPref;
+        GameObject rowObj = null;
 
-        rowObj = Instantiate(sprefCol, prizesContainer.transform.position, prizesContainer.transform.rotation) as GameObject;
+        rowObj = Instantiate(prizesRowPref, prizesContainer.transform.position, prizesContainer.transform.rotation) as GameObject;
         rowObj.transform.SetParent(prizesContainer.transform);
         rowObj.SetActive(true);
         rowObj.transform.localScale = new Vector3(prizesContainer.transform.localScale.x, 1, prizesContainer.transform.localScale.y);
