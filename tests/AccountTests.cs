@@ -3,7 +3,7 @@ using Server;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 to 9: connection, account and balance, typed and clicked as a player would.
+// Connection, account and balance, typed and clicked as a player would.
 [Collection("server")]
 public class AccountTests
 {

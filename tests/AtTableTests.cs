@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 20 to 25 at a fun table: chat and table messages, discards and history, settings and options, money, pool and
+// At a fun table: chat and table messages, discards and history, settings and options, money, pool and
 // rematch events, info dialogs; clicked as a player would, with the server stand-in's dealer and its push command.
 [Collection("server")]
 public class AtTableTests : System.IDisposable

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 10 to 14: the lobby's lists, carousel, banner and links, private tables and joining tables.
+// The lobby's lists, carousel, banner and links, private tables and joining tables.
 [Collection("server")]
 public class LobbyTests
 {

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 using static RulesTests;
 
-// Jobs 28 to 30: hand scoring by the scene's ResultManagement, the UI scripts where scene 1 holds them (picture crop,
+// Hand scoring by the scene's ResultManagement, the UI scripts where scene 1 holds them (picture crop,
 // canvas fitting, list view, form rows and toggles, keyboard, tooltips, toasts, browser), the tween scripts of scene 2
 // and the panel slides.
 [Collection("server")]

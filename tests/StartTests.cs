@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 1: the splash reads the session from the page address, shows its progress and loads scene 1.
+// The splash reads the session from the page address, shows its progress and loads scene 1.
 public class StartTests
 {
 	[Fact]

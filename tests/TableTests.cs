@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 15 to 19: a hand played at the table window opened by joining a fun table, against the dealer and its robot.
+// A hand played at the table window opened by joining a fun table, against the dealer and its robot.
 [Collection("server")]
 public class TableTests : IDisposable
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 26 and 27: a tournament's detail window from its list row, registering, unregistering, cancelling and joining
+// A tournament's detail window from its list row, registering, unregistering, cancelling and joining
 // its table when it starts; against a server stand-in whose tournaments are timed from each test's start.
 [Collection("server")]
 public class TournamentTests : IDisposable

@@ -1,4 +1,4 @@
-// Stand-in of the game server's zone extension: what a player asks at his table beside the game itself (jobs 20-25): chat, last hand and history, game settings (kept per user) and table options, a problem report, rebuy, the save-bet/split choice, rematch, rejoining a pool game, a tournament's level, the state after a reconnection.
+// Stand-in of the game server's zone extension: what a player asks at his table beside the game itself: chat, last hand and history, game settings (kept per user) and table options, a problem report, rebuy, the save-bet/split choice, rematch, rejoining a pool game, a tournament's level, the state after a reconnection.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
