@@ -73,9 +73,9 @@ public class AddGroupView : MonoBehaviour
 
             addButtons[i].SetActive(true);
 
-            RectTransform transform1 = lastParent.GetComponent<RectTransform>(); //card rect
-            Vector3 posGpThis = transform1.parent.transform.localPosition;  //group
-            Vector3 posChThis = transform1.transform.localPosition; //card
+            RectTransform lastCardRect = lastParent.GetComponent<RectTransform>(); //card rect
+            Vector3 posGpThis = lastCardRect.parent.transform.localPosition;  //group
+            Vector3 posChThis = lastCardRect.transform.localPosition; //card
 
            
             RectTransform rectButton = addButtons[i].GetComponent<RectTransform>();

@@ -262,12 +262,12 @@ public class Animations : MonoBehaviour
     /// This is one card's flight. cardNo % totalDestinations picks the seat and userCardNo is the
     /// card's index in that hand. Only seat indexes 0 to 5 are stored.
     /// </summary>
-    private IEnumerator cardDistributeAnimation(GameObject preFabsCardBack, GameObject preFabsCardBack55, GameObject source, GameObject destinations, GameObject unvisibleDestination, Image parent, int cardNo, ISFSObject[] cards, int userCardNo, int totalDestinations) {
-        if(destinations == null) yield return null;
+    private IEnumerator cardDistributeAnimation(GameObject preFabsCardBack, GameObject preFabsCardBack55, GameObject source, GameObject destination, GameObject unvisibleDestination, Image parent, int cardNo, ISFSObject[] cards, int userCardNo, int totalDestinations) {
+        if(destination == null) yield return null;
 
         float i = 0.0f;
 
-        GameObject imgDestination = destinations;
+        GameObject imgDestination = destination;
 
         GameObject clone = null;
         if(unvisibleDestination == imgDestination) {
@@ -441,7 +441,7 @@ public class Animations : MonoBehaviour
         // the ring starts at 10 / 30. remainingTime gets the same +1 for a start of 22.
         imgArcFill.fillAmount = (completeTime == 0 ? 0f : completeTime + 1f) / totalTime;
         Debug.Log("imgArcFill.fillAmount=" + imgArcFill.fillAmount);
-        float temp = 0;
+        float frameTime = 0;
         float remainingTime = totalTime - completeTime + 1;
         ValueWrapper<bool> wrappedBool = new ValueWrapper<bool>(true);
         bool unwrapped = wrappedBool;
@@ -459,9 +459,9 @@ public class Animations : MonoBehaviour
         while (wrappedBool)
         {
             if (imgArcFill == null) break;
-            temp = Time.deltaTime;     //frame time
-            imgArcFill.fillAmount = imgArcFill.fillAmount + (temp / totalTime);
-            remainingTime = remainingTime - temp;
+            frameTime = Time.deltaTime;     //frame time
+            imgArcFill.fillAmount = imgArcFill.fillAmount + (frameTime / totalTime);
+            remainingTime = remainingTime - frameTime;
             if(timeDisplay != null) {
                 timeDisplay.text = "" + (int)remainingTime;
             }
@@ -526,12 +526,12 @@ public class Animations : MonoBehaviour
             for (float i = 0; i < 1; )
             {   // i [0,1]
                 i += Time.deltaTime;
-                float temp = wx * (1-i);
+                float width = wx * (1-i);
                 if(rtContent == null) {
                     break;
                 }
-                rtContent.sizeDelta = new Vector2(temp, 75);
-                if(temp <= 60) {
+                rtContent.sizeDelta = new Vector2(width, 75);
+                if(width <= 60) {
                     rtContent.sizeDelta = new Vector2(60, 75);
                     break;
                 }

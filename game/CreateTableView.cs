@@ -202,9 +202,9 @@ public class CreateTableView : MonoBehaviour
         }
     }
     
-    void onGameOptionClickListener( string[] gameType)
+    void onGameOptionClickListener( string[] gameOption)
     {
-        Debug.Log("S=" + gameType[0]);
+        Debug.Log("S=" + gameOption[0]);
     }
     
     public void createTable()
@@ -284,8 +284,8 @@ public class CreateTableView : MonoBehaviour
     public void privateTableCreateEvent(ISFSObject param)
     {
         Debug.Log("Private table Created" + param.GetDump());
-        GameObject messageConfigurationDialog = dashView.openInvitePlayerDialog();
-        InviteDialogView ivd = messageConfigurationDialog.GetComponent<InviteDialogView>();
+        GameObject inviteDialog = dashView.openInvitePlayerDialog();
+        InviteDialogView ivd = inviteDialog.GetComponent<InviteDialogView>();
         ivd.setData(param);
     }
 

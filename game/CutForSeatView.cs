@@ -99,24 +99,24 @@ public class CutForSeatView : MonoBehaviour
         Animations.Instance.StartCoroutine(selectedCardAnimation(selectedForCutSeatCard, 4));
     }
 
-    private System.Collections.IEnumerator cardDistributeAnimation(GameObject preFabsCardBack, GameObject source, GameObject destinations, string card)
+    private System.Collections.IEnumerator cardDistributeAnimation(GameObject preFabsCardBack, GameObject source, GameObject destination, string card)
     {
 
-        if (destinations == null)
+        if (destination == null)
         {
             yield break;
         }
 
         float i = 0.0f;
 
-        GameObject imgDestination = destinations;
+        GameObject imgDestination = destination;
 
         GameObject clone = null;
-        clone = Instantiate(preFabsCardBack, destinations.transform.position, destinations.transform.rotation) as GameObject;
+        clone = Instantiate(preFabsCardBack, destination.transform.position, destination.transform.rotation) as GameObject;
         clone.SetActive(true);
-        clone.transform.SetParent(destinations.transform.parent);
+        clone.transform.SetParent(destination.transform.parent);
         // Y scale is fixed to 1 and the destination's Y scale goes into Z.
-        clone.transform.localScale = new Vector3(destinations.transform.localScale.x, 1f, destinations.transform.localScale.y);
+        clone.transform.localScale = new Vector3(destination.transform.localScale.x, 1f, destination.transform.localScale.y);
         Vector3 vecSorce = source.transform.position;
         Transform destTrans = imgDestination.transform;
         Vector3 destposition = destTrans.position;
@@ -142,7 +142,7 @@ public class CutForSeatView : MonoBehaviour
     /// Pulses the image for the given seconds, growing by 0.01 a frame up to about 0.2 and
     /// shrinking back.
     /// </summary>
-    private System.Collections.IEnumerator selectedCardAnimation(GameObject imgDiagonalYelloAlpha, int seconds)
+    private System.Collections.IEnumerator selectedCardAnimation(GameObject card, int seconds)
     {
         bool right = true;
         float scaleDuration = 0.7f;
@@ -159,7 +159,7 @@ public class CutForSeatView : MonoBehaviour
 
             if (right)
             {
-                imgDiagonalYelloAlpha.transform.localScale += new Vector3(xChangeValues, xChangeValues, 0);
+                card.transform.localScale += new Vector3(xChangeValues, xChangeValues, 0);
 
                 incCount += xChangeValues;
 
@@ -170,7 +170,7 @@ public class CutForSeatView : MonoBehaviour
             }
             else
             {
-                imgDiagonalYelloAlpha.transform.localScale += new Vector3(-xChangeValues, -xChangeValues, 0);
+                card.transform.localScale += new Vector3(-xChangeValues, -xChangeValues, 0);
                 incCount -= xChangeValues;
                 if (incCount <= 0)
                 {
@@ -181,7 +181,7 @@ public class CutForSeatView : MonoBehaviour
         }
         // Subtracts the growth still applied so the scale returns to where it began, whatever
         // frame the time ran out on.
-        imgDiagonalYelloAlpha.transform.localScale += new Vector3(-incCount, -incCount, 0);
+        card.transform.localScale += new Vector3(-incCount, -incCount, 0);
 
     }
 

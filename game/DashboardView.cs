@@ -237,13 +237,13 @@ public class DashboardView : MonoBehaviour
         // MAX_LAG_VALUE is cut into thirds with integer division, and higher lag gives fewer
         // signal bars. For example, with 300 the third is 100: 300 or more shows bar 1, 200–299
         // shows 2, 100–199 shows 3, and anything below 100 shows 4.
-        int min=Constants.Application.MAX_LAG_VALUE/3;
+        int segment=Constants.Application.MAX_LAG_VALUE/3;
 		if(lagValue>=Constants.Application.MAX_LAG_VALUE)
 		{
 			updateSignal (1);
-		} else if (lagValue>=min*2) {
+		} else if (lagValue>=segment*2) {
 			updateSignal (2);
-		} else if (lagValue>=min) {
+		} else if (lagValue>=segment) {
 			updateSignal(3);
 		}else {
 			updateSignal(4);
@@ -1284,9 +1284,9 @@ public class DashboardView : MonoBehaviour
 		hideDialogStanderd ();
 		dialogParent.SetActive (true);
 		dialogBuyIn.SetActive (true);
-		DialogBuyIn billIn=dialogBuyIn.GetComponent<DialogBuyIn> ();
-		billIn.dialogCallback=dialogCallback;
-		billIn.setData (gr,user);
+		DialogBuyIn buyInDialog=dialogBuyIn.GetComponent<DialogBuyIn> ();
+		buyInDialog.dialogCallback=dialogCallback;
+		buyInDialog.setData (gr,user);
 	}
 	public void join()
 	{
@@ -1305,8 +1305,8 @@ public class DashboardView : MonoBehaviour
 		dialogMessage.GetComponent<DialogJoinConfirm>().SetupDelegateCallback(dialogCallback);
 		GameUtil.findGameObject (dialogMessage, "Message").GetComponent<Text> ().text = message;
 
-		GameObject temp2 = GameUtil.findGameObject (dialogMessage, "No");
-		Button noBtn = temp2.GetComponent<Button> ();
+		GameObject no = GameUtil.findGameObject (dialogMessage, "No");
+		Button noBtn = no.GetComponent<Button> ();
 	}
 
 	/// <summary>

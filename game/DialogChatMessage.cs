@@ -73,7 +73,7 @@ public class DialogChatMessage : MonoBehaviour
         string userName = obj.GetUtfString("USER_NAME");
         string message = obj.GetUtfString("CHAT_MESSAGE");
 
-        String monthVar = DateTime.Now.ToString("hh:mm");
+        String timeText = DateTime.Now.ToString("hh:mm");
 
         GameObject go = null;
         go = Instantiate(chatMessagePref, messageContainer.transform.position, messageContainer.transform.rotation) as GameObject;
@@ -81,7 +81,7 @@ public class DialogChatMessage : MonoBehaviour
         go.SetActive(true);
         go.transform.localScale = new Vector3(messageContainer.transform.localScale.x, 1f, messageContainer.transform.localScale.y);
         go.GetComponent<ChatContent>().SenderName.text = userName;
-        go.GetComponent<ChatContent>().time.text = monthVar;
+        go.GetComponent<ChatContent>().time.text = timeText;
         go.GetComponent<ChatContent>().ChatMessage.text = message;
         // Takes the sender's first letter; an empty or null USER_NAME leaves it empty.
         go.GetComponent<ChatContent>().FirstLetter.text = String.IsNullOrEmpty(userName) ? String.Empty : userName.Substring(0, 1);

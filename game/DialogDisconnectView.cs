@@ -27,8 +27,8 @@ public class DialogDisconnectView : MonoBehaviour
     void Start()
 
     {
-        GameObject buttons = GameUtil.findChildGameObject(GameUtil.findChildGameObject(this.gameObject, "Buttons"), "Yes");
-        btnYes = buttons.GetComponent<Button>();
+        GameObject yes = GameUtil.findChildGameObject(GameUtil.findChildGameObject(this.gameObject, "Buttons"), "Yes");
+        btnYes = yes.GetComponent<Button>();
         btnYes.onClick.AddListener(() =>
         {
             if (dialogCallback != null)
@@ -80,8 +80,8 @@ public class DialogDisconnectView : MonoBehaviour
         GameObject msg = GameUtil.findGameObject(this.gameObject, "Message");
         msg.GetComponent<Text>().text = message;
 
-        GameObject buttons = GameUtil.findChildGameObject(GameUtil.findChildGameObject(this.gameObject, "Buttons"), "Yes");
-        btnYes = buttons.GetComponent<Button>();
+        GameObject yes = GameUtil.findChildGameObject(GameUtil.findChildGameObject(this.gameObject, "Buttons"), "Yes");
+        btnYes = yes.GetComponent<Button>();
         btnYes.interactable = false;
 
         GameObject no = GameUtil.findChildGameObject(GameUtil.findChildGameObject(this.gameObject, "Buttons"), "No");

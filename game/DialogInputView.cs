@@ -14,18 +14,18 @@ public class DialogInputView : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		GameObject buts0 = GameUtil.findGameObject(gameObject, "Yes");
-		Button but0 = buts0.GetComponent<Button>();
-		but0.onClick.AddListener(() => {
+		GameObject yes = GameUtil.findGameObject(gameObject, "Yes");
+		Button yesButton = yes.GetComponent<Button>();
+		yesButton.onClick.AddListener(() => {
 			if(dialogCallback!=null){
 				dialogCallback();
 				inputField.text=string.Empty;
 			}
 		});
 
-		GameObject buts1 = GameUtil.findGameObject(gameObject, "No");
-		Button but1 = buts1.GetComponent<Button>();
-		but1.onClick.AddListener(() => {
+		GameObject no = GameUtil.findGameObject(gameObject, "No");
+		Button noButton = no.GetComponent<Button>();
+		noButton.onClick.AddListener(() => {
 			if(dialogCallbackNo!=null){
 				dialogCallbackNo();
 				inputField.text=string.Empty;

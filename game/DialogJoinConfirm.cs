@@ -17,17 +17,17 @@ public class DialogJoinConfirm : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		GameObject buts0 = GameUtil.findChildGameObject(GameUtil.findChildGameObject(gameObject,"Buttons"), "Yes");
-		Button but0 = buts0.GetComponent<Button>();
-		but0.onClick.AddListener(() => {
+		GameObject yes = GameUtil.findChildGameObject(GameUtil.findChildGameObject(gameObject,"Buttons"), "Yes");
+		Button yesButton = yes.GetComponent<Button>();
+		yesButton.onClick.AddListener(() => {
 		if(dialogCallback!=null){
 		dialogCallback();
 		}		
 		});
 
-		GameObject buts1 = GameUtil.findChildGameObject(GameUtil.findChildGameObject(gameObject,"Buttons"), "No");
-		Button but1 = buts1.GetComponent<Button>();
-		but1.onClick.AddListener(() => {
+		GameObject no = GameUtil.findChildGameObject(GameUtil.findChildGameObject(gameObject,"Buttons"), "No");
+		Button noButton = no.GetComponent<Button>();
+		noButton.onClick.AddListener(() => {
 		if(dialogCallbackNo!=null){
 		dialogCallbackNo();
 		}

@@ -36,16 +36,16 @@ public class DialogResultView : MonoBehaviour {
 
 		// Drops the first character and keeps the rank part. Ranks 01, 11, 12 and 13 map to A, J,
 		// Q and K, but the sprite path uses the full value.
-		string _v = cardValue.Substring(1);
+		string rank = cardValue.Substring(1);
 
-		if(_v == "01") {
-			_v = "A";
-		} else if(_v == "11") {
-			_v = "J";
-		} else if(_v == "12") {
-			_v = "Q";
-		} else if(_v == "13") {
-			_v = "K";
+		if(rank == "01") {
+			rank = "A";
+		} else if(rank == "11") {
+			rank = "J";
+		} else if(rank == "12") {
+			rank = "Q";
+		} else if(rank == "13") {
+			rank = "K";
 		}
 
 		Image cardImage = GameUtil.findGameObject(dummyCardGameObject, "CardImage").GetComponent<Image>();

@@ -358,23 +358,23 @@ public class GameBoardController : MonoBehaviour {
 				userList = newUserList;
 			}
 			for (int j = 0; j < userList.Count; j++) {
-				ISFSObject rowNew = userList.GetSFSObject (j);
-				if (userName == rowNew.GetUtfString ("USER_NAME")) {
-					rowNew.PutUtfString ("TOURNAMENT_PLAYER_CHIPS", row.GetUtfString ("TOURNAMENT_PLAYER_CHIPS"));
-					rowNew.PutUtfString ("USER_STATUS", row.GetUtfString ("USER_STATUS"));
-					rowNew.PutUtfString ("REALS_CHIPS", row.GetUtfString ("REALS_CHIPS"));
-					rowNew.PutUtfString ("TOURNAMENT_PLAYER_STATUS", row.GetUtfString ("TOURNAMENT_PLAYER_STATUS"));
-					rowNew.PutUtfString ("IS_DEALER", row.GetUtfString ("IS_DEALER"));
-					rowNew.PutUtfString ("USER_ID", row.GetUtfString ("USER_ID"));
-					rowNew.PutUtfString ("USER_NAME", row.GetUtfString ("USER_NAME"));
-					rowNew.PutUtfString ("USER_PROFILE_PIC_URL", row.GetUtfString ("USER_PROFILE_PIC_URL"));
-					rowNew.PutUtfString ("TOURNAMENT_PLAYER_RANK", row.GetUtfString ("TOURNAMENT_PLAYER_RANK"));
-					rowNew.PutUtfString ("PLAY_CHIPS", row.GetUtfString ("PLAY_CHIPS"));
-					rowNew.PutUtfString ("USER_INDEX", row.GetUtfString ("USER_INDEX"));
-					rowNew.PutUtfString ("TOURNAMENT_USER_REG_DATE", row.GetUtfString ("TOURNAMENT_USER_REG_DATE"));
-					rowNew.PutUtfString ("TABLE_CHIPS", row.GetUtfString ("TABLE_CHIPS"));
-					rowNew.PutUtfString ("RESULT_TEXT", row.GetUtfString ("RESULT_TEXT"));
-					rowNew.PutUtfString("USER_LEVEL", row.GetUtfString("USER_LEVEL"));
+				ISFSObject existingRow = userList.GetSFSObject (j);
+				if (userName == existingRow.GetUtfString ("USER_NAME")) {
+					existingRow.PutUtfString ("TOURNAMENT_PLAYER_CHIPS", row.GetUtfString ("TOURNAMENT_PLAYER_CHIPS"));
+					existingRow.PutUtfString ("USER_STATUS", row.GetUtfString ("USER_STATUS"));
+					existingRow.PutUtfString ("REALS_CHIPS", row.GetUtfString ("REALS_CHIPS"));
+					existingRow.PutUtfString ("TOURNAMENT_PLAYER_STATUS", row.GetUtfString ("TOURNAMENT_PLAYER_STATUS"));
+					existingRow.PutUtfString ("IS_DEALER", row.GetUtfString ("IS_DEALER"));
+					existingRow.PutUtfString ("USER_ID", row.GetUtfString ("USER_ID"));
+					existingRow.PutUtfString ("USER_NAME", row.GetUtfString ("USER_NAME"));
+					existingRow.PutUtfString ("USER_PROFILE_PIC_URL", row.GetUtfString ("USER_PROFILE_PIC_URL"));
+					existingRow.PutUtfString ("TOURNAMENT_PLAYER_RANK", row.GetUtfString ("TOURNAMENT_PLAYER_RANK"));
+					existingRow.PutUtfString ("PLAY_CHIPS", row.GetUtfString ("PLAY_CHIPS"));
+					existingRow.PutUtfString ("USER_INDEX", row.GetUtfString ("USER_INDEX"));
+					existingRow.PutUtfString ("TOURNAMENT_USER_REG_DATE", row.GetUtfString ("TOURNAMENT_USER_REG_DATE"));
+					existingRow.PutUtfString ("TABLE_CHIPS", row.GetUtfString ("TABLE_CHIPS"));
+					existingRow.PutUtfString ("RESULT_TEXT", row.GetUtfString ("RESULT_TEXT"));
+					existingRow.PutUtfString("USER_LEVEL", row.GetUtfString("USER_LEVEL"));
 					break;
 				}
 			}
@@ -1015,16 +1015,16 @@ public class GameBoardController : MonoBehaviour {
 		param.PutUtfString ("GAME_TYPE", gameRecord.gameType);
 		param.PutUtfString ("GAME_CATEGORY_TYPE", gameRecord.gameCategoryType);
 		param.PutUtfString ("TOURNAMENT_ID", gameRecord.tournaId);
-		int cardUpdatedSet = param.GetSFSArray ("GROUP_1").Count;
-		cardUpdatedSet += param.GetSFSArray ("GROUP_2").Count;
-		cardUpdatedSet += param.GetSFSArray ("GROUP_3").Count;
-		cardUpdatedSet += param.GetSFSArray ("GROUP_4").Count;
-		cardUpdatedSet += param.GetSFSArray ("GROUP_5").Count;
-		cardUpdatedSet += param.GetSFSArray ("GROUP_6").Count;
-		Debug.Log ("Cards=" + cardUpdatedSet);
+		int cardCount = param.GetSFSArray ("GROUP_1").Count;
+		cardCount += param.GetSFSArray ("GROUP_2").Count;
+		cardCount += param.GetSFSArray ("GROUP_3").Count;
+		cardCount += param.GetSFSArray ("GROUP_4").Count;
+		cardCount += param.GetSFSArray ("GROUP_5").Count;
+		cardCount += param.GetSFSArray ("GROUP_6").Count;
+		Debug.Log ("Cards=" + cardCount);
 		// The hand is sent for validation only when groups 1 to 6 together hold 13 cards. All six
 		// group arrays must be present in param.
-		if (cardUpdatedSet == 13) {
+		if (cardCount == 13) {
 			ServerManager.Instance.requestResultCard (param);
 		}
 	}
@@ -1265,11 +1265,11 @@ public class GameBoardController : MonoBehaviour {
 	}
 
 	public void infoMessageEvent (ISFSObject param) {
-		DialogJoinConfirm nameDialog = DialogController.openGameInfoDialog ().GetComponent<DialogJoinConfirm> ();
-		nameDialog.setMessage (param.GetUtfString ("RESULT_MESSAGE"));
-		nameDialog.positiveEnable (false);
-		nameDialog.negativeEnable (false);
-		nameDialog.enableCloseButton (true);
+		DialogJoinConfirm infoDialog = DialogController.openGameInfoDialog ().GetComponent<DialogJoinConfirm> ();
+		infoDialog.setMessage (param.GetUtfString ("RESULT_MESSAGE"));
+		infoDialog.positiveEnable (false);
+		infoDialog.negativeEnable (false);
+		infoDialog.enableCloseButton (true);
 		dialogGames.openSimpleMessageDialog (param.GetUtfString ("RESULT_MESSAGE"), true);
 	}
 
@@ -1334,16 +1334,16 @@ public class GameBoardController : MonoBehaviour {
 		// is allowed, so the limit becomes 7. The group button is offered only for two or more
 		// selected cards while below that limit.
 		int maxGroup = 6;
-		int runTimeGroup;
+		int extraGroup;
 		if (view.unvisibleDestination.transform.childCount == 0) {
-			runTimeGroup = 1;
+			extraGroup = 1;
 		} else {
-			runTimeGroup = 0;
+			extraGroup = 0;
 		}
-		int selectedGroup = maxGroup + runTimeGroup;
-		Debug.Log ("maxGroup=" + selectedGroup);
-		if (cardSelectedList.Count > 1 && view.unvisibleDestination.transform.parent.transform.childCount < selectedGroup) {
-			Debug.Log ("maxGroup Inner=" + selectedGroup);
+		int groupLimit = maxGroup + extraGroup;
+		Debug.Log ("maxGroup=" + groupLimit);
+		if (cardSelectedList.Count > 1 && view.unvisibleDestination.transform.parent.transform.childCount < groupLimit) {
+			Debug.Log ("maxGroup Inner=" + groupLimit);
 			view.cardGroupButtonSetup ((GameObject)cardSelectedList [cardSelectedList.Count - 1], true);
 		} else {
 			view.cardGroupButtonSetup (null, false);

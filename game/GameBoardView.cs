@@ -50,7 +50,7 @@ public class GameBoardView : MonoBehaviour {
 
     Transform parentUnvisible;
     bool cardPickEnable = true;
-    float temp = 100;
+    float lastBeepSeconds = 100;
     Coroutine timerCoroutine;
     public DashboardView dashView;
     OptionView optionView;
@@ -440,17 +440,17 @@ public class GameBoardView : MonoBehaviour {
 
     public void remainningTimerEvent(float rSeconds)
     {
-        // Beeps during the last 9 seconds of this user's turn, at most once every 0.5 s. temp
+        // Beeps during the last 9 seconds of this user's turn, at most once every 0.5 s. lastBeepSeconds
         // holds the time of the last beep, and it resets to 100 below 1 s so the next turn beeps
         // from the start.
         if (rSeconds < 10 && rSeconds >= 1 && controller != null && controller.getDeckCardForPick() != null && controller.getDeckCardForPick().GetUtfString("USER_NAME") == controller.currentUser.nickName && controller.settingView.isAudio()
-            && temp - rSeconds>=0.5f )
+            && lastBeepSeconds - rSeconds>=0.5f )
         {
             SoundManager.Instance.playBeepAudio();
-            temp = rSeconds;
+            lastBeepSeconds = rSeconds;
         }
         if (rSeconds < 1)
-            temp = 100;
+            lastBeepSeconds = 100;
     }
     public void TimerTurnEvent(ISFSObject obj)
     {
@@ -1200,10 +1200,10 @@ public class GameBoardView : MonoBehaviour {
                 img.fillAmount = 0;
             }
         }
-        GameObject T = GameUtil.findGameObject(currentUserSeat, "TimerImage");
-        if (T != null)
+        GameObject timerImage = GameUtil.findGameObject(currentUserSeat, "TimerImage");
+        if (timerImage != null)
         {
-            Image img = T.GetComponent<Image>();
+            Image img = timerImage.GetComponent<Image>();
             img.fillAmount = 0;
             GameUserView c = currentUserSeat.GetComponent<GameUserView>();
             if (c != null)
@@ -1403,9 +1403,9 @@ public class GameBoardView : MonoBehaviour {
         RectTransform rectCard = card.GetComponent<RectTransform>();
         Vector3 groupPosition = rectCard.transform.parent.transform.localPosition;
         Vector3 cardPosition = rectCard.transform.localPosition;
-        RectTransform discardRectCard = cardGroup.GetComponent<RectTransform>();
-        Vector3 discardPos = discardRectCard.transform.localPosition;
-        discardRectCard.transform.localPosition = new Vector3(groupPosition.x + cardPosition.x,discardPos.y, discardPos.z);
+        RectTransform groupButtonRect = cardGroup.GetComponent<RectTransform>();
+        Vector3 groupButtonPos = groupButtonRect.transform.localPosition;
+        groupButtonRect.transform.localPosition = new Vector3(groupPosition.x + cardPosition.x,groupButtonPos.y, groupButtonPos.z);
     }
 
     //meldAllGroup
@@ -1526,7 +1526,7 @@ public class GameBoardView : MonoBehaviour {
 
     public void requestResultCard()
     {
-        DialogJoinConfirm d = controller.dialogGames.openConfirmDialog(delegate {
+        DialogJoinConfirm confirmDialog = controller.dialogGames.openConfirmDialog(delegate {
             int cardCount = 0;
             ISFSObject finalResult = null;
             do
@@ -1591,8 +1591,8 @@ public class GameBoardView : MonoBehaviour {
             cardShowView.removeHanger3();
             cardShowView.removeHanger4();
         });
-        d.setPositiveName("Send");
-        d.setNegativeName("No");
+        confirmDialog.setPositiveName("Send");
+        confirmDialog.setNegativeName("No");
     }
 
     public void waittingGameResultEvent(ISFSObject param)
@@ -1950,12 +1950,12 @@ public class GameBoardView : MonoBehaviour {
     public int countHandsCards()
     {
         GameObject allUserGroupCards = unvisibleDestination.transform.parent.gameObject;
-        int temp = 0;
+        int count = 0;
         for (int i = 0; i < allUserGroupCards.transform.childCount; i++)
         {
             GameObject l = allUserGroupCards.transform.GetChild(i).gameObject;
-            temp += l.transform.childCount;
+            count += l.transform.childCount;
         }
-        return temp;
+        return count;
     }
 }

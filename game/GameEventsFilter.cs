@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// Forwards SmartFoxServer extension events raised by ServerManager (plus the rejoin event from
 /// TableController) to the open window they concern. Game windows are found by room name, or by
-/// tournament id for tournament games; tournament detail windows are found by sufix followed by the
+/// tournament id for tournament games; tournament detail windows are found by prefix followed by the
 /// tournament id. An event whose window is not open is dropped, except in waitForPlayerEvent.
 /// </summary>
 public class GameEventsFilter
@@ -19,7 +19,7 @@ public class GameEventsFilter
 	/// under in GameWindowsController, so changing this at runtime sends later tournament events to
 	/// a different window or to none.
 	/// </summary>
-	public String sufix = "Trny";
+	public String prefix = "Trny";
 
 	/// <summary>
 	/// Subscribes every handler to static events, so the static events hold a reference to this
@@ -839,7 +839,7 @@ public class GameEventsFilter
 
 	/// <summary>
 	/// The only event delivered to two windows: the game board (keyed like every game event) and
-	/// the tournament detail view (keyed by sufix plus TOURNAMENT_ID). Either, both or neither may
+	/// the tournament detail view (keyed by prefix plus TOURNAMENT_ID). Either, both or neither may
 	/// be open, and each delivery is independent.
 	/// </summary>
 	public void tournamentLevelDataEvent(ISFSObject obj)
@@ -858,7 +858,7 @@ public class GameEventsFilter
 		windowObject = null;
 		// The detail-view key always uses TOURNAMENT_ID, whatever GAME_CATEGORY_TYPE says. The
 		// object found here must carry a TournaTableDetailView, not a GameBoardController.
-		windowObject = gwc.getGameWindow(sufix + obj.GetUtfString("TOURNAMENT_ID"));
+		windowObject = gwc.getGameWindow(prefix + obj.GetUtfString("TOURNAMENT_ID"));
 		if (windowObject != null)
 		{
 			Animations.Instance.StartCoroutine(windowObject.GetComponent<TournaTableDetailView>().callMethod(new TournaTableDetailView.CallMethodDelegate(windowObject.GetComponent<TournaTableDetailView>().tournamentLevelDataEvent), obj));
@@ -866,13 +866,13 @@ public class GameEventsFilter
 	}
 
 	/// <summary>
-	/// Tournament lobby events go only to the detail view keyed by sufix plus TOURNAMENT_ID, and
+	/// Tournament lobby events go only to the detail view keyed by prefix plus TOURNAMENT_ID, and
 	/// are dropped when it is not open.
 	/// </summary>
 	public void registerTournaPlayerEvent(ISFSObject obj)
 	{
 		Debug.Log("GameEventsFilter** registerTournaPlayerEvent=" + obj.GetDump());
-		GameObject windowObject = gwc.getGameWindow(sufix + obj.GetUtfString("TOURNAMENT_ID"));
+		GameObject windowObject = gwc.getGameWindow(prefix + obj.GetUtfString("TOURNAMENT_ID"));
 		if (windowObject != null)
 		{
 			Animations.Instance.StartCoroutine(windowObject.GetComponent<TournaTableDetailView>().callMethod(new TournaTableDetailView.CallMethodDelegate(windowObject.GetComponent<TournaTableDetailView>().registerTournaPlayerEvent), obj));
@@ -885,7 +885,7 @@ public class GameEventsFilter
 	public void cancelTournaPlayerEvent(ISFSObject obj)
 	{
 		Debug.Log("GameEventsFilter** cancelTournaPlayerEvent=" + obj.GetDump());
-		GameObject windowObject = gwc.getGameWindow(sufix + obj.GetUtfString("TOURNAMENT_ID"));
+		GameObject windowObject = gwc.getGameWindow(prefix + obj.GetUtfString("TOURNAMENT_ID"));
 		if (windowObject != null)
 		{
 			Animations.Instance.StartCoroutine(windowObject.GetComponent<TournaTableDetailView>().callMethod(new TournaTableDetailView.CallMethodDelegate(windowObject.GetComponent<TournaTableDetailView>().cancelTournaPlayerEvent), obj));
@@ -903,8 +903,8 @@ public class GameEventsFilter
 	public void tournaLeaderBoardEvent(ISFSObject obj)
 	{
 		Debug.Log("GameEventsFilter** tournaLeaderBoardEvent=" + obj.GetDump());
-		GameObject windowObject = gwc.getGameWindow(sufix + obj.GetUtfString("TOURNAMENT_ID"));
-		Debug.Log("GameEventsFilter cardDistributetEvent window id=" + sufix + obj.GetUtfString("TOURNAMENT_ID"));
+		GameObject windowObject = gwc.getGameWindow(prefix + obj.GetUtfString("TOURNAMENT_ID"));
+		Debug.Log("GameEventsFilter cardDistributetEvent window id=" + prefix + obj.GetUtfString("TOURNAMENT_ID"));
 		if (windowObject != null)
 		{
 			Animations.Instance.StartCoroutine(windowObject.GetComponent<TournaTableDetailView>().callMethod(new TournaTableDetailView.CallMethodDelegate(windowObject.GetComponent<TournaTableDetailView>().tournaLeaderBoardEvent), obj));
@@ -918,7 +918,7 @@ public class GameEventsFilter
 	{
 		Debug.Log("GameEventsFilter** tournaTableInfoEvent=" + obj.GetDump());
 
-		GameObject windowObject = gwc.getGameWindow(sufix + obj.GetUtfString("TOURNAMENT_ID"));
+		GameObject windowObject = gwc.getGameWindow(prefix + obj.GetUtfString("TOURNAMENT_ID"));
 		if (windowObject != null)
 		{
 			Animations.Instance.StartCoroutine(windowObject.GetComponent<TournaTableDetailView>().callMethod(new TournaTableDetailView.CallMethodDelegate(windowObject.GetComponent<TournaTableDetailView>().tournaTableInfoEvent), obj));
@@ -932,7 +932,7 @@ public class GameEventsFilter
 	{
 		Debug.Log("GameEventsFilter** tournaDetailEvent=" + obj.GetDump());
 
-		GameObject windowObject = gwc.getGameWindow(sufix + obj.GetUtfString("TOURNAMENT_ID"));
+		GameObject windowObject = gwc.getGameWindow(prefix + obj.GetUtfString("TOURNAMENT_ID"));
 		if (windowObject != null)
 		{
 			Animations.Instance.StartCoroutine(windowObject.GetComponent<TournaTableDetailView>().callMethod(new TournaTableDetailView.CallMethodDelegate(windowObject.GetComponent<TournaTableDetailView>().tournaDetailEvent), obj));

@@ -159,10 +159,10 @@ public class InviteDialogView : MonoBehaviour
 		// Both values are millisecond strings; start = created + delay, e.g. 1000 + 500 gives
 		// 1500.
 		long utcGameArrangeStartTime = long.Parse (param.GetUtfString ("CREATED_TIME")) + long.Parse (param.GetUtfString ("GAME_START_DELAY_TIME"));
-		var startTime = utcGameArrangeStartTime.dateTimeFromMilliSeconds ();
+		var startDateTime = utcGameArrangeStartTime.dateTimeFromMilliSeconds ();
 		tableDetail.text = "Table ID : " + param.GetUtfString ("ROOM_NAME") + " | " + param.GetUtfString ("GAME_SUB_TYPE").value () + " | Bet : " + param.GetUtfString ("BET") + " Real Chips";
 		string format = "dd MMM yy HH:mm";
-		this.startTime.text = "Start Time : " + (startTime.ToLocalTime ()).ToString (format);
+		this.startTime.text = "Start Time : " + (startDateTime.ToLocalTime ()).ToString (format);
 	}
 
 	public void inviteUserEvent (ISFSObject param)

@@ -29,18 +29,18 @@ public class ListGroup : MonoBehaviour {
 			img.color = normalColor;
 		}
 		
-		Image img1 = go.GetComponent<Image>();
+		Image rowImage = go.GetComponent<Image>();
 		
 		if(multipleSelect){
 			if(selectedRows.Contains(go)){
-				img1.color=normalColor;
+				rowImage.color=normalColor;
 				selectedRows.Remove(go); // remove item from selected list
 			}else{
-				img1.color=selectedColor;
+				rowImage.color=selectedColor;
 				selectedRows.Add(go); // add item to selected list
 			}
 		}else{
-			img1.color=selectedColor;
+			rowImage.color=selectedColor;
 			selectedRows.Clear(); // remove all item from selected list
 			selectedRows.Add(go);
 			

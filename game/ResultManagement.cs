@@ -83,69 +83,69 @@ public class ResultManagement : MonoBehaviour
         {
             return false;
         }
-        ISFSArray gl = new SFSArray(); //list2 jover
-        ISFSArray gu = new SFSArray(); // list1
-        int vi = cutCard.GetInt("CARD_VALUE");
-        int v1 = 0;
+        ISFSArray jokers = new SFSArray();
+        ISFSArray others = new SFSArray();
+        int cutValue = cutCard.GetInt("CARD_VALUE");
+        int value = 0;
         for (int i = 0; i < group.Count; i++)
         {
             ISFSObject cx = group.GetSFSObject(i);
-            v1 = cx.GetInt("CARD_VALUE");
-            if (v1 == vi || v1 ==15 || v1==16)
+            value = cx.GetInt("CARD_VALUE");
+            if (value == cutValue || value ==15 || value==16)
             {
-                gl.AddSFSObject(cx);
+                jokers.AddSFSObject(cx);
             }
             else {
-                gu.AddSFSObject(cx);
+                others.AddSFSObject(cx);
             }
         }
 
-        if (gl.Count == 0)
+        if (jokers.Count == 0)
         {
             return false;
         }
 
         ISFSObject c1 = null;
-        if (gu.Count > 0) {
-            c1 = gu.GetSFSObject(0);
+        if (others.Count > 0) {
+            c1 = others.GetSFSObject(0);
         }
         
-        for (int i = 1; i < gu.Count; i++)
+        for (int i = 1; i < others.Count; i++)
         {
-            ISFSObject cx = gu.GetSFSObject(i);
+            ISFSObject cx = others.GetSFSObject(i);
             if (c1.GetInt("CARD_SUIT") != cx.GetInt("CARD_SUIT"))
             {
                 return false;
             }
         }
 
-        gu = sortGroup(gu);
+        others = sortGroup(others);
 
         int x1 = 0;
         int xi = 0;
-        if (gu.Count > 1) {
-            ISFSObject cs = gu.GetSFSObject(0);
+        if (others.Count > 1) {
+            ISFSObject cs = others.GetSFSObject(0);
             x1 = cs.GetInt("CARD_VALUE");
-            ISFSObject cl = gu.GetSFSObject(gu.Count - 1);
+            ISFSObject cl = others.GetSFSObject(others.Count - 1);
             xi = cl.GetInt("CARD_VALUE");
         }
         
-        int i2 = gu.Count;
-        if (x1 <= 2+gl.Count && xi==14)
+        int i2 = others.Count;
+        if (x1 <= 2+jokers.Count && xi==14)
         {
             i2--;
         }
 
         for (int i = 1; i < i2; i++)
         {
-            ISFSObject cx = gu.GetSFSObject(i);
+            ISFSObject cx = others.GetSFSObject(i);
             if (x1 + 1 == cx.GetInt("CARD_VALUE"))
             {
                 x1++;
             }
-            else if(gl.Count>0)
+            else if(jokers.Count>0)
             {
-                gl.RemoveElementAt(0);
+                jokers.RemoveElementAt(0);
                 x1++;
                 i--;
             }else{
@@ -194,34 +194,34 @@ public class ResultManagement : MonoBehaviour
         {
             return false;
         }
-        ISFSArray gl = new SFSArray();
-        ISFSArray gu = new SFSArray();
-        int vi = cutCard.GetInt("CARD_VALUE");
-        int v1 = 0;
+        ISFSArray jokers = new SFSArray();
+        ISFSArray others = new SFSArray();
+        int cutValue = cutCard.GetInt("CARD_VALUE");
+        int value = 0;
         for (int i = 0; i < group.Count; i++)
         {
             ISFSObject cx = group.GetSFSObject(i);
-            v1 = cx.GetInt("CARD_VALUE");
-            if (v1 == vi || v1 == 15 || v1 == 16)
+            value = cx.GetInt("CARD_VALUE");
+            if (value == cutValue || value == 15 || value == 16)
             {
-                gl.AddSFSObject(cx);
+                jokers.AddSFSObject(cx);
             }
             else
             {
-                gu.AddSFSObject(cx);
+                others.AddSFSObject(cx);
             }
         }
 
-        if (gl.Count == 0)
+        if (jokers.Count == 0)
         {
             return false;
         }
 
-        for(int i =0;i<gu.Count;i++){
-            ISFSObject ci = gu.GetSFSObject(i);
-            for (int j = i + 1; j < gu.Count; j++)
+        for(int i =0;i<others.Count;i++){
+            ISFSObject ci = others.GetSFSObject(i);
+            for (int j = i + 1; j < others.Count; j++)
             {
-                ISFSObject cj = gu.GetSFSObject(j);
+                ISFSObject cj = others.GetSFSObject(j);
                 if (ci.GetInt("CARD_SUIT") == cj.GetInt("CARD_SUIT"))
                 {
                     return false;
@@ -229,10 +229,10 @@ public class ResultManagement : MonoBehaviour
             }
         }
 
-        ISFSObject c2 = gu.GetSFSObject(0);
-        for (int i = 1; i < gu.Count; i++)
+        ISFSObject c2 = others.GetSFSObject(0);
+        for (int i = 1; i < others.Count; i++)
         {
-            ISFSObject cx = gu.GetSFSObject(i);
+            ISFSObject cx = others.GetSFSObject(i);
             if (c2.GetInt("CARD_VALUE") != cx.GetInt("CARD_VALUE"))
             {
                 return false;
@@ -242,28 +242,28 @@ public class ResultManagement : MonoBehaviour
     }
 
     public int countOfGroup(ISFSArray group, ISFSObject cutCard) {
-        ISFSArray g = new SFSArray();
-        int vi = cutCard.GetInt("CARD_VALUE");
-        int temp = 0;
+        ISFSArray others = new SFSArray();
+        int cutValue = cutCard.GetInt("CARD_VALUE");
+        int value = 0;
         for (int i = 0; i < group.Count; i++)
         {
             ISFSObject cx = group.GetSFSObject(i);
-            temp = cx.GetInt("CARD_VALUE");
-            if (temp == vi || temp == 15 || temp == 16)
+            value = cx.GetInt("CARD_VALUE");
+            if (value == cutValue || value == 15 || value == 16)
             {
                 continue;
             }
             else
             {
-                g.AddSFSObject(cx);
+                others.AddSFSObject(cx);
             }
         }
         int resul = 0;
-        for (int j = 0; j < g.Count; j++)
+        for (int j = 0; j < others.Count; j++)
         {
-            ISFSObject cx = g.GetSFSObject(j);
-            temp = cx.GetInt("CARD_VALUE");
-            resul += temp>9 ? 10 : temp;
+            ISFSObject cx = others.GetSFSObject(j);
+            value = cx.GetInt("CARD_VALUE");
+            resul += value>9 ? 10 : value;
         }
         return resul;
     }
@@ -278,16 +278,16 @@ public class ResultManagement : MonoBehaviour
         ArrayList arr = new ArrayList();
         arr.Add(data.GetSFSObject(0));
 
-        int dataS = 0;
+        int value = 0;
         for (int i = 1; i < data.Count; i++)
         {
             ISFSObject cx = data.GetSFSObject(i);
-            dataS = cx.GetInt("CARD_VALUE");
+            value = cx.GetInt("CARD_VALUE");
             int j = 0;
             for (; j < arr.Count; j++)
             {
                 ISFSObject cj = (ISFSObject)arr[j];
-                if (dataS <= cj.GetInt("CARD_VALUE"))
+                if (value <= cj.GetInt("CARD_VALUE"))
                 {
                     arr.Insert(j,cx);
                     break;

@@ -236,11 +236,11 @@ public class SaveBetSplitView : MonoBehaviour
             ISFSObject record = dataArray.GetSFSObject(i);
 
             // The split and save tables share the same row template.
-            GameObject gameObject = GameObject.Instantiate(this.splitSaveRow, splitTableContainer.transform.position, splitTableContainer.transform.rotation);
-            gameObject.transform.SetParent(splitTableContainer.transform);
-            gameObject.SetActive(true);
-            gameObject.transform.localScale = new Vector3(splitTableContainer.transform.localScale.x, 1.0f, splitTableContainer.transform.localScale.y);
-            setValueForSaveSplitRow(gameObject, record);
+            GameObject row = GameObject.Instantiate(this.splitSaveRow, splitTableContainer.transform.position, splitTableContainer.transform.rotation);
+            row.transform.SetParent(splitTableContainer.transform);
+            row.SetActive(true);
+            row.transform.localScale = new Vector3(splitTableContainer.transform.localScale.x, 1.0f, splitTableContainer.transform.localScale.y);
+            setValueForSaveSplitRow(row, record);
             
         }
     }
@@ -268,11 +268,11 @@ public class SaveBetSplitView : MonoBehaviour
         {
             ISFSObject record = dataArray.GetSFSObject(i);
 
-            GameObject gameObject = GameObject.Instantiate(this.splitSaveRow, saveTableContainer.transform.position, saveTableContainer.transform.rotation);
-            gameObject.transform.SetParent(saveTableContainer.transform);
-            gameObject.SetActive(true);
-            gameObject.transform.localScale = new Vector3(saveTableContainer.transform.localScale.x, 1.0f, saveTableContainer.transform.localScale.y);
-            setValueForSaveSplitRow(gameObject, record);
+            GameObject row = GameObject.Instantiate(this.splitSaveRow, saveTableContainer.transform.position, saveTableContainer.transform.rotation);
+            row.transform.SetParent(saveTableContainer.transform);
+            row.SetActive(true);
+            row.transform.localScale = new Vector3(saveTableContainer.transform.localScale.x, 1.0f, saveTableContainer.transform.localScale.y);
+            setValueForSaveSplitRow(row, record);
 
         }
     }
@@ -300,11 +300,11 @@ public class SaveBetSplitView : MonoBehaviour
         {
             ISFSObject record = dataArray.GetSFSObject(i);
 
-            GameObject gameObject = GameObject.Instantiate(this.okAnythingRow, okAnythingTableContainer.transform.position, okAnythingTableContainer.transform.rotation);
-            gameObject.transform.SetParent(okAnythingTableContainer.transform);
-            gameObject.SetActive(true);
-            gameObject.transform.localScale = new Vector3(okAnythingTableContainer.transform.localScale.x, 1.0f, okAnythingTableContainer.transform.localScale.y);
-            setValueOkAnythingRow(gameObject, record);
+            GameObject row = GameObject.Instantiate(this.okAnythingRow, okAnythingTableContainer.transform.position, okAnythingTableContainer.transform.rotation);
+            row.transform.SetParent(okAnythingTableContainer.transform);
+            row.SetActive(true);
+            row.transform.localScale = new Vector3(okAnythingTableContainer.transform.localScale.x, 1.0f, okAnythingTableContainer.transform.localScale.y);
+            setValueOkAnythingRow(row, record);
 
         }
     }
@@ -322,11 +322,11 @@ public class SaveBetSplitView : MonoBehaviour
         GameObject containerTotalScore = GameUtil.findGameObject(go, "NewScore");
         containerTotalScore.transform.GetChild(0).GetComponent<Text>().text = record.GetUtfString("PLAYER_TOTAL_SCORE");
 
-        GameObject containerScore = GameUtil.findGameObject(go, "SaveAmount");
-        containerScore.transform.GetChild(0).GetComponent<Text>().text = record.GetUtfString("WINING_PRIZE");
+        GameObject containerSaveAmount = GameUtil.findGameObject(go, "SaveAmount");
+        containerSaveAmount.transform.GetChild(0).GetComponent<Text>().text = record.GetUtfString("WINING_PRIZE");
 
-        GameObject containerFace = GameUtil.findGameObject(go, "PlayerChoice");
-        containerFace.transform.GetChild(0).GetComponent<Text>().text = record.GetUtfString("PLAYER_CHOICE");
+        GameObject containerChoice = GameUtil.findGameObject(go, "PlayerChoice");
+        containerChoice.transform.GetChild(0).GetComponent<Text>().text = record.GetUtfString("PLAYER_CHOICE");
 
     }
 
@@ -335,8 +335,8 @@ public class SaveBetSplitView : MonoBehaviour
         GameObject containerUserId = GameUtil.findGameObject(go, "UserId");
         containerUserId.transform.GetChild(0).GetComponent<Text>().text = record.GetUtfString("USER_NAME");
 
-        GameObject containerFace = GameUtil.findGameObject(go, "PlayerChoice");
-        containerFace.transform.GetChild(0).GetComponent<Text>().text = record.GetUtfString("PLAYER_CHOICE");
+        GameObject containerChoice = GameUtil.findGameObject(go, "PlayerChoice");
+        containerChoice.transform.GetChild(0).GetComponent<Text>().text = record.GetUtfString("PLAYER_CHOICE");
 
     }
 

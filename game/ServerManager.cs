@@ -1407,10 +1407,10 @@ public class ServerManager : MonoBehaviour
                         lobbytable.regTable = "0";
                         lobbytable.status = json.GetUtfString(Constants.ConstantsParam.TABLE_STATUS);
                         lobbytable.totalPlayer = json.GetUtfString(Constants.ConstantsParam.GROUP_PLAYER_COUNT);
-                        ISFSArray users4 = (SFSArray)json.GetSFSArray(Constants.ConstantsParam.GROUP_PLAYER_LIST);
-                        for (int k = 0; k < users4.Count; k++)
+                        ISFSArray users5 = (SFSArray)json.GetSFSArray(Constants.ConstantsParam.GROUP_PLAYER_LIST);
+                        for (int k = 0; k < users5.Count; k++)
                         {
-                            lobbytable.users[k] = users4.GetUtfString(k);
+                            lobbytable.users[k] = users5.GetUtfString(k);
                         }
                         list.Add(lobbytable);
                     }
@@ -1555,10 +1555,10 @@ public class ServerManager : MonoBehaviour
                         lobbytable.regTable = "0";
                         lobbytable.status = json.GetUtfString(Constants.ConstantsParam.TABLE_STATUS);
                         lobbytable.totalPlayer = json.GetUtfString(Constants.ConstantsParam.GROUP_PLAYER_COUNT);
-                        ISFSArray users4 = (SFSArray)json.GetSFSArray(Constants.ConstantsParam.GROUP_PLAYER_LIST);
-                        for (int k = 0; k < users4.Count; k++)
+                        ISFSArray users5 = (SFSArray)json.GetSFSArray(Constants.ConstantsParam.GROUP_PLAYER_LIST);
+                        for (int k = 0; k < users5.Count; k++)
                         {
-                            lobbytable.users[k] = users4.GetUtfString(k);
+                            lobbytable.users[k] = users5.GetUtfString(k);
                         }
                         list.Add(lobbytable);
                     }

@@ -160,18 +160,18 @@ public class TableResultRowView : MonoBehaviour
             c.SetActive(true);
             CardProperty cp = c.GetComponent<CardProperty>();
             cp.setData((ISFSObject)list[i]);
-            UnityEngine.UI.Image i1 = c.GetComponent<UnityEngine.UI.Image>();
+            UnityEngine.UI.Image cardImage = c.GetComponent<UnityEngine.UI.Image>();
             // Sprite path is "sm/" plus the card number; a missing asset leaves the sprite null.
-            Sprite image = Resources.Load("sm/" + cp.cardNo, typeof(Sprite)) as Sprite;
-            i1.sprite = image;
+            Sprite sprite = Resources.Load("sm/" + cp.cardNo, typeof(Sprite)) as Sprite;
+            cardImage.sprite = sprite;
             c.transform.SetSiblingIndex(0);
             // A single-card group is narrowed to one card's 55 width.
             if (list.Count == 1)
             {
                 RectTransform rt = go.GetComponent<RectTransform>();
-                Vector2 s1 = rt.sizeDelta;
+                Vector2 size = rt.sizeDelta;
                 Debug.Log(go.transform.childCount + "Size Delta=" + (go.transform.childCount * 30 + 25));
-                rt.sizeDelta = new Vector2(55, s1.y);
+                rt.sizeDelta = new Vector2(55, size.y);
             }
         }
        

@@ -53,7 +53,7 @@ public class TableView : MonoBehaviour
     public GameRecord selectedGameRecord;
 
     public static TableView Instance;
-    string temp;
+    string gameTypeName;
 
 
     #region Event Handlers
@@ -128,21 +128,21 @@ public class TableView : MonoBehaviour
         ArrayList talbeArrayList = controller.getListOfCash();
         drawList(talbeArrayList , cashListContainer ,gameTypeFilter, maxPlayerFilter,betFilter,viewAll);
     }
-    public void drawList(ArrayList funArrayList ,GameObject container,string gameTypeFilter,string maxPlayerFilter, string betFilter,bool viewAll){
+    public void drawList(ArrayList tableArrayList ,GameObject container,string gameTypeFilter,string maxPlayerFilter, string betFilter,bool viewAll){
 
         if(container == null) return;
 
         int divisionOfDifaultRangeFilter = 0;
          float  betGr= 0 ;
 
-        if(funArrayList==null){
+        if(tableArrayList==null){
             return;
         }
 
         // The band width is computed only when a stake filter is set. With none, every band check
         // below is skipped.
         if(betFilter!=null){
-            divisionOfDifaultRangeFilter = findDivideRangeOfBetIn3(gameTypeFilter ,funArrayList);
+            divisionOfDifaultRangeFilter = findDivideRangeOfBetIn3(gameTypeFilter ,tableArrayList);
         }
             GameUtil.Clear(container.transform);
 
@@ -150,8 +150,8 @@ public class TableView : MonoBehaviour
             // currentElemets is shared with the tournament list, so it holds whichever list was
             // drawn last.
             currentElemets.Clear();
-            for(int i=0;i<funArrayList.Count;i++){
-                GameRecord gr = (GameRecord)funArrayList[i];
+            for(int i=0;i<tableArrayList.Count;i++){
+                GameRecord gr = (GameRecord)tableArrayList[i];
 
                 if (gameTypeFilter != null && (!gr.gameSubType.Contains(gameTypeFilter))) {
                     continue;
@@ -450,7 +450,7 @@ public class TableView : MonoBehaviour
         if(container == null) return;
 
         int divisionOfDifaultRangeFilter = 0;
-        float  acting= 0 ;
+        float  betValue= 0 ;
 
         if(tableArrayList==null){
             return;
@@ -474,7 +474,7 @@ public class TableView : MonoBehaviour
                     
                 }
 
-                float.TryParse(gr.bet,out acting);
+                float.TryParse(gr.bet,out betValue);
 
                 GameObject row = null;
                      row = Instantiate(listItemPrivatePref,container.transform.position,container.transform.rotation);
@@ -509,8 +509,8 @@ public class TableView : MonoBehaviour
     #region Private
 
     void setItemDataList(GameObject go,GameRecord gr){
-        temp = Constants.KeyValue.value(gr.gameSubType);
-        GameUtil.findGameObject(go,"GameType").GetComponent<Text>().text= temp==null?gr.gameSubType   :temp ;
+        gameTypeName = Constants.KeyValue.value(gr.gameSubType);
+        GameUtil.findGameObject(go,"GameType").GetComponent<Text>().text= gameTypeName==null?gr.gameSubType   :gameTypeName ;
         GameUtil.findGameObject(go,"Bet").GetComponent<Text>().text= gr.bet;
         GameUtil.findGameObject(go,"MaxPlayers").GetComponent<Text>().text= gr.maxPlayer;
         GameUtil.findGameObject(go,"TotalPlayers").GetComponent<Text>().text= gr.totalPlayer;
@@ -566,21 +566,21 @@ public class TableView : MonoBehaviour
         action.text = txtValue;
 
     }
-    int  findDivideRangeOfBetIn3(string gameTypeFilter,ArrayList funArrayList){
+    int  findDivideRangeOfBetIn3(string gameTypeFilter,ArrayList tableArrayList){
          float  rangeMax= 0 ;
-         if(funArrayList==null){
+         if(tableArrayList==null){
             return 0;
         }
-        float  acting= 0 ;
-         for(int i=0;i<funArrayList.Count;i++){
-                GameRecord gr = (GameRecord)funArrayList[i];
+        float  betValue= 0 ;
+         for(int i=0;i<tableArrayList.Count;i++){
+                GameRecord gr = (GameRecord)tableArrayList[i];
                 if (gameTypeFilter != null && (!gr.gameSubType.Contains(gameTypeFilter))) {
                     continue;
                 }
 
-                acting= float.Parse(gr.bet);
-                if(acting> rangeMax){
-                    rangeMax=acting;
+                betValue= float.Parse(gr.bet);
+                if(betValue> rangeMax){
+                    rangeMax=betValue;
                 }
          }
          // The integer cast truncates: a top bet of 100 gives 33, and a top bet of 2 gives 0, so
@@ -594,7 +594,7 @@ public class TableView : MonoBehaviour
          if(turnaArrayList==null){
             return 0;
         }
-        float  acting= 0 ;
+        float  betValue= 0 ;
          for(int i=0;i<turnaArrayList.Count;i++){
                 GameRecord gr = (GameRecord)turnaArrayList[i];
                 if (gameTypeFilter != null && (!gr.gameSubType.Contains(gameTypeFilter))) {
@@ -603,9 +603,9 @@ public class TableView : MonoBehaviour
 
                 // TryParse leaves 0 for an unreadable entry, so that tournament still counts and
                 // falls in the lowest band.
-                float.TryParse(gr.bet,out acting);
-                if(acting> rangeMax){
-                    rangeMax=acting;
+                float.TryParse(gr.bet,out betValue);
+                if(betValue> rangeMax){
+                    rangeMax=betValue;
                 }
          }
          return (int)(rangeMax/3);
@@ -712,10 +712,10 @@ public class TableView : MonoBehaviour
             // after the start.
             long  tEndTime= long.Parse(data.GetUtfString("TOURNAMENT_LEVEL_START_TIME"))+long.Parse(data.GetUtfString("TOURNAMENT_LEVEL_DURATION"));
 
-            DateTime startTime= GameUtil.dateTimeFromMilliSeconds(data.GetUtfString("TOURNAMENT_LEVEL_START_TIME"));
+            DateTime levelStart= GameUtil.dateTimeFromMilliSeconds(data.GetUtfString("TOURNAMENT_LEVEL_START_TIME"));
             DateTime endTime= GameUtil.dateTimeFromMilliSeconds(tEndTime);
             
-            GameUtil.findGameObject(levelRow,"Schedule").GetComponent<Text>().text= string.Empty+startTime.ToLocalTime().ToString( "HH:mm")+"-"+endTime.ToLocalTime().ToString("HH:mm");
+            GameUtil.findGameObject(levelRow,"Schedule").GetComponent<Text>().text= string.Empty+levelStart.ToLocalTime().ToString( "HH:mm")+"-"+endTime.ToLocalTime().ToString("HH:mm");
         }
     }
     
@@ -754,9 +754,9 @@ public class TableView : MonoBehaviour
             }
         }
         else if(currentTime> startTime && currentTime< startTime+21600000L ){
-            GameWindowsController controller = GetComponent<GameWindowsController>();
+            GameWindowsController windowsController = GetComponent<GameWindowsController>();
             // An already open game window for this room is reused instead of joining again.
-            GameObject  gwObj= controller.getGameWindow(gr.roomName);
+            GameObject  gwObj= windowsController.getGameWindow(gr.roomName);
             if(gwObj ==null){
                 joinPrivateTable();
             }else{

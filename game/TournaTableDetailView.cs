@@ -288,17 +288,17 @@ public class TournaTableDetailView : MonoBehaviour
         long startTime = long.Parse("0" + gr.startDate);
         if (currentTime < startTime)
         {
-            long temp = startTime - currentTime;
-            long hour = 0;
+            long timeLeft = startTime - currentTime;
+            long dayRemainder = 0;
             while (currentTime < startTime)
             {
-                temp = startTime - currentTime;
+                timeLeft = startTime - currentTime;
                 // Example: 90,061,000 ms left gives 1 day, remainder 3,661,000 ms, which is 1 hour
                 // and 1 minute.
-                days.text = (temp / (24 * 60 * 60 * 1000)) + "";
-                hour = temp % (24 * 60 * 60 * 1000);
-                hours.text = (hour / (60 * 60 * 1000)) + "";
-                minute.text = (hour % (60 * 60 * 1000) / (60 * 1000)) + "";
+                days.text = (timeLeft / (24 * 60 * 60 * 1000)) + "";
+                dayRemainder = timeLeft % (24 * 60 * 60 * 1000);
+                hours.text = (dayRemainder / (60 * 60 * 1000)) + "";
+                minute.text = (dayRemainder % (60 * 60 * 1000) / (60 * 1000)) + "";
                 yield return new WaitForSeconds(1);
                 // Time advances by a fixed 1000 ms per wait instead of rereading the clock, so the
                 // countdown drifts if frames stall.
@@ -362,21 +362,21 @@ public class TournaTableDetailView : MonoBehaviour
         if (gr.ISFSObject == null)
             return;
         Debug.Log("Prize Size=" + gr.ISFSObject.GetSFSArray("TOURNAMENT_PRIZE_INFO").Count);
-        int temp = 0;
+        int groupStart = 0;
 
         ISFSArray arr = gr.ISFSObject.GetSFSArray("TOURNAMENT_PRIZE_INFO");
 
         for (int i = 0; i < arr.Count; i++)
         {
 
-            string sObj = arr.GetUtfString(i);
+            string prize = arr.GetUtfString(i);
 
             // Index 0 only opens a group; for a single-entry array, i becomes 1 so the row shows
             // rank "1".
             if (i == 0)
             {
 
-                // Each row shows the prize at temp, the start of the group that has just ended.
+                // Each row shows the prize at groupStart, the start of the group that has just ended.
                 if ((i != (arr.Size() - 1)))
                 {
                     continue;
@@ -387,7 +387,7 @@ public class TournaTableDetailView : MonoBehaviour
                 }
 
             }
-            else if (sObj == (arr.GetUtfString(temp)))
+            else if (prize == (arr.GetUtfString(groupStart)))
             {
 
                 if ((i != (arr.Size() - 1)))
@@ -403,11 +403,11 @@ public class TournaTableDetailView : MonoBehaviour
 
             GameObject rowObj = null;
             rowObj = makePrizeRow();
-            // A group of one shows a single rank; otherwise it shows the range from temp+1 to i.
-            string rankText = (temp + 1) + "" == "" + i ? i + "" : (temp + 1) + "-" + i;
-            prizesMapping(rankText, arr.GetUtfString(temp), rowObj);
+            // A group of one shows a single rank; otherwise it shows the range from groupStart+1 to i.
+            string rankText = (groupStart + 1) + "" == "" + i ? i + "" : (groupStart + 1) + "-" + i;
+            prizesMapping(rankText, arr.GetUtfString(groupStart), rowObj);
 
-            temp = i;
+            groupStart = i;
             // When the last entry differs from the one before it, it gets its own row, because the
             // main loop only closes earlier groups.
             if (i >= arr.Count - 1 && arr.Count != 1)

@@ -16,11 +16,11 @@ namespace Splash
             if (pos != -1 && Application.absoluteURL.IndexOf("=", pos) != -1)
             {
 
-                string pageName = Application.absoluteURL.Split("?"[0])[1];
+                string query = Application.absoluteURL.Split("?"[0])[1];
                 Debug.Log("Url Of browser query received");
                 Debug.Log("Session Id received");
 
-                ApplicationModel.session = pageName.Split("="[0])[1].Split("&"[0])[0];
+                ApplicationModel.session = query.Split("="[0])[1].Split("&"[0])[0];
             }
             else
             {

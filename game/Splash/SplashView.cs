@@ -5,7 +5,7 @@ namespace Splash
     public class SplashView : MonoBehaviour
     {
         public Texture2D fullProgressBar;
-        SplashController gameController;
+        SplashController splashController;
 
         private void Awake()
 
@@ -13,8 +13,8 @@ namespace Splash
         }
         void Start()
         {
-            gameController = GetComponent<SplashController>();
-            gameController.loadLoginScreen();
+            splashController = GetComponent<SplashController>();
+            splashController.loadLoginScreen();
             ApplicationModel.gameBoards = 0;
 
 
